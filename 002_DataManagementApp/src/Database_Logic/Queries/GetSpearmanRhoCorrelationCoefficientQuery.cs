@@ -1,0 +1,50 @@
+using DataManagementApp.Interfaces;
+using MediatR;
+using RhoLogic;
+using RhoAppSettingsManagement.Logic;
+
+namespace DataManagementApp.Database_Logic.Queries
+{
+    /// <summary>
+    /// MediatR request for Spearman's rank correlation between two columns of the same table. The
+    /// parameterless constructor leaves the names as empty strings.
+    /// </summary>
+    public class GetSpearmanRhoCorrelationCoefficientQuery : IRequest<ResponseResult<decimal>>
+    {
+        public string TableName { get; set; } = "";
+        public string ColumnName1 { get; set; } = "";
+        public string ColumnName2 { get; set; } = "";
+
+        public GetSpearmanRhoCorrelationCoefficientQuery()
+        {
+        }
+
+        public GetSpearmanRhoCorrelationCoefficientQuery(string tableName, string columnName1, string columnName2)
+        {
+            TableName = tableName;
+            ColumnName1 = columnName1;
+            ColumnName2 = columnName2;
+        }
+
+        /// <summary>
+        /// The handler ignores the cancellation token and forwards the request to
+        /// DatabaseImplementation.
+        /// </summary>
+        public class GetSpearmanRhoCorrelationCoefficientHandler : IRequestHandler<GetSpearmanRhoCorrelationCoefficientQuery, ResponseResult<decimal>>
+        {
+            private readonly IDatabase_Repository _repository;
+
+            public GetSpearmanRhoCorrelationCoefficientHandler(IDatabase_Repository repository)
+            {
+                _repository = repository;
+            }
+
+            public Task<ResponseResult<decimal>> Handle(
+                GetSpearmanRhoCorrelationCoefficientQuery request,
+                CancellationToken cancellationToken)
+            {
+                return DatabaseImplementation.GetSpearmanRhoCorrelationCoefficient(_repository, request);
+            }
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Data;
+using System.Linq;
+using ZalraVia.Conversions;
+
+namespace DataManagementApp {
+    internal static class ExportHelper {
+        internal static string GetDelimiterStr(ZalraVia.ImportExport.ImportSettingsDelimiterEnum delimiter) {
+            return delimiter switch {
+                ZalraVia.ImportExport.ImportSettingsDelimiterEnum.Semicolon => ";",
+                ZalraVia.ImportExport.ImportSettingsDelimiterEnum.Tab => "\t",
+                ZalraVia.ImportExport.ImportSettingsDelimiterEnum.Comma => ",",
+                ZalraVia.ImportExport.ImportSettingsDelimiterEnum.Space => " ",
+                _ => "",
+            };
+        }
+
+        internal static string GetColumnListByDataReader(IDataReader dr, string delimiterStr) {
+            return string.Join(delimiterStr, dr.GetColumnNames());
+        }
+
+        internal static string GetLineByDataReader(IDataReader dr, string delimiterStr, string nullValue = "") {
+            object[] objArr = new object[dr.FieldCount];
+            dr.GetValues(objArr);
+            // Only DBNull is swapped for nullValue.
+            objArr = [.. objArr.Select(v => (v != DBNull.Value) ? v : nullValue)];
+            return string.Join(delimiterStr, objArr);
+        }
+
+        internal static string GetCountQueryByQuery(string sql) {
+            // Lowercases and flattens line breaks and tabs so a FROM keyword at a line start still
+            // matches " from "; the returned tail is lowercased too.
+            var rawSql = sql.ToLower().Replace("\t", " ").Replace("\r\n", " ").Replace("\n", " ").Replace("\r", " ");
+            // Takes the first " from ", so a subquery in the select list makes the count wrong; no
+            // match gives null.
+            var posFrom = rawSql.IndexOf(" from ");
+            if (posFrom < 0) {
+                return null;
+            }
+            return "SELECT COUNT(*) " + rawSql[posFrom..];
+        }
+    }
+}

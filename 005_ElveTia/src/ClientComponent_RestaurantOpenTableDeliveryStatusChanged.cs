@@ -1,0 +1,384 @@
+using System; 
+using System.ComponentModel;
+using System.Threading.Tasks;
+using Newtonsoft.Json; 
+using System.Collections.Generic;
+using Microsoft.AspNet.SignalR.Client; 
+using Microsoft.AspNet.SignalR.Client.Transports;
+using System.Runtime.CompilerServices;
+using ElveTia.Enums;
+
+namespace ElveTia
+{
+    public partial class ClientComponent_RestaurantOpenTableDeliveryStatusChanged  : Component 
+    {
+        /// <summary>
+        /// The hub name doubles as the URL path, so both must change together if the hub changes.
+        /// </summary>
+        public ClientComponent_RestaurantOpenTableDeliveryStatusChanged()
+        { 
+            InitializeComponent(); 
+            HubName = HubStaticValues.GetHubName(Hubs.RestaurantOpenTableDeliveryStatusChangeNotifierHub);
+            HubMappingAddress = "/" + HubStaticValues.GetHubName(Hubs.RestaurantOpenTableDeliveryStatusChangeNotifierHub);  
+        } 
+
+        public ClientComponent_RestaurantOpenTableDeliveryStatusChanged(IContainer container)
+        {
+            container.Add(this);
+            InitializeComponent();
+            HubName = HubStaticValues.GetHubName(Hubs.RestaurantOpenTableDeliveryStatusChangeNotifierHub);
+            HubMappingAddress = "/" + HubStaticValues.GetHubName(Hubs.RestaurantOpenTableDeliveryStatusChangeNotifierHub);  
+        }
+
+        public int RestaurantId { get; set; } 
+        /// <summary>
+        /// Empty means not logged in; the state handler logs in again only while this is empty, and
+        /// Logout resets it.
+        /// </summary>
+        public string SenderId { get; private set; } = ""; 
+        public string HostUrl { get; set; } = "";
+        public string HubMappingAddress { get; set; } = ""; 
+        public string HubName { get; set; } = "";
+        public string NameAsSubscriber { get; set; } = "";
+      
+        public string API_GUID { get; set; } = ""; 
+
+        /// <summary>
+        /// Subscriptions made on the current proxy, disposed before a new proxy gets its own so
+        /// handlers are not doubled.
+        /// </summary>
+        protected List<IDisposable> handlers = new List<IDisposable>();
+
+
+        /// <summary>
+        /// The group identifier pairs API_GUID with RestaurantId, and the hub side compares on
+        /// exactly those two values.
+        /// </summary>
+        protected Subscriber_RestaurantOpenTableDeliveryStatusChanged GetSubscriber()
+        {
+            return new Subscriber_RestaurantOpenTableDeliveryStatusChanged()
+                                                                { SenderFriendlyName = NameAsSubscriber, 
+                                                                  SenderId = SenderId, 
+                                                                  Guid = API_GUID, 
+                                                                  SenderLongName = NameAsSubscriber, 
+                                                                  SubscriberGroupIdentifier = new SubscriberGroupIdentifier_RestaurantOpenTableDeliveryStatusChanged()
+                                                                                              { RestaurantId = RestaurantId, 
+                                                                                                Guid = API_GUID }
+                                                                }; 
+        }
+
+        public event MessageReceivedHandler MessageReceived;
+        public event ConnectionStateChangedHandler ConnectionStateChanged;
+        public event LoggedInHandler LoggedIn;
+        public event LoggedOutHandler LoggedOut;
+
+        public event RestaurantOpenTableDeliveryStatusChangedHandler RestaurantOpenTableDeliveryStatusChanged;
+
+        /// <summary>
+        /// Every hub method routes through OnDataReceived as raw JSON, so the command name inside
+        /// the payload decides the branch, not the method name.
+        /// </summary>
+        public virtual void AssignHubMethods(IHubProxy proxy)
+        { 
+            handlers.Add(proxy.On<object>("RestaurantOpenTableDeliveryStatusChanged", (message) => this.OnDataReceived(message.ToString()))); 
+            handlers.Add(proxy.On<object>("BroadCastMessage", (message) => this.OnDataReceived(message.ToString())));  
+            handlers.Add(proxy.On<object>("Heartbeat", (message) => this.OnDataReceived(message.ToString())));
+            handlers.Add(proxy.On<object>("Login", (message) => this.OnDataReceived(message.ToString()))); 
+            handlers.Add(proxy.On<object>("Logout", (message) => this.OnDataReceived(message.ToString()))); 
+        }
+
+        private DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged GetDataFlowStruct2(string json)
+        { 
+            return JsonConvert.DeserializeObject<DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged>(json); 
+        }
+
+        private DataFlowStruct GetDataFlowStruct(string json)
+        { 
+            return JsonConvert.DeserializeObject<DataFlowStruct>(json);
+        }
+
+        /// <summary>
+        /// Parses twice: once as the common struct to read the command, then again as the typed
+        /// struct only for a delivery status change.
+        /// </summary>
+        protected virtual void OnDataReceived(string json)
+        {
+            DataFlowStruct message = GetDataFlowStruct(json);
+
+            // Logout clears SenderId without raising LoggedOut, because this branch takes every
+            // Logout and the later Logout branch is never reached.
+            if (message.CommandName == "Logout")
+            { 
+                SenderId = ""; 
+            }
+            else
+            { 
+                // Both names are accepted because Login sends "Login5" while the hub may answer
+                // with "Login".
+                if (message.CommandName == "Login" || message.CommandName == "Login5")
+                    SenderId = message.Subscriber.SenderId;
+
+                if (message.CommandName == "RestaurantOpenTableDeliveryStatusChanged" && RestaurantOpenTableDeliveryStatusChanged != null)
+                {
+                    DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged receivedData = GetDataFlowStruct2(json); 
+                    RestaurantOpenTableDeliveryStatusChangedArgs args = new RestaurantOpenTableDeliveryStatusChangedArgs(receivedData.Message.TableId,receivedData.Message.PreDeliveryStatus, receivedData.Message.PostDeliveryStatus);
+                    // Each handler is called on its own; a control target is marshalled to its UI
+                    // thread, and a throwing handler is swallowed so the rest still run.
+                    foreach (RestaurantOpenTableDeliveryStatusChangedHandler singleCast in RestaurantOpenTableDeliveryStatusChanged.GetInvocationList())
+                    {
+                        System.ComponentModel.ISynchronizeInvoke syncInvoke = singleCast.Target as System.ComponentModel.ISynchronizeInvoke;
+
+                        try
+                        {
+                            if ((syncInvoke != null) && (syncInvoke.InvokeRequired))
+                            {
+                                syncInvoke.Invoke(singleCast, new object[] { this, args });
+                            }
+                            else
+                            {
+                                singleCast(this, args);
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+                else if ((message.CommandName == "Login" || message.CommandName == "Login5") && LoggedIn != null)
+                {
+                    foreach (LoggedInHandler singleCast in LoggedIn.GetInvocationList())
+                    {
+                        System.ComponentModel.ISynchronizeInvoke syncInvoke = singleCast.Target as System.ComponentModel.ISynchronizeInvoke;
+
+                        try
+                        {
+                            if ((syncInvoke != null) && (syncInvoke.InvokeRequired))
+                                syncInvoke.Invoke(singleCast, new object[] { this, new LoggedInArgs(message.Subscriber.SenderId) });
+                            else
+                                singleCast(this, new LoggedInArgs(message.Subscriber.SenderId));
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+                else if (message.CommandName == "Logout" && LoggedOut != null)
+                {
+                    foreach (LoggedOutHandler singleCast in LoggedOut.GetInvocationList())
+                    {
+                        System.ComponentModel.ISynchronizeInvoke syncInvoke = singleCast.Target as System.ComponentModel.ISynchronizeInvoke;
+                        try
+                        {
+                            if ((syncInvoke != null) && (syncInvoke.InvokeRequired))
+                                syncInvoke.Invoke(singleCast, new object[] { this, new LoggedOutArgs() });
+                            else
+                                singleCast(this, new LoggedOutArgs());
+                        }
+                        catch (Exception)
+                        {
+                        }
+
+                    }
+                }
+                else if (MessageReceived != null)
+                {
+                    foreach (MessageReceivedHandler singleCast in MessageReceived.GetInvocationList())
+                    {
+                        System.ComponentModel.ISynchronizeInvoke syncInvoke = singleCast.Target as System.ComponentModel.ISynchronizeInvoke;
+
+                        try
+                        {
+                            if ((syncInvoke != null) && (syncInvoke.InvokeRequired))
+                            {
+                                syncInvoke.Invoke(singleCast, new object[] { this, new MessageReceivedArgs(message) });
+                            }
+                            else
+                            {
+                                singleCast(this, new MessageReceivedArgs(message));
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Sends "Login5" with a placeholder message, table 0 and both statuses Unknown, because
+        /// the hub only needs the subscriber.
+        /// </summary>
+        public async Task Login()
+        { 
+            string command_name = "Login5"; 
+            await this.PerformCommand(command_name
+                                                , new DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged()
+                                                {
+                                                    Subscriber = GetSubscriber(),
+                                                    CommandName = command_name,
+                                                    Message = new RestaurantOpenTableDeliveryStatusChangedMessage(0,FoodDeliveryStatus.Unknown, FoodDeliveryStatus.Unknown ),
+                                                    CreationDate = DateTime.Now
+                                                }
+                                );          
+        }
+
+        public int CheckConnectionEveryMillisecond { get; set; } 
+        public IHubProxy Proxy { get; set; } 
+        public HubConnection Connection { get; set; } 
+        /// <summary>
+        /// Throws if Connection is still null, so read it only after Connect.
+        /// </summary>
+        public ConnectionState ConnectionState => this.Connection.State;
+
+        /// <summary>
+        /// Connects first when needed; Connect returns before the start completes, so an invoke
+        /// right after may fail and is silently dropped.
+        /// </summary>
+        public async Task PerformCommand(string commandName, DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged messageStruct = null)
+        { 
+            if (Connection == null || ConnectionState != ConnectionState.Connected)
+                await Connect();
+            try
+            { 
+                if(messageStruct==null)
+                    await Proxy.Invoke(commandName);
+                else
+                    await Proxy.Invoke(commandName, messageStruct); 
+            }
+            catch
+            { 
+            }
+        }
+         
+
+        public async Task Logout()
+        {
+            string command_name = "Logout";
+            await this.PerformCommand(command_name
+                                                           , new DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged()
+                                                           {
+                                                               Subscriber = GetSubscriber(),
+                                                               CommandName = command_name,
+                                                               Message = new RestaurantOpenTableDeliveryStatusChangedMessage(0, FoodDeliveryStatus.Unknown, FoodDeliveryStatus.Unknown),
+                                                               CreationDate = DateTime.Now
+                                                           }
+                                           );  
+        }
+
+        public async Task Heartbeat()
+        {
+            string commandName = "Heartbeat";
+            await this.PerformCommand("Heartbeat", new DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged()
+            {
+                CommandName = commandName,
+                Message = new RestaurantOpenTableDeliveryStatusChangedMessage(0, FoodDeliveryStatus.Unknown, FoodDeliveryStatus.Unknown),
+                Subscriber = GetSubscriber(),
+                CreationDate = DateTime.Now
+            }); 
+        }
+
+        /// <summary>
+        /// An open connection is logged out and stopped before a new one replaces it; any failure
+        /// is swallowed.
+        /// </summary>
+        public virtual async Task Connect()
+        {
+            try
+            {
+                if (Connection != null && Connection.State == ConnectionState.Connected)
+                    await this.StopConnect();
+                
+                SetupConnection();
+                StartConnect();
+            }
+            catch
+            {              
+            }
+        }
+
+        /// <summary>
+        /// Logout runs before Stop because the command needs the live connection.
+        /// </summary>
+        public virtual async Task StopConnect()
+        {
+            if (Connection != null)
+            {
+                if (Connection.State == ConnectionState.Connected)
+                {
+                    await Logout();
+                    Connection?.Stop();
+                }
+            }
+        }
+
+        public virtual void StartConnect()
+        {
+            Connection.Start();
+        }
+
+        public virtual void SetupConnection()
+        {
+            // useDefaultUrl false keeps the address as given, so HostUrl plus "/" plus the hub
+            // name is the full endpoint.
+            Connection = new HubConnection(HostUrl + HubMappingAddress, useDefaultUrl: false); 
+
+            //subscribe to connection changed, so as to authorize this client for connection. 
+            Connection.StateChanged -= Connection_StateChanged;
+            Connection.StateChanged += Connection_StateChanged;
+
+            Proxy = Connection.CreateHubProxy(HubName);
+             
+            // Dispose and clear handlers, 
+            foreach (IDisposable handler in handlers)
+            {
+                handler.Dispose();
+            }
+            handlers.Clear();
+
+            // Subscribe to the events
+            AssignHubMethods(Proxy);
+        }
+
+        /// <summary>
+        /// async void so it can await Login inside the event; exceptions from Login are caught here
+        /// since nothing awaits this method.
+        /// </summary>
+        private async void Connection_StateChanged(StateChange obj)
+        {
+            //if the client is connected, get connection authorization
+            if (obj.NewState == ConnectionState.Connected)
+            {
+                // Login only while no SenderId is held, so a reconnect after a successful login
+                // does not log in twice.
+                if (SenderId == "")
+                {
+                    try
+                    {
+                        await Login();
+                    }
+                    catch { }
+                } 
+            }
+
+            if (ConnectionStateChanged != null)
+            {
+                foreach (ConnectionStateChangedHandler singleCast in ConnectionStateChanged.GetInvocationList())
+                {
+                    System.ComponentModel.ISynchronizeInvoke syncInvoke = singleCast.Target as System.ComponentModel.ISynchronizeInvoke;
+                    try
+                    {
+                        if ((syncInvoke != null) && (syncInvoke.InvokeRequired))
+                            syncInvoke.Invoke(singleCast, new object[] { this, new ConnectionStateChangedArgs(obj) });
+                        else
+                            singleCast(this, new ConnectionStateChangedArgs(obj));
+                    }
+                    catch (Exception)
+                    {
+                    } 
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+
+namespace ZalraVia.ImportExport
+{
+    /// <summary>
+    /// Automatic is value 0 and so the default when no encoding is chosen; the other names match
+    /// the static encodings on System.Text.Encoding.
+    /// </summary>
+    public enum EncodingEnum
+    {
+            Automatic,
+            Default,
+            ASCII,
+            BigEndianUnicode,
+            Latin1,
+            Unicode,
+            UTF32,
+            UTF7,
+            UTF8
+    }
+    /// <summary>
+    /// Override is value 0, so an unset policy replaces an existing file.
+    /// </summary>
+    public enum ExportSettingsFileExistsPolicy
+    {
+            Override,
+            //Special Exception for when file and sheet exists in time of export. e.x. for Excel export file: "output.xlsx", Sheet:"Sheet1" exists.
+            Stop,
+            Append
+    }
+    /// <summary>
+    /// Comma is value 0 and the default delimiter.
+    /// </summary>
+    public enum ImportSettingsDelimiterEnum
+    {
+            Comma,
+            Semicolon,
+            Tab,
+            Space
+    }
+    public enum ImportSettingsImportTypeEnum
+    {
+            File,
+            Folder
+    }
+
+    /// <summary>
+    /// IgnoreFile is value 0, so an unset setting skips the file quietly.
+    /// </summary>
+    public enum ImportSettingsTableExistsEnum
+    {
+        //Cancels the process without Exception
+        IgnoreFile,
+        OverrideExisting,
+        //It adds new Object(row) without properties (columns) by just created in source file of current import step.
+        AppendNewRowsToTable,
+        /// <summary>
+        /// Creates the table under a new name instead of touching the existing one.
+        /// </summary>
+        CreateWithDifferentName,
+        StopProcess
+    }
+
+
+
+}

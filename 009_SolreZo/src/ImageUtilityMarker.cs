@@ -1,0 +1,8 @@
+namespace SolreZo
+{
+    public class ImageUtilityMarker
+    {
+
+    }
+
+}

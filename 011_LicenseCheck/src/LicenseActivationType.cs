@@ -1,0 +1,11 @@
+namespace LicenseCheck;
+
+/// <summary>
+/// Members take implicit values 0, 1, 2; reordering changes their numbers.
+/// </summary>
+public enum LicenseActivationType
+{
+    Online,
+    LicenseString,
+    LicenseFile
+}

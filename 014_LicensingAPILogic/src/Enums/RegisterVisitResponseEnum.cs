@@ -1,0 +1,22 @@
+namespace LicensingAPI_Logic.Enums
+{
+    /// <summary>
+    /// Result of recording a visit. The code tells which check failed first, and 0 means the visit
+    /// was recorded.
+    /// </summary>
+    public enum RegisterVisitResponseEnum
+    {
+        SuccessfullyRegistered = 0,
+        GuidNotExists = 1,
+        ApplicationNotExists = 2,
+        LicenseNotExists_ForClient = 3,
+        DeviceNotRegistered_ClientHasValidLicense = 4,
+        DeviceNotRegistered_ClientNoValidLicense = 5,
+        LicenseNotExists_ForDevice = 6,
+        NotValidLicenseExists = 7,
+        ClientNotActive = 8,
+        ApplicationNotActive = 9,
+        ClientLicenseExpired = 10,
+        UnknownProblem = 11
+    }
+}

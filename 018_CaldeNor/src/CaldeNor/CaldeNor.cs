@@ -1,0 +1,32 @@
+namespace CaldeNor
+{
+    /// <summary>
+    /// Für Verwendung von ProzessLogs
+    /// </summary>
+    public interface IProgressReporter<T> : IProgressStopper
+    {
+        void ReportProgress(T data);
+    }
+
+    public interface IProgressStopper
+    {
+        /// <summary>
+        /// The setter records a cancel request; whether it interrupts work depends on the
+        /// implementation.
+        /// </summary>
+        bool CancelPending { get; set; }
+    }
+
+    /// <summary>
+    /// Splits lines by audience and priority; every reported line defaults to User_p1.
+    /// </summary>
+    public enum LineType
+    {
+        Developer_p1,
+        Developer_p2,
+        Developer_p3,
+        User_p1,
+        User_p2,
+        User_p3,
+    }
+}
