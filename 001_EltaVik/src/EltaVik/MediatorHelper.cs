@@ -6,7 +6,7 @@ using GarmeVo;
 using ZalraVia.Conversions;
 using System;
 using static ZalraVia.Conversions.Extensions;
-using static ZalraVia.Strings.Extensions;
+using static ZalraVia.StringManipulation.Extensions;
 
 namespace EltaVik
 {

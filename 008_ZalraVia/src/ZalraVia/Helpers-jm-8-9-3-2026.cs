@@ -172,8 +172,25 @@ namespace ZalraVia
         }
         public partial class EmojiObjCollection
         {
-
-
+            /// <summary>
+            /// Fills the catalogue; ids are the positions, codes the emoji names.
+            /// </summary>
+            private void Initialize()
+            {
+                emojiList.AddRange(new[]
+                {
+                    new EmojiObj(1, "grinning_face", "\U0001F600", EmojiCategoryEnum.Face, nameof(EmojiSubCategoryEnum.C0_face_smiling), "grinning face", true, false),
+                    new EmojiObj(2, "red_heart", "\u2764", EmojiCategoryEnum.Emotion, nameof(EmojiSubCategoryEnum.C0_heart), "red heart", true, false),
+                    new EmojiObj(3, "grinning_cat", "\U0001F63A", EmojiCategoryEnum.Cat, nameof(EmojiSubCategoryEnum.C0_cat_face), "grinning cat", true, false),
+                    new EmojiObj(4, "waving_hand", "\U0001F44B", EmojiCategoryEnum.Hand, nameof(EmojiSubCategoryEnum.C0_hand_fingers_open), "waving hand", true, false),
+                    new EmojiObj(5, "rose", "\U0001F339", EmojiCategoryEnum.Plant, nameof(EmojiSubCategoryEnum.C2_plant_flower), "rose", true, false),
+                    new EmojiObj(6, "dog_face", "\U0001F436", EmojiCategoryEnum.Animal, nameof(EmojiSubCategoryEnum.C2_animal_mammal), "dog face", true, false),
+                    new EmojiObj(7, "hot_beverage", "\u2615", EmojiCategoryEnum.Drink, nameof(EmojiSubCategoryEnum.C4_drink), "hot beverage", true, false),
+                    new EmojiObj(8, "pizza", "\U0001F355", EmojiCategoryEnum.Food, nameof(EmojiSubCategoryEnum.C4_food_prepared), "pizza", true, false),
+                    new EmojiObj(9, "soccer_ball", "\u26BD", EmojiCategoryEnum.Sport, nameof(EmojiSubCategoryEnum.C5_sport), "soccer ball", true, false),
+                    new EmojiObj(10, "automobile", "\U0001F697", EmojiCategoryEnum.Transport, nameof(EmojiSubCategoryEnum.C6_transport_ground), "automobile", true, false),
+                });
+            }
         }
         #endregion
     }

@@ -51,7 +51,7 @@ namespace ZalraVia
             /// <param name="subCategory"></param>
             /// <returns></returns>
             public List<EmojiObj> GetEmojisByCategoryAndSubCategory(EmojiCategoryEnum category, EmojiSubCategoryEnum subCategory) => emojiList.Where(e => e.Category.Equals(category)
-                            && e.SubCategory.Equals(subCategory)).ToList();
+                            && e.SubCategory == subCategory.ToString()).ToList();
 
             /// <summary>
             /// 批量修改表情大类的收藏状态

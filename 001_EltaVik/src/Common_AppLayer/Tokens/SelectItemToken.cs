@@ -1,4 +1,6 @@
-using Common_AppLayer.Attributes;
+using EltaVik;
+using EltaVik.Attributes;
+using EltaVik.Tokens;
 
 namespace Common_AppLayer.Tokens
 {

@@ -6,7 +6,7 @@ using System.Data;
 using System.IO;
 using Extensions = ZalraVia.ImageAndByteManipulation.Extensions;
 using static ZalraVia.Conversions.Extensions;
-using static ZalraVia.Strings.Extensions;
+using static ZalraVia.StringManipulation.Extensions;
 using System.Text.Json.Serialization;
 using ZalraVia.Conversions;
 using SolreZo;

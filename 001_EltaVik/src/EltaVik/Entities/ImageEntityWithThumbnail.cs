@@ -6,7 +6,7 @@ using System.Data;
 using System.Drawing;
 using Extensions = ZalraVia.ImageAndByteManipulation.Extensions;
 using static ZalraVia.Conversions.Extensions;
-using static ZalraVia.Strings.Extensions;
+using static ZalraVia.StringManipulation.Extensions;
 using Image = System.Drawing.Image;
 
 using System.Text.Json.Serialization;

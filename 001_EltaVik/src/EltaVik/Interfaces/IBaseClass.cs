@@ -143,4 +143,27 @@ namespace EltaVik.Interfaces
         DateTime ModificationDate { get; set; }
     }
     #endregion
+
+    #region SpecificUser
+    /// <summary>
+    /// Both audit halves, as stamped by CommonMethods.SetUserSpecificValues.
+    /// </summary>
+    public interface IUserSpecific : IUserCreationSpecific, IUserModificationSpecific
+    {
+    }
+    #endregion
+
+    #region Thumbnail
+    public interface IThumbnailFullInfo
+    {
+        byte[] ThumbnailData { get; set; }
+        int ThumbnailWidth { get; set; }
+        int ThumbnailHeight { get; set; }
+        int ThumbnailSizeBytes { get; set; }
+    }
+
+    public interface IImageInfoWithThumbnail : SolreZo.IImageFullInfo, IThumbnailFullInfo
+    {
+    }
+    #endregion
 }

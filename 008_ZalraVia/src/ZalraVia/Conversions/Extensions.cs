@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
-using ZalraVia.EnumsBase;
+using ZalraVia.EnumAndResourceHelper;
 using System.Resources;
 using System.Reflection;
 using System.IO;
@@ -100,13 +100,19 @@ namespace ZalraVia.Conversions
             string result = defaultValueIfNullOrError;
             // Date formatting only applies when the default is non-empty, because that same
             // argument doubles as the format string.
-            if (dataObject is DateTime || dataObject is DateOnly)
+            if (dataObject is DateTime
+#if NET6_0_OR_GREATER
+                || dataObject is DateOnly
+#endif
+                )
                 if (!string.IsNullOrEmpty(defaultValueIfNullOrError))
                 {
                     // An invalid format throws, is swallowed, and falls through to the plain
                     // ToString path below.
                     try { if (dataObject is DateTime) { DateTime dt = (DateTime)dataObject; return dt.ToString(defaultValueIfNullOrError); } } catch { }
+#if NET6_0_OR_GREATER
                     try { if (dataObject is DateOnly) { DateOnly dt = (DateOnly)dataObject; return dt.ToString(defaultValueIfNullOrError); } } catch { }
+#endif
                 }
 
             if (dataObject == DBNull.Value) result = defaultValueIfNullOrError;
@@ -238,7 +244,9 @@ namespace ZalraVia.Conversions
             {
                 // A DateOnly is converted directly because Convert.ToDateTime cannot handle it;
                 // the time becomes midnight.
+#if NET6_0_OR_GREATER
                 if (dataObject is DateOnly) { DateOnly dt = (DateOnly)dataObject; return new DateTime(dt.Year, dt.Month, dt.Day); }
+#endif
 
                 try { result = Convert.ToDateTime(dataObject); }
                 catch (Exception ex) 
@@ -249,6 +257,7 @@ namespace ZalraVia.Conversions
             return result;
         }
 
+#if NET6_0_OR_GREATER
         public static DateOnly ToDateOnly(this object dataObject, DateOnly defaultValueIfNullOrError)
         {
             if (dataObject is DateOnly) return (DateOnly)dataObject;
@@ -268,6 +277,7 @@ namespace ZalraVia.Conversions
 
             return DateOnly.FromDateTime(ToDateTime(dataObject, defaultValueIfNullOrError));
         }
+#endif
         public static DateTime? ExtractDateFromCustomFormat(this string input, string dateFormat)
         {
             // Ensure the input length matches the date format length

@@ -69,7 +69,7 @@ namespace ZalraVia.ImageAndByteManipulation
             try
             {
                 return (dataObject != null ?
-                    SolreZo.ImageLoader.ImageToByteArray(dataObject) : 
+                    (object)SolreZo.ImageLoader.ImageToByteArray(dataObject) : 
                     DBNull.Value)
                 ?? DBNull.Value;
             }

@@ -1,11 +1,11 @@
 using EltaVik.Attributes;
 using ZalraVia.Conversions;
-using ZalraVia.Strings;
+using ZalraVia.StringManipulation;
 using System.Data;
 using System.Runtime.CompilerServices;
 using Extensions = ZalraVia.Conversions.Extensions;
 using static ZalraVia.Conversions.Extensions;
-using static ZalraVia.Strings.Extensions;
+using static ZalraVia.StringManipulation.Extensions;
 using EltaVik.Interfaces;
 
 namespace EltaVik.Entities.AddressEntities

@@ -1,11 +1,11 @@
 using EltaVik.Attributes;
 using EltaVik.Interfaces;
 using ZalraVia.Conversions;
-using ZalraVia.Strings;
+using ZalraVia.StringManipulation;
 using System.Data;
 using Extensions = ZalraVia.Conversions.Extensions;
 using static ZalraVia.Conversions.Extensions;
-using static ZalraVia.Strings.Extensions;
+using static ZalraVia.StringManipulation.Extensions;
 
 namespace EltaVik.Entities.AddressEntities
 {
