@@ -410,7 +410,12 @@ public sealed class RhoEntitlementHttpClient : IRhoEntitlementClient
             : problemDetail;
         // The status code is kept on the exception so callers can branch on it, for example 409
         // versus 400, without parsing the message.
+#if NETFRAMEWORK
+        // .NET Framework's HttpRequestException has no status code.
+        throw new HttpRequestException(message);
+#else
         throw new HttpRequestException(message, null, response.StatusCode);
+#endif
     }
 
     /// <summary>

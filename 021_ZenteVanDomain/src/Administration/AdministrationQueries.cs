@@ -7,7 +7,7 @@ namespace ZenteVan.Domain.Administration;
 /// unequal.
 /// </summary>
 public sealed record CustomerAdministrationDetail(
-    PelrezaCustomer Customer,
+    RhoCustomer Customer,
     IReadOnlyList<CustomerMemberItem> Members,
     IReadOnlyList<CustomerLicenseItem> Licenses,
     IReadOnlyList<CustomerDeviceItem> Devices

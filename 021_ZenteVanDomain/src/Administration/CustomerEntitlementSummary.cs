@@ -6,6 +6,6 @@ namespace ZenteVan.Domain.Administration;
 /// Grants and Assignments are separate lists; nothing here links an assignment to its grant.
 /// </summary>
 public sealed record CustomerEntitlementSummary(
-    PelrezaCustomer Customer,
+    RhoCustomer Customer,
     IReadOnlyList<EntitlementGrant> Grants,
     IReadOnlyList<EntitlementAssignment> Assignments);

@@ -1,6 +1,4 @@
-using ZenteVan.Domain.Common;
 using ZenteVan.Domain.Entitlements;
-using ZenteVan.Domain.Runtime;
 
 namespace ZenteVan.Domain.Administration;
 
@@ -12,7 +10,7 @@ public sealed record SaveProductRequest(
     string Code,
     string Name,
     string? Description,
-    PelrezaProductKind ProductKind,
+    RhoProductKind ProductKind,
     long? CatalogApplicationId,
     bool IsActive,
     string Actor);

@@ -6,6 +6,6 @@ namespace ZenteVan.Domain.Administration;
 
 /// <summary>Read model for admin views: a product with its plans and definitions.</summary>
 public sealed record ProductPlanSummary(
-    PelrezaProduct Product,
+    RhoProduct Product,
     IReadOnlyList<BillingPlan> Plans,
     IReadOnlyList<EntitlementDefinition> Definitions);

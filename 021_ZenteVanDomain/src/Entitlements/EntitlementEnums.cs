@@ -1,6 +1,6 @@
 namespace ZenteVan.Domain.Entitlements;
 
-public enum RhoProductKind { Desktop = 0, Online = 1, Hybrid = 2 }
+public enum RhoProductKind { Desktop = 0, Online = 1, Hybrid = 2, DesktopApp = Desktop, SaaS = Online }
 
 public enum TrialRegistrationStatus
 {
@@ -22,7 +22,13 @@ public enum DesktopAccessOutcome
     ProductUnavailable = 3,
     LicenseRequired = 4,
     DeviceSelectionRequired = 5,
-    TrialUnavailable = 6
+    TrialUnavailable = 6,
+    InvalidRequest = 7,
+    Allowed = Authorized,
+    NoEntitlement = LicenseRequired,
+    DeviceLimitReached = DeviceSelectionRequired,
+    LicenseSlotRequired = DeviceSelectionRequired,
+    TrialStartFailed = TrialUnavailable
 }
 
 public enum EntitlementGrantStatus
@@ -54,7 +60,9 @@ public enum EntitlementScopeType
     ApiClient = 3,
     Installation = 4,
     Team = 5,
-    Resource = 6
+    Resource = 6,
+    Customer = Organization,
+    Subject = Person
 }
 
 /// <summary>
@@ -83,7 +91,18 @@ public enum EntitlementPolicyType
     RegisteredDevice = 6,
     ActiveResource = 7,
     Storage = 8,
-    Rate = 9
+    Rate = 9,
+    RateLimitPerMinute = 10,
+    RateLimitPerHour = 11,
+    RateLimitPerDay = 12,
+    TrialUnits = 13,
+    FeatureFlag = Feature,
+    RateLimitPerRequest = PerRequest,
+    UsageQuota = PeriodUsage,
+    PurchaseQuota = LifetimeUsage,
+    ConcurrentSessions = Concurrent,
+    Limit = RegisteredDevice,
+    StorageQuota = Storage
 }
 
 public enum EntitlementMergeStrategy
@@ -93,7 +112,13 @@ public enum EntitlementMergeStrategy
     Maximum = 2,
     Minimum = 3,
     Sum = 4,
-    Replace = 5
+    Replace = 5,
+    MinimumWindow = 6,
+    MaximumWindow = 7,
+    PriorityOverride = Replace,
+    AdditiveNumeric = Sum,
+    MinimumNumeric = Minimum,
+    MaximumNumeric = Maximum
 }
 
 /// <summary>
@@ -107,7 +132,8 @@ public enum EntitlementWindowType
     CalendarWeek = 3,
     CalendarMonth = 4,
     RollingSeconds = 5,
-    Lifetime = 6
+    Lifetime = 6,
+    Rolling = RollingSeconds
 }
 
 /// <summary>
@@ -138,7 +164,15 @@ public enum EntitlementDecisionReason
     UsageLimitExceeded = 9,
     RateLimitExceeded = 10,
     Suspended = 11,
-    InvalidRequest = 12
+    InvalidRequest = 12,
+    ConcurrentLimitExceeded = 13,
+    InvalidQuantity = InvalidRequest,
+    ProductNotEntitled = NoGrant,
+    CustomerInactive = CustomerUnavailable,
+    ProductInactive = ProductUnavailable,
+    ProductSuspended = Suspended,
+    GrantNotEffective = GrantInactive,
+    AssignmentMissing = AssignmentRequired
 }
 
 public enum EntitlementReservationStatus { Reserved = 0, Committed = 1, Released = 2, Expired = 3 }

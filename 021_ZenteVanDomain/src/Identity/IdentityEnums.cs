@@ -6,7 +6,9 @@ public enum IdentityClientKind
     WinFormsAdministration = 1,
     CustomerWeb = 2,
     DesktopApplication = 3,
-    ProductAdministration = 4
+    ProductAdministration = 4,
+    Service = DesktopApplication,
+    BrowserFormsAuthentication = CustomerWeb
 }
 
 /// <summary>

@@ -118,7 +118,7 @@ public sealed class ZenteVanAdministrationService
     public Task ReleaseAssignmentAsync(long assignmentId, string releasedBy, CancellationToken cancellationToken = default)
         => _repository.ReleaseAssignmentAsync(assignmentId, releasedBy, cancellationToken);
 
-    public Task<IReadOnlyList<PelrezaProduct>> ListProductsAsync(CancellationToken cancellationToken = default)
+    public Task<IReadOnlyList<RhoProduct>> ListProductsAsync(CancellationToken cancellationToken = default)
         => _repository.ListProductsAsync(cancellationToken);
 
     public Task<IReadOnlyList<EntitlementDefinition>> ListDefinitionsAsync(long productId, CancellationToken cancellationToken = default)

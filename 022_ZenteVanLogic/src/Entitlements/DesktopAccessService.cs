@@ -147,7 +147,7 @@ public sealed class DesktopAccessService
             decimal.One,
             EntitlementScopeType.Device,
             DeviceKey: request.DeviceKey.Trim(),
-            Now: now);
+            AtUtc: now);
         // A false result means every device place for the grant is taken. The earlier release has
         // still happened in that case.
         var assigned = await _repository.TryAssignForLeaseAsync(availabilityRequest, now, cancellationToken);
