@@ -170,9 +170,10 @@ namespace ElveTia
         }
         public virtual async Task StopConnect()
         {
-            // Logout goes through PerformCommand, which can call Connect, which calls StopConnect
-            // again when the connection is not connected.
-            await Logout();
+            // Logout goes through PerformCommand, which calls Connect when the connection is not
+            // connected, so it is sent only over a connected one.
+            if (Connection?.State == ConnectionState.Connected)
+                await Logout();
             Connection?.Stop();
         }
         public virtual void StartConnect()

@@ -313,7 +313,10 @@ namespace ElveTia
 
         public virtual async Task StopConnect()
         {
-            await Logout();
+            // Logout goes through PerformCommand, which calls Connect when the connection is not
+            // connected, so it is sent only over a connected one.
+            if (Connection?.State == ConnectionState.Connected)
+                await Logout();
             // Stop is called without waiting for the connection to finish closing.
             Connection?.Stop();
         }

@@ -41,8 +41,8 @@ namespace ElveTia
             InitializeComponent();
             // The hub name and the URL path both come from the same hub entry, so the mapped
             // address is "/" followed by the hub name.
-            HubName = HubStaticValues.GetHubName(Hubs.RestaurantOpenTableDeliveryStatusChangeNotifierHub);
-            HubMappingAddress = "/" + HubStaticValues.GetHubName(Hubs.RestaurantOpenTableDeliveryStatusChangeNotifierHub);
+            HubName = HubStaticValues.GetHubName(Hubs.RestaurantNotificationServiceHub);
+            HubMappingAddress = "/" + HubStaticValues.GetHubName(Hubs.RestaurantNotificationServiceHub);
 
 
         }
@@ -52,8 +52,8 @@ namespace ElveTia
             container.Add(this);
 
             InitializeComponent();
-            HubName = HubStaticValues.GetHubName(Hubs.RestaurantOpenTableDeliveryStatusChangeNotifierHub);
-            HubMappingAddress = "/" + HubStaticValues.GetHubName(Hubs.RestaurantOpenTableDeliveryStatusChangeNotifierHub);
+            HubName = HubStaticValues.GetHubName(Hubs.RestaurantNotificationServiceHub);
+            HubMappingAddress = "/" + HubStaticValues.GetHubName(Hubs.RestaurantNotificationServiceHub);
 
 
         }

@@ -13,7 +13,7 @@ namespace ElveTia
                 case Hubs.BaseHub:
                     return Hubs.BaseHub.ToString();
                 case Hubs.EntityListChangeNotifierHub:
-                    return Hubs.EntityListChangeNotifierHub.ToString();
+                    return nameof(Hubs.EntityListChangeNotifierHub);
                 case Hubs.RestaurantOrderLineListChangeNotifierHub:
                     return Hubs.RestaurantOrderLineListChangeNotifierHub.ToString();
                 case Hubs.RestaurantOpenTableCountChangeNotifierHub:

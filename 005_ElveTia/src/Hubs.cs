@@ -11,5 +11,9 @@ namespace ElveTia
         RestaurantOpenTableCountChangeNotifierHub = 3,
         RestaurantOpenTableDeliveryStatusChangeNotifierHub = 4,
         RestaurantNotificationServiceHub = 5,
+        // Other names callers use for the entity-list hub.
+        EntityListChanged = EntityListChangeNotifierHub,
+        Refresher = EntityListChangeNotifierHub,
+        Hub_EntityEventListChanged = EntityListChangeNotifierHub,
     }
 }
