@@ -20,7 +20,7 @@ namespace SolreZo
 
             using MemoryStream inputStream = new MemoryStream(File.ReadAllBytes(fileName), true);
             // Quality is fixed at 100 here, whatever qualityPercent holds. The codec handed back
-            // is already disposed and only fit for reading EncodedFormat and similar values.
+            // is already disposed.
             Stream resultStream = ImageManipulation.FixImageOrientation(
                 inputStream,
                 out width, out height,
@@ -28,8 +28,8 @@ namespace SolreZo
                 100 /*qualityPercent*/
             );
             using MemoryStream outputStream = new MemoryStream();
-            // The result stream is positioned at its end after writing, so CopyTo copies nothing
-            // unless its position is reset first.
+            // The result stream is positioned at its end after writing, so it is rewound first.
+            resultStream.Position = 0;
             resultStream.CopyTo(outputStream);
             return outputStream.ToArray();
         }

@@ -163,6 +163,15 @@ namespace SolreZo
             if (stream == null)
                 return null;
 
+            // The codec handed out below is disposed before it returns, so the source format is
+            // read first, through a codec of its own that leaves the stream open.
+            SKEncodedImageFormat sourceFormat;
+            if (stream.CanSeek)
+                stream.Position = 0;
+            using (SKManagedStream formatStream = new SKManagedStream(stream))
+            using (SKCodec formatCodec = SKCodec.Create(formatStream))
+                sourceFormat = formatCodec.EncodedFormat;
+
             using (SKImage? processedImage = FixImageOrientationToImage(stream, out width, out height, out codec, qualityPercent))
             {
                 if (processedImage == null)
@@ -170,9 +179,8 @@ namespace SolreZo
 
                 // Convert back to Stream only once, using the processed image
                 var outputStream = new MemoryStream();
-                // Re-encodes in the source's own format, read from the disposed codec's
-                // EncodedFormat.
-                using (SKData data = processedImage.Encode(codec.EncodedFormat, qualityPercent))
+                // Re-encodes in the source's own format.
+                using (SKData data = processedImage.Encode(sourceFormat, qualityPercent))
                 {
                     data.SaveTo(outputStream);
                     // The caller must rewind the returned stream, because SaveTo leaves it

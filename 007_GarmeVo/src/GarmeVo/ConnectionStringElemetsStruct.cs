@@ -1,11 +1,9 @@
 #nullable disable
 #pragma warning disable
 using Microsoft.Extensions.Configuration;
-using PelrezaAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 using ZalraVia.Conversions;
 using ZalraVia.EncryptionHelper;
-using ZalraVia.FileName;
-using ZalraVia.Validate;
 using System.Diagnostics.CodeAnalysis;
 
 namespace GarmeVo

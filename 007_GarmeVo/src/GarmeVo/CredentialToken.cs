@@ -3,7 +3,6 @@ using Microsoft.Extensions.Configuration;
 using GarmeVo.DataProviderConnection;
 using ZalraVia.Conversions;
 using ZalraVia.EncryptionHelper;
-using ZalraVia.Validate;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;

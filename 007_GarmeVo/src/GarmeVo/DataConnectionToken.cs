@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Data.SqlClient;
-using RhoAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 using ZalraVia.Conversions;
 using System.Data.SqlTypes;
 using Microsoft.SqlServer.Management.Smo;

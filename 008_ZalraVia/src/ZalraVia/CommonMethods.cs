@@ -26,10 +26,12 @@ namespace ZalraVia
                 Directory.CreateDirectory(folder);
 
             int counter = 1;
-            while (File.Exists(string.Format("{3}\\{0}{2}.{1}", filename, fileType, counter, folder)))
+            // Path.Combine, not a "\\" joint: on Linux the backslash named a file beside the folder
+            // (or, under MONO_IOMAP, one that the R interpreter then could not open).
+            while (File.Exists(Path.Combine(folder, string.Format("{0}{2}.{1}", filename, fileType, counter))))
                 counter++;
 
-            return string.Format("{3}\\{0}{2}.{1}", filename, fileType, counter, folder);
+            return Path.Combine(folder, string.Format("{0}{2}.{1}", filename, fileType, counter));
         }
 
         public static class PhoneNumberHelper

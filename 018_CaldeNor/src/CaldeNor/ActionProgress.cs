@@ -60,10 +60,14 @@ namespace CaldeNor
             if (_action != null)
             {
                 if (reportGridItem.IgnoreProgressChange) percentProgress = LastPercent;
-                else if (percentProgress < 0) percentProgress = 0;
+                else
+                {
+                    if (percentProgress > 100) percentProgress = 100;
+                    if (percentProgress < 0) percentProgress = 0;
+                }
 
                 // The item carries its percent because IProgress has no separate percent argument.
-                reportGridItem.Percentage = percentProgress;
+                reportGridItem.Percentage = HundredPercentProgressValue * percentProgress / 100;
                 _action.Invoke(reportGridItem);
                 LastPercent = percentProgress;
             }
@@ -76,8 +80,7 @@ namespace CaldeNor
 
             if (_action != null)
             {
-                // Clamps to HundredPercentProgressValue, not to 100, before scaling.
-                if (percentProgress > HundredPercentProgressValue) percentProgress = HundredPercentProgressValue;
+                if (percentProgress > 100) percentProgress = 100;
                 if (percentProgress < 0) percentProgress = 0;
 
                 // JustPercentage marks a line without text; it is not added to ReportedList.

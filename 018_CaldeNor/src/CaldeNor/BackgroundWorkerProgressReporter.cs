@@ -85,9 +85,7 @@ namespace CaldeNor
                 if (percentProgress > 100) percentProgress = 100;
                 if (percentProgress < 0) percentProgress = 0;
 
-                // This overload sends the clamped percent without the HundredPercentProgressValue
-                // scaling.
-                _backgroundWorker?.ReportProgress(percentProgress, level);
+                _backgroundWorker?.ReportProgress(HundredPercentProgressValue * percentProgress / 100, level);
                 LastPercent = percentProgress;
             }
         }

@@ -28,5 +28,14 @@ namespace CaldeNor
         User_p1,
         User_p2,
         User_p3,
+        // Names the data parts (002, 024) give the ordinary user progress line.
+        NORMAL = User_p1,
+        Percentage = User_p1,
+        Progress = User_p1,
+        Single = User_p1,
+        Data = User_p1,
+        Master = User_p1,
+        Line4 = User_p1,
+        CurrentAction = User_p1,
     }
 }

@@ -8,6 +8,12 @@ public enum LineState
         Info,
         Succeed,
         Warning,
-        Error
+        Error,
+        // Names the data parts (002, 007) use for the same states.
+        INFO = Info,
+        NEUTRAL = Info,
+        WARNING = Warning,
+        ERROR = Error,
+        ListItemFailed = Error
 }
 }

@@ -15,5 +15,8 @@ namespace CaldeNor
         /// Used for percent-only updates that carry no text.
         /// </summary>
         JustPercentage,
+        // Names 002 uses for the same states.
+        FINISHED = FinishedSuccessfull,
+        ERROR = StoppedError,
     }
 }

@@ -131,6 +131,15 @@ namespace ZalraVia.Conversions
             return result;
         }
         /// <summary>
+        /// To string, "" for null or DBNull
+        /// </summary>
+        /// <param name="dataObject">data</param>
+        /// <returns>returtn</returns>
+        public static string ToString(this object dataObject)
+        {
+            return ToString(dataObject, "");
+        }
+        /// <summary>
         /// To Int
         /// </summary>
         /// <param name="dataObject">data</param>

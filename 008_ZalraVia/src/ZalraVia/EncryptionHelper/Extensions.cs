@@ -85,9 +85,8 @@ namespace ZalraVia.EncryptionHelper
                     bytes.Add(Convert.ToByte(dataObject.ToString().Substring(i, 8), 2));
                    
                 }
-                // ASCII decoding maps bytes above 127 to '?', so only 7-bit text survives a full
-                // round trip.
-                return Encoding.ASCII.GetString(bytes.ToArray());
+                // Latin-1 maps each byte back to the character code Encode wrote for it.
+                return Encoding.GetEncoding(28591).GetString(bytes.ToArray());
             }
             catch (Exception) { return defaultValueIfNullOrError; }
         }
