@@ -22,7 +22,11 @@ namespace DataManagementLicense
             StaticVariables.APPLICATION_NAME = GetName();
         }
 
+#if NETFRAMEWORK
+        public StaticVariables StaticVariables { get; } =
+#else
         public override StaticVariables StaticVariables { get; } =
+#endif
             new StaticVariables();
 
         /// <summary>

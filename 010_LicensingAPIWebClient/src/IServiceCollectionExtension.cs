@@ -14,7 +14,7 @@ namespace LicensingAPI_WebClient
     /// Service registration entry points for the licensing web client; each method adds named HTTP
     /// clients and the repositories that use them.
     /// </summary>
-    public static class IServiceCollectionExtension
+    public static partial class IServiceCollectionExtension
     {
         public static void Add_LicensingAPI_WebClient_Logic_WebAPI(
             this IServiceCollection service)

@@ -90,23 +90,7 @@ namespace LicenseCheckHelper
         /// </summary>
         public static string GenerateUID(string appName)
         {
-            string source = string.Join("|",
-                appName ?? "",
-                Environment.MachineName,
-                Environment.ProcessorCount.ToString(),
-                Environment.OSVersion.Platform.ToString());
-            byte[] hash;
-            using (var sha = SHA256.Create())
-                hash = sha.ComputeHash(Encoding.UTF8.GetBytes(source));
-
-            var uid = new StringBuilder();
-            for (int i = 0; i < 16; i++)
-            {
-                if (i > 0 && i % 2 == 0)
-                    uid.Append('-');
-                uid.Append(hash[i].ToString("X2"));
-            }
-            return uid.ToString();
+            return RhoComputerRoutines.HardwareInfo.GenerateUID(appName);
         }
 
         private static bool VerifySignature(byte[] data, byte[] signature, string rsaPublicKey)

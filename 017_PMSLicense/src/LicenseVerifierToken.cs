@@ -25,7 +25,11 @@ public class LicenseVerifierToken : LicenseVerifierToken<PMSSystemLicense>
     /// </summary>
     public LicenseVerifierToken() : base(RSA_PUBLIC_KEY) { StaticVariables.APPLICATION_NAME = GetName(); }
 
+#if NETFRAMEWORK
+    public StaticVariables StaticVariables => _StaticVariables;
+#else
     public override StaticVariables StaticVariables => _StaticVariables;
+#endif
 
     /// <summary>
     /// Parsing verifies against RsaPublicKeyString from the base class, which is the key passed in

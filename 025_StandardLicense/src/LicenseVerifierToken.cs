@@ -22,7 +22,11 @@ namespace StandardLicense
             StaticVariables.APPLICATION_NAME = GetName();
         }
 
+#if NETFRAMEWORK
+        public StaticVariables StaticVariables => StaticVariables1;
+#else
         public override StaticVariables StaticVariables => StaticVariables1;
+#endif
 
         public override DeveloperAppsLicense ParseLicense(string licenseString, out LicenseStatus licStatus,
             out string validationMsg)

@@ -14,7 +14,11 @@ namespace StreamLicense {
 			StaticVariables.APPLICATION_NAME = GetName();
 		}
 		
+#if NETFRAMEWORK
+		public StaticVariables StaticVariables { get; } = new StaticVariables();
+#else
 		public override StaticVariables StaticVariables { get; } = new StaticVariables();
+#endif
 		
 		public override StreamSystemLicense ParseLicense(string licenseString, out LicenseStatus licStatus, out string validationMsg) {
 			return LicenseCheckHelper.LicenseHandler.ParseLicenseFromBASE64String<StreamSystemLicense>(licenseString, RsaPublicKeyString, out licStatus, out validationMsg);

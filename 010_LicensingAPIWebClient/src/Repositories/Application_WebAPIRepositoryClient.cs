@@ -42,6 +42,12 @@ namespace LicensingAPI_WebClient.Repositories
         public Task<ValidForSaveResult> ValidForDelete(int id)
             => _api.GetAsync<ValidForSaveResult>($"{Route}/{id}/valid-for-delete");
 
+        /// <summary>
+        /// The service checks an application when it is posted, so nothing is refused here.
+        /// </summary>
+        public Task<ValidForSaveResult> ValidForSave(Application value)
+            => Task.FromResult(new ValidForSaveResult(true));
+
         public Task DeleteById(int id)
             => _api.DeleteAsync($"{Route}/{id}");
     }

@@ -29,7 +29,7 @@ public sealed class LicensingAdminApiClient
 
     public async Task<T> GetAsync<T>(
         string relativePath,
-        CancellationToken cancellationToken)
+        CancellationToken cancellationToken = default)
     {
         using var request = CreateRequest(HttpMethod.Get, relativePath);
         using var response = await SendAsync(request, HttpCompletionOption.ResponseContentRead, cancellationToken);
@@ -41,7 +41,7 @@ public sealed class LicensingAdminApiClient
     public async Task<TResponse> PostAsync<TRequest, TResponse>(
         string relativePath,
         TRequest value,
-        CancellationToken cancellationToken)
+        CancellationToken cancellationToken = default)
     {
         using var request = CreateRequest(HttpMethod.Post, relativePath);
         request.Content = JsonContent.Create(value);
@@ -53,7 +53,7 @@ public sealed class LicensingAdminApiClient
     public async Task PostAsync<TRequest>(
         string relativePath,
         TRequest value,
-        CancellationToken cancellationToken)
+        CancellationToken cancellationToken = default)
     {
         using var request = CreateRequest(HttpMethod.Post, relativePath);
         request.Content = JsonContent.Create(value);
@@ -63,7 +63,7 @@ public sealed class LicensingAdminApiClient
 
     public async Task DeleteAsync(
         string relativePath,
-        CancellationToken cancellationToken)
+        CancellationToken cancellationToken = default)
     {
         using var request = CreateRequest(HttpMethod.Delete, relativePath);
         using var response = await SendAsync(request, HttpCompletionOption.ResponseContentRead, cancellationToken);

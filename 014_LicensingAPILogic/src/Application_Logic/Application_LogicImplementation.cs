@@ -22,8 +22,8 @@ public static class Application_LogicImplementation
     {
         ValidForSaveResult validateDelete = await repository.ValidForDelete(request.Id);
 
-        if (!validateDelete.Result)
-            throw new Exception(validateDelete.ErrorMessage);
+        if (!validateDelete.IsValid)
+            throw new Exception(validateDelete.Reason);
 
         await repository.DeleteById(request.Id);
     }
@@ -37,8 +37,8 @@ public static class Application_LogicImplementation
         // Validate for save
         ValidForSaveResult validateSave = await repository.ValidForSave(request.Obj);
 
-        if (!validateSave.Result)
-            throw new Exception(validateSave.ErrorMessage);
+        if (!validateSave.IsValid)
+            throw new Exception(validateSave.Reason);
 
         return await repository.Save(request.Obj);
     }
@@ -69,7 +69,7 @@ public static class Application_LogicImplementation
     /// record.
     /// </summary>
     internal static async Task<Entities.Application> GetEmptyEntity(IApplication_Repository repository,
-        Queries.GetEmptyEntityQuery request) => await repository.GetEmptyEntity();
+        Queries.GetEmptyEntityQuery request) => repository.GetEmptyEntity();
 
     #endregion
 

@@ -13,11 +13,11 @@ namespace LicensingAPI_Logic.Entities
     /// </summary>
     public class Application : IDeleteable, IBaseClass, IUpdateable
     {
-        [LookupListProperty(100, visible: false, filterOrder: -1, useValueAsId: true)]
+        [LookupListProperty(100, _columnOrder: -1, _isValueMember: true)]
         public int ApplicationId { get; set; }
 
-        [ManagerListProperty(width: 300, onlyShowInThere: true)]
-        [LookupListProperty(100, onlyShowInThere: true, filterOrder: 0)]
+        [ManagerListProperty(width: 300, sorted: true)]
+        [LookupListProperty(100, _columnOrder: 0, _isDisplayMember: true)]
         public string Name { get; set; } = "";
         
         public string SupportEmail { get; set; } = "";

@@ -1,5 +1,5 @@
 using EltaVik.Entities;
-using ZalraVia;
+using Conversions = ZalraVia.Conversions;
 
 namespace LicensingAPI_Logic.Entities
 {

@@ -2,7 +2,7 @@ using System.Text.Json.Serialization;
 using EltaVik.Attributes;
 using EltaVik.Interfaces;
 using EltaVik.Tokens;
-using ZalraVia;
+using Conversions = ZalraVia.Conversions;
 
 namespace LicensingAPI_Logic.Entities
 {

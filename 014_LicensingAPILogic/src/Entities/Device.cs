@@ -1,7 +1,7 @@
 using LicensingAPI_Logic.Enums;
 using EltaVik.Attributes;
 using EltaVik.Interfaces;
-using ZalraVia;
+using Conversions = ZalraVia.Conversions;
 
 namespace LicensingAPI_Logic.Entities
 {

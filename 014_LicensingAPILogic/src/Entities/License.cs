@@ -1,6 +1,6 @@
 using LicensingAPI_Logic.Enums;
 using EltaVik.Interfaces;
-using ZalraVia;
+using Conversions = ZalraVia.Conversions;
 
 
 namespace LicensingAPI_Logic.Entities

@@ -16,11 +16,11 @@ namespace LicensingAPI_Logic.Entities
         /// Hidden in lookup lists and used as the selected value, with Name as the visible,
         /// filterable column.
         /// </summary>
-        [LookupListProperty(100, visible: false, filterOrder: -1, useValueAsId: true)]
+        [LookupListProperty(100, _columnOrder: -1, _isValueMember: true)]
         public int PersonTitleId { get; set; }
 
-        [ManagerListProperty(width: 300, onlyShowInThere: true)]
-        [LookupListProperty(100, filterOrder: 0)]
+        [ManagerListProperty(width: 300, sorted: true)]
+        [LookupListProperty(100, _columnOrder: 0)]
         public string Name { get; set; } = "";
         public string Description { get; set; } = "";
 

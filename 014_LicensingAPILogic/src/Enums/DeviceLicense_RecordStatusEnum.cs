@@ -7,6 +7,8 @@ namespace LicensingAPI_Logic.Enums
     {
         NotSpecified = -1,
         Successful = 0,
-        NotExists = 2
+        Ok = Successful,
+        NotExists = 2,
+        DeviceIsNotRegistered = NotExists
     }
 }

@@ -7,6 +7,7 @@ namespace LicensingAPI_Logic.Enums
     {
         NotSpecified = -1,
         Successful = 0,
+        Ok = Successful,
         ExistsNotActive = 1,
         NotExists = 2
     }

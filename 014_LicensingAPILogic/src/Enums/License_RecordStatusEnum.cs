@@ -7,9 +7,12 @@ namespace LicensingAPI_Logic.Enums
     {
         NotSpecified = -1,
         Successful = 0,
+        Ok = Successful,
+        Active = Successful,
         ExistsNotActive = 1,
         NotExists = 2,
         ExistsActiveExpired = 3,
+        ActiveExpired = ExistsActiveExpired,
         ApplicationNotExists = 4,
         ApplicationExistsNotActive = 5
     }

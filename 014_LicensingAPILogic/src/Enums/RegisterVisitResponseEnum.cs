@@ -7,6 +7,8 @@ namespace LicensingAPI_Logic.Enums
     public enum RegisterVisitResponseEnum
     {
         SuccessfullyRegistered = 0,
+        Valid = SuccessfullyRegistered,
+        Success = SuccessfullyRegistered,
         GuidNotExists = 1,
         ApplicationNotExists = 2,
         LicenseNotExists_ForClient = 3,
@@ -17,6 +19,9 @@ namespace LicensingAPI_Logic.Enums
         ClientNotActive = 8,
         ApplicationNotActive = 9,
         ClientLicenseExpired = 10,
-        UnknownProblem = 11
+        UnknownProblem = 11,
+        // Set by the client only: the request did not reach the server, or had no licence string.
+        ERROR_WEB_REQUEST = 12,
+        LICENSESTRING_EMPTY = 13
     }
 }

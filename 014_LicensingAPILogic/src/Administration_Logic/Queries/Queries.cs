@@ -41,7 +41,7 @@ public class GetLicenseQuery() : IRequest<GetLicenseResponse>
 /// <summary>
 /// Checks a licence by GUID and application only, with no user credentials involved.
 /// </summary>
-public class LicenseIsValidQuery() : IRequest<GetLicenseResponse>
+public class LicenseIsValidQuery() : IRequest<LicenseValidationResponse>
 {
     public int ApplicationId { get; set; }
     public string GUID { get; set; } = "";

@@ -45,7 +45,7 @@ public class GetEmptyEntityQuery() : IRequest<Entities.Application>
 }
 
 /// <summary>
-/// Returns the same result type as the save check, with Result false and an ErrorMessage when
+/// Returns the same result type as the save check, with IsValid false and a Reason when
 /// deletion is refused.
 /// </summary>
 public class ValidForDeleteQuery(int _id) : IRequest<ValidForSaveResult>
