@@ -1,6 +1,8 @@
 using LicensingAPI_Logic.Interfaces;
 using LicensingAPI_WebClient.Repositories;
+#if NET
 using Licensing_Logic.ReleaseAccess.Repositories;
+#endif
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Net.Http;
@@ -66,9 +68,13 @@ namespace LicensingAPI_WebClient
                 adminApiBaseUrl,
                 apiKey));
             services.AddScoped<IApplication_Repository, Application_WebAPIRepositoryClient>();
+#if NET
+            // Release access and guides (013) are modern .NET only.
             services.AddScoped<IApplicationReleaseAccessRepository, ApplicationReleaseAccess_WebAPIRepositoryClient>();
             services.AddScoped<Licensing_Logic.ApplicationGuides.Repositories.IApplicationGuideRepository, ApplicationGuide_WebAPIRepositoryClient>();
+#endif
         }
+#if NET
 
         public static void Add_LicensingAPI_WebClient_PublicReleaseAccess(
             this IServiceCollection services,
@@ -97,5 +103,6 @@ namespace LicensingAPI_WebClient
                     serviceProvider.GetRequiredService<IHttpClientFactory>(),
                     publicBaseUrl));
         }
+#endif
     }
 }

@@ -117,9 +117,13 @@ public sealed class LicensingAdminApiClient
         var error = new HttpRequestException(
             string.IsNullOrWhiteSpace(detail)
                 ? $"The licensing API returned HTTP {(int)response.StatusCode} ({response.ReasonPhrase})."
-                : detail,
-            null,
-            response.StatusCode);
+                : detail
+#if !NETFRAMEWORK
+            // .NET Framework's HttpRequestException has no status code.
+            , null,
+            response.StatusCode
+#endif
+            );
         // The response is disposed before throwing because no caller ever receives a failed
         // response.
         response.Dispose();
@@ -132,7 +136,7 @@ public sealed class LicensingAdminApiClient
     {
         try
         {
-            await using var content = await response.Content.ReadAsStreamAsync(cancellationToken);
+            using var content = await response.Content.ReadAsStreamAsync(cancellationToken);
             using var document = await JsonDocument.ParseAsync(
                 content,
                 cancellationToken: cancellationToken);
