@@ -36,7 +36,7 @@ namespace VelvaTor
                     if (reporter != null)
                     {
                         reporter.ReportProgress(0, 1, $"Transferring data for table: {tableName}",
-                            LineType: LineType.Data);
+                            lineTypeId: LineType.Data);
                     }
                     Console.WriteLine($"Transferring data for table: {tableName}");
 
@@ -55,7 +55,7 @@ namespace VelvaTor
                         if (reporter != null)
                         {
                             reporter.ReportProgress(0, 1, $"Table {tableName} created.",
-                                LineType: LineType.Data);
+                                lineTypeId: LineType.Data);
                         }
                     }
                     catch
@@ -63,7 +63,7 @@ namespace VelvaTor
                         if (reporter != null)
                         {
                             reporter.ReportProgress(0, 1, $"Table {tableName} creation failed. It might be already exists.",
-                            LineType: LineType.Data);
+                            lineTypeId: LineType.Data);
                         }
                     }
 
@@ -163,7 +163,9 @@ namespace VelvaTor
                 // written in one transaction rather than one per row.
                 var Tr = Sqlite.GetTransactionObj(connection);
 
-                using (var command = new Microsoft.Data.Sqlite.SqliteCommand(insertQuery, connection))
+                // The command is enlisted in Tr: Microsoft.Data.Sqlite refuses a command outside the
+                // connection's open transaction.
+                using (var command = new Microsoft.Data.Sqlite.SqliteCommand(insertQuery, connection, Tr))
                 {
                     foreach (var row in data)
                     {

@@ -10,7 +10,7 @@ namespace VelvaTor
     using EltaVik.Attributes;
     using EltaVik.Interfaces;
     using ZalraVia.Conversions;
-    using PelrezaLogic.Interfaces;
+    using RhoLogic.Interfaces;
     using CaldeNor;
     using System.Data.Common;
     using EltaVik;
@@ -860,7 +860,7 @@ namespace VelvaTor
                                 counter = counter + percentageChangePerLine;
                                 if (reporter != null)
                                 {
-                                    reporter.ReportProgress((int)counter, message: 1);
+                                    reporter.ReportProgress((int)counter, level: 1);
                                 }
                             }
                         }
@@ -875,7 +875,7 @@ namespace VelvaTor
                 sqlConnection.Dispose();
                 if (reporter != null)
                 {
-                    reporter.ReportProgress(100, message: 1);
+                    reporter.ReportProgress(100, level: 1);
                 }
             }
         }

@@ -621,7 +621,7 @@ namespace VelvaTor
         /// <param name="dr"></param>
         /// <param name="obj"></param>
         /// <returns></returns>
-        public static T GetObjByLimittedDataReader<T>(IDataReader dr, PelrezaLogic.Interfaces.ICommonRepository<T> rep)
+        public static T GetObjByLimittedDataReader<T>(IDataReader dr, RhoLogic.Interfaces.ICommonRepository<T> rep)
         {
             var obj = rep.GetEmptyEntity();
             var t = obj.GetType();
@@ -667,7 +667,7 @@ namespace VelvaTor
         /// <param name="sql"></param>
         /// <param name="prmList"></param>
         /// <returns></returns>
-        public static IEnumerable<T> SelectLimittedFromDB<T>(PelrezaLogic.Interfaces.ICommonRepository<T> rep, string sql, string _connectionString, List<SqlParameter> prmList = null)
+        public static IEnumerable<T> SelectLimittedFromDB<T>(RhoLogic.Interfaces.ICommonRepository<T> rep, string sql, string _connectionString, List<SqlParameter> prmList = null)
         {
             List<T> rList = new List<T>();
 

@@ -68,7 +68,7 @@ public static class DataImport_Implementation
             else if (request.Settings.TableExistsPolicy == ImportSettingsTableExistsEnum.stop)
             {
                 string m = string.Format(Resources.ImportRoutine_TableExistsStopProcess, tableName);
-                request?.Reporter.ReportProgress(100, 1, new ProgressReportData(m, "", LineState.ERROR, ProgressState.FINISHED));
+                request?.Reporter?.ReportProgress(100, 1, new ProgressReportData(m, "", LineState.ERROR, ProgressState.FINISHED));
                 r.AddException(new Exception("TableExists"), m);
                 r.FinalMessage = m;
                 r.RoutineFinalResultEnumId = RoutineFinalResultEnum.cancelled;

@@ -193,7 +193,7 @@ namespace DataManagementApp.Database_Logic
             IDatabase_Repository repository,
             MoveDataToOtherTableCommand request)
         {
-            return repository.MoveDataToOtherTable(request.TableName, request.TableName, request.ColList,
+            return repository.MoveDataToOtherTable(request.TempTableName, request.TableName, request.ColList,
                 request.DateFormatParameters, request.TransactionObj);
         }
 

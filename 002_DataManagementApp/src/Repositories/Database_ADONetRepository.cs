@@ -7,13 +7,11 @@ namespace DataManagementApp.Repositories
     using ZalraVia.Conversions;
     using ZalraVia.ImportExport;
     using RhoLogic;
-    using RhoLogic.Entities;
     using CaldeNor;
     using System.Data;
     using System.Data.Common;
     using System.Text.RegularExpressions;
     using static VelvaTor.SqlServer;
-    using static GarmeVo.EnumExtensions;
 
     public class Database_ADONetRepository : IDatabase_Repository
     {
@@ -405,7 +403,7 @@ namespace DataManagementApp.Repositories
                 return tmpResult;
             }
             List<string> existingCols = tmpResult.Data.Select(t => "[" + t.ColumnName + "]").ToList();
-            var missingCols = cols.Values.Where(c => !existingCols.Contains(c.Name));
+            var missingCols = cols.Values.Where(c => !existingCols.Contains("[" + c.Name + "]"));
             try
             {
                 foreach (var column in missingCols)
@@ -838,7 +836,7 @@ namespace DataManagementApp.Repositories
             {
                 if (File.Exists(filePath))
                 {
-                    var response = ResponseResult.UnSucceed(null);
+                    var response = ResponseResult.UnSucceed((Exception)null);
                     response.MessageList.Insert(0, "FileExists");
                     settings.ExportResult.StoppedByException = new Exception("FileExists");
                     return Task.FromResult(response);

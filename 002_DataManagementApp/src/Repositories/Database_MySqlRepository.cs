@@ -10,7 +10,6 @@ using ZalraVia.Conversions;
 using System.Data;
 using MySql.Data.MySqlClient;
 using DataManagementApp.Entities;
-using RhoDbSpecificationDomainLayer;
 using ZalraVia;
 using ZalraVia.ImportExport;
 using CaldeNor;
@@ -540,7 +539,7 @@ namespace DataManagementApp.Repositories
 
             List<string> existingCols = columnsInfo.Data.Select(t => "[" + t.ColumnName + "]").ToList();
 
-            IEnumerable<ImportFile_TableColumn> missingCols = cols.Values.Where(c => !existingCols.Contains(c.Name));
+            IEnumerable<ImportFile_TableColumn> missingCols = cols.Values.Where(c => !existingCols.Contains("[" + c.Name + "]"));
 
             try
             {
@@ -920,6 +919,7 @@ namespace DataManagementApp.Repositories
         /// <returns>The Pearson Correlation Coefficient between the two specified columns.</returns>
         public Task<ResponseResult<decimal>> GetPearsonCorrelationCoefficient(string tableName, string columnName1, string columnName2)
         {
+            // DOUBLE, not REAL: MariaDB's CAST knows no REAL type; MySQL 8 takes both.
             var q = @$"
                             SELECT
                               (
@@ -930,9 +930,9 @@ namespace DataManagementApp.Repositories
                               /
                               (
                                 SQRT(
-                                  SUM(CAST({columnName1} AS real) * CAST({columnName1} AS real)) - (SUM(CAST({columnName1} AS real)) * SUM(CAST({columnName1} AS real))) / COUNT(*)
+                                  SUM(CAST({columnName1} AS double) * CAST({columnName1} AS double)) - (SUM(CAST({columnName1} AS double)) * SUM(CAST({columnName1} AS double))) / COUNT(*)
                                 ) * SQRT(
-                                  SUM(CAST({columnName2} AS real) * CAST({columnName2} AS real)) - (SUM(CAST({columnName2} AS real)) * SUM(CAST({columnName2} AS real))) / COUNT(*)
+                                  SUM(CAST({columnName2} AS double) * CAST({columnName2} AS double)) - (SUM(CAST({columnName2} AS double)) * SUM(CAST({columnName2} AS double))) / COUNT(*)
                                 )
                               ) AS 'Pearson Correlation Coefficient'
                             FROM

@@ -410,7 +410,7 @@ public class Database_SqliteRepository : IDatabase_Repository
 
         var existingCols = lst.Data.Select(t => "[" + t.ColumnName + "]").ToList();
 
-        var missingCols = cols.Values.Where(c=> !existingCols.Contains(c.Name));
+        var missingCols = cols.Values.Where(c=> !existingCols.Contains("[" + c.Name + "]"));
 
         try
         {
@@ -765,9 +765,10 @@ public class Database_SqliteRepository : IDatabase_Repository
                         SELECT AVG([{colName}]) as Median
                         FROM (SELECT [{colName}]
                               FROM [{tableName}]
+                              WHERE [{colName}] IS NOT NULL
                               ORDER BY [{colName}]
-                              LIMIT 2 - (SELECT COUNT(*) FROM [{tableName}]) % 2    -- odd 1, even 2
-                              OFFSET (SELECT (COUNT(*) - 1) / 2
+                              LIMIT 2 - (SELECT COUNT([{colName}]) FROM [{tableName}]) % 2    -- odd 1, even 2 (NULLs left out)
+                              OFFSET (SELECT (COUNT([{colName}]) - 1) / 2
                                       FROM [{tableName}]));";
 
         var x = Sqlite.ExecuteScalar(sq, _connectionString);
@@ -981,7 +982,8 @@ public class Database_SqliteRepository : IDatabase_Repository
 
     private string GetColumnMissingDataByColumnName(string tableName, string columnName)
     {
-        return $"(CAST(IFNULL((SELECT COUNT(*) FROM [{tableName}] WHERE [{tableName}].[{columnName}] IS NULL),0) AS decimal) /CAST(IFNULL((SELECT COUNT(*) FROM {tableName}),1)AS DECIMAL))*100 as [{columnName}]";
+        // SQLite keeps "CAST(.. AS decimal)" an integer, so the share is cast to REAL to avoid integer division.
+        return $"(CAST(IFNULL((SELECT COUNT(*) FROM [{tableName}] WHERE [{tableName}].[{columnName}] IS NULL),0) AS REAL) /CAST(IFNULL((SELECT COUNT(*) FROM {tableName}),1)AS REAL))*100 as [{columnName}]";
 
     }
 

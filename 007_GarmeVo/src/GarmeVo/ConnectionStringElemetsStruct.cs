@@ -53,7 +53,7 @@ namespace GarmeVo
         public ConnectionStringElemetsStruct(string[] cnsArr)
         {
             DBType = DataSourceType.SQLServer;
-            AuthType =  SqlAuthentication.Windows;
+            AuthType =  SqlAuthentication.WindowsAuthentication;
             ServerNameOrFilePath = "";
             DbName = "";
             Username = "";
@@ -91,7 +91,7 @@ namespace GarmeVo
                 else
                 {
                     DBType = DataSourceType.SQLServer;
-                    AuthType = SqlAuthentication.Windows;
+                    AuthType = SqlAuthentication.WindowsAuthentication;
                     foreach (string item in cnsArr)
                     {
                         var tmp = item.Replace(" ", "").ToLower();
@@ -107,7 +107,7 @@ namespace GarmeVo
                         // without one, Windows authentication stays.
                         if (tmp.StartsWith("userid"))
                         {
-                            AuthType = SqlAuthentication.SqlServer;
+                            AuthType = SqlAuthentication.SqlServerAuthentication;
                             Username = tmp.Replace("userid=", "");
                         }
                         if (tmp.StartsWith("pass")  ||  tmp.StartsWith("password"))

@@ -9,7 +9,13 @@ namespace GarmeVo
         ServerConnectionFailed = 0,
         ServerOKDbFailed = 1,
         Successfull = 2,
-        Unknown = 3
+        Unknown = 3,
+        // Names callers (004, 027) use for the same results.
+        Success = Successfull,
+        Connected = Successfull,
+        ConnectionCompleted = Successfull,
+        NotExistDatabase = ServerOKDbFailed,
+        ServerConnectionOnly = ServerOKDbFailed
     }
 
 }

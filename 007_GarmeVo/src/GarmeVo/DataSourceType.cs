@@ -18,14 +18,12 @@ namespace GarmeVo
     }
 
     /// <summary>
-    /// 0 = SQL Server login, 1 = Windows, as the forms cast SQLAuthModeEnum ids.
+    /// 0 = SQL Server login, 1 = Windows, as the forms cast SQLAuthModeEnum ids. Listed in
+    /// drop-downs, so each value has one name.
     /// </summary>
     public enum SqlAuthentication
     {
         SqlServerAuthentication = 0,
-        SqlServer = SqlServerAuthentication,
-        SQLServerAuthentication = SqlServerAuthentication,
-        Windows = 1,
-        WindowsAuthentication = Windows
+        WindowsAuthentication = 1
     }
 }

@@ -36,15 +36,15 @@ namespace DataManagementApp.Database_Logic.Dto
             {
                 switch (provider)
                 {
-                    case DataProviderEnum.MSSQLServer:
+                    case DataProviderEnum.SQLServer:
 
                         // SQL Server cast form; each provider needs its own text type name.
                         return $"cast({From.Id} as nvarchar) = cast({To.Id} as nvarchar)";
-                    case DataProviderEnum.MySqlConnector:
+                    case DataProviderEnum.MySQL:
 
                         return $"cast({From.Id} as char) = cast({To.Id} as char)";
 
-                    case DataProviderEnum.Sqlite:
+                    case DataProviderEnum.SQLite:
 
                         return $"cast({From.Id} as text) = cast({To.Id} as text)";
                     default:

@@ -11,15 +11,8 @@ namespace DataManagementApp.Database_Logic.Queries
     /// Request for table rows. TopRows limits the number of rows read; null passes no limit to the
     /// repository.
     /// </summary>
-    public class GetTableDataQuery : IRequest<ResponseResult<DataTable>>
+    public partial class GetTableDataQuery : IRequest<ResponseResult<DataTable>>
     {
-        public GetTableDataQuery(string tableName, int? topRows)
-        {
-            TableName = tableName;
-            TopRows = topRows;
-        }
-
-        public string TableName { get; set; }
-        public int? TopRows { get; set; }
+        // Constructor, TableName and TopRows (int) are in GetTableDataQuery.2.cs.
     }
 }

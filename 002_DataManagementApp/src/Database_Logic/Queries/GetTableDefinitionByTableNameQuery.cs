@@ -4,7 +4,6 @@ using RhoLogic;
 using DataManagementApp.Database_Logic;
 using Dto = DataManagementApp.Database_Logic.Dto;
 using DataManagementApp.Interfaces;
-using DataManagementApp.Extensions;
 
 namespace DataManagementApp.Database_Logic.Queries
 {
@@ -12,13 +11,8 @@ namespace DataManagementApp.Database_Logic.Queries
     /// Request for a table definition built from column info. The Name on the result is this
     /// TableName.
     /// </summary>
-    public class GetTableDefinitionByTableNameQuery : IRequest<ResponseResult<Dto.TableDefinition>>
+    public partial class GetTableDefinitionByTableNameQuery : IRequest<ResponseResult<Dto.TableDefinition>>
     {
-        public GetTableDefinitionByTableNameQuery(string tableName)
-        {
-            TableName = tableName;
-        }
-        
-        public string TableName { get; set; }
+        // Constructors, TableName and handler are in GetTableDefinitionByTableNameQuery.2.cs.
     }
 }

@@ -1,4 +1,3 @@
-using DataManagementApp.Database_Logic.Exceptions;
 using DataManagementApp.Database_Logic.Queries;
 using DataManagementApp.Interfaces;
 using MediatR;
@@ -12,8 +11,9 @@ namespace DataManagementApp.Database_Logic.Queries
     /// <summary>
     /// Request for several table definitions. A null TableNameList gives an empty success.
     /// </summary>
-    public class GetTableDefinitionListByTableNameListQuery : IRequest<ResponseResult<IEnumerable<Dto.TableDefinition>>>
+    public partial class GetTableDefinitionListByTableNameListQuery : IRequest<ResponseResult<IEnumerable<Dto.TableDefinition>>>
     {
-        public IEnumerable<string> TableNameList { get; set; }
+        // TableNameList (List<string>), constructors and handler are in
+        // GetTableDefinitionListByTableNameListQuery.2.cs.
     }
 }

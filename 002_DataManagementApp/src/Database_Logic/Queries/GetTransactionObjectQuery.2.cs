@@ -8,7 +8,7 @@ namespace DataManagementApp.Database_Logic.Queries
     /// <summary>
     /// Request carrying no data; it asks the repository for a transaction object.
     /// </summary>
-    public class GetTransactionObjectQuery : IRequest<ResponseResult<DbTransaction>>
+    public partial class GetTransactionObjectQuery : IRequest<ResponseResult<DbTransaction>>
     {
 
 

@@ -7,4 +7,4 @@ namespace DataManagementApp.Database_Logic.Queries;
 /// <summary>
 /// Request for a database transaction object from the repository. It has no parameters.
 /// </summary>
-public class GetTransactionObjectQuery : IRequest<ResponseResult<System.Data.Common.DbTransaction>>;
+public partial class GetTransactionObjectQuery : IRequest<ResponseResult<System.Data.Common.DbTransaction>>;

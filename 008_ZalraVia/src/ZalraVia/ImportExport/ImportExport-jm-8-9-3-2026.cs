@@ -16,7 +16,17 @@ namespace ZalraVia.ImportExport
             Unicode,
             UTF32,
             UTF7,
-            UTF8
+            UTF8,
+            // Names DataManagementApp (002) uses; utf8 stands beside unicodeUTF8 in one switch, so it keeps its own value.
+            none = Automatic,
+            ansi = Default,
+            ascii = ASCII,
+            bigEndianUnicode = BigEndianUnicode,
+            iso88591 = Latin1,
+            unicodeUTF16 = Unicode,
+            unicodeUTF32 = UTF32,
+            unicodeUTF8 = UTF8,
+            utf8
     }
     /// <summary>
     /// Override is value 0, so an unset policy replaces an existing file.
@@ -26,7 +36,15 @@ namespace ZalraVia.ImportExport
             Override,
             //Special Exception for when file and sheet exists in time of export. e.x. for Excel export file: "output.xlsx", Sheet:"Sheet1" exists.
             Stop,
-            Append
+            Append,
+            // Names the DataManagementApp (002) repositories use.
+            Overwrite = Override,
+            DeleteOld = Override,
+            OverwriteIfSameNameFileExists = Override,
+            DeleteExistingAndCreateNew = Override,
+            KeepOld = Stop,
+            DenyIfSameNameFileExists = Stop,
+            ThrowErrorIfExists = Stop
     }
     /// <summary>
     /// Comma is value 0 and the default delimiter.
@@ -36,7 +54,12 @@ namespace ZalraVia.ImportExport
             Comma,
             Semicolon,
             Tab,
-            Space
+            Space,
+            // Names DataManagementApp (002) uses.
+            comma = Comma,
+            semiColon = Semicolon,
+            tab = Tab,
+            space = Space
     }
     public enum ImportSettingsImportTypeEnum
     {
@@ -58,7 +81,13 @@ namespace ZalraVia.ImportExport
         /// Creates the table under a new name instead of touching the existing one.
         /// </summary>
         CreateWithDifferentName,
-        StopProcess
+        StopProcess,
+        // Names DataManagementApp (002) uses.
+        cancel = IgnoreFile,
+        override_ = OverrideExisting,
+        append = AppendNewRowsToTable,
+        createDifferent = CreateWithDifferentName,
+        stop = StopProcess
     }
 
 

@@ -1,0 +1,69 @@
+using Dapper;
+using Microsoft.Data.Sqlite;
+using MySql.Data.MySqlClient;
+using Npgsql;
+using VelvaTor;
+
+namespace Data.Tests;
+
+/// <summary>
+/// D2: VelvaTor's execute, transaction, scalar and select helpers on SQLite, MariaDB and
+/// PostgreSQL.
+/// </summary>
+public class CommandTests
+{
+    private const string Create = "CREATE TABLE item (id int, name varchar(20))";
+    private const string Insert = "INSERT INTO item (id, name) VALUES (@id, @name)";
+
+    [Fact]
+    public void D2_SqliteCommands()
+    {
+        string cs = "Data Source=" + Path.Combine(TestDb.NewFolder(), "cmd.db");
+        Sqlite.ExecuteNoneQuery(Create, cs);
+        var tx = Sqlite.GetTransactionObj(cs);
+        Sqlite.ExecuteNoneQuery(Insert, tx, [new("@id", 1), new("@name", "a")]);
+        Sqlite.ExecuteNoneQuery(Insert, tx, [new("@id", 2), new("@name", "b")]);
+        Sqlite.CommitTransaction(tx);
+        tx.Connection?.Close();
+
+        Assert.Equal(2L, Sqlite.ExecuteScalar("SELECT COUNT(*) FROM item", cs));
+        Assert.Equal(2, Sqlite.Select("SELECT * FROM item", cs).Rows.Count);
+        Assert.Equal(["b"], Sqlite.SelectFromDB(dr => dr["name"].ToString(), "SELECT name FROM item WHERE id = @id", cs, [new SqliteParameter("@id", 2)]));
+    }
+
+    [Fact]
+    public void D2_MySqlCommands()
+    {
+        string cs = $"server={TestDb.MySqlHost};Port={TestDb.MySqlPort};database={TestDb.NewMySqlDatabase()};uid={TestDb.MySqlUser};pwd={TestDb.MySqlPassword};";
+        MySqlServer.ExecuteNoneQuery(Create, cs);
+        var tx = MySqlServer.GetTransactionObj(cs);
+        MySqlServer.ExecuteNoneQuery(Insert, tx, [new("@id", 1), new("@name", "a")]);
+        MySqlServer.ExecuteNoneQuery(Insert, tx, [new("@id", 2), new("@name", "b")]);
+        MySqlServer.CommitTransaction(tx);
+        tx.Connection?.Close();
+
+        // Brackets are taken out for MySQL, as the repositories write SQL Server style names.
+        Assert.Equal(2L, MySqlServer.ExecuteScalar("SELECT COUNT(*) FROM [item]", cs));
+        Assert.Equal(2, MySqlServer.Select("SELECT * FROM item", cs).Rows.Count);
+        Assert.Equal(["b"], MySqlServer.SelectFromDB(dr => dr["name"].ToString(), "SELECT name FROM item WHERE id = @id", cs, [new MySqlParameter("@id", 2)]));
+    }
+
+    [Fact]
+    public void D2_PostgreSqlCommands()
+    {
+        string db = TestDb.NewName("dt_");
+        string server = $"Host={TestDb.PgHost};Port={TestDb.PgPort};Username={TestDb.PgUser};Password={TestDb.PgPassword};";
+        PostgreSql.ExecuteNoneQuery($"CREATE DATABASE {db}", server + "Database=postgres;");
+        string cs = server + $"Database={db};";
+        PostgreSql.ExecuteNoneQuery(Create, cs);
+        var tx = PostgreSql.GetTransactionObj(cs);
+        PostgreSql.ExecuteNoneQuery(Insert, tx, new DynamicParameters(new { id = 1, name = "a" }));
+        PostgreSql.ExecuteNoneQuery(Insert, tx, new DynamicParameters(new { id = 2, name = "b" }));
+        PostgreSql.CommitTransaction(tx);
+        tx.Connection?.Close();
+
+        Assert.Equal(2L, PostgreSql.ExecuteScalar<long>("SELECT COUNT(*) FROM item", cs));
+        Assert.Equal(2, PostgreSql.Select("SELECT * FROM item", cs).Rows.Count);
+        Assert.Equal(["b"], PostgreSql.SelectFromDB(dr => dr["name"].ToString(), "SELECT name FROM item WHERE id = @id", cs, new DynamicParameters(new { id = 2 })));
+    }
+}

@@ -1,0 +1,201 @@
+using System.Data;
+using CaldeNor;
+using DataManagementApp;
+using DataManagementApp.Database_Logic.Commands;
+using DataManagementApp.Database_Logic.Queries;
+using DataManagementApp.Entities;
+using GarmeVo;
+using MediatR;
+using Microsoft.Extensions.DependencyInjection;
+using RhoLogic.Dto;
+using ZalraVia.ImportExport;
+
+namespace Data.Tests;
+
+/// <summary>
+/// D3-D6 through the mediator, as Add_DataManagement_Logic and the repository registrations
+/// join them, on SQLite and on MariaDB (MySQL repository).
+/// </summary>
+public class DataManagementTests
+{
+    // Y = 2,4,5,4,5,7 and Z = 10,20,20,40,50,60; X misses one value of six.
+    private const string Csv = "Name,X,Y,Z\na,1,2,10\nb,2,4,20\nc,3,5,20\nd,4,4,40\ne,5,5,50\nf,,7,60\n";
+
+    private sealed class Session
+    {
+        public string Folder = TestDb.NewFolder();
+        public IMediator Mediator;
+        public ActionProgress Reporter = new ActionProgress(new Progress<ProgressReportData>(_ => { }));
+
+        public Session(string provider)
+        {
+            IDataConnectionToken token = provider == "sqlite"
+                ? TestDb.SqliteToken(Path.Combine(Folder, "data.db"))
+                : TestDb.MySqlToken(TestDb.NewMySqlDatabase());
+            var services = new ServiceCollection();
+            services.Add_DataManagement_Logic();
+            if (provider == "sqlite")
+                services.Add_DataManagement_SqliteRepositoryImplementation(token);
+            else
+                services.Add_DataManagement_MySqlRepositoryImplementation(token);
+            Mediator = services.BuildServiceProvider().GetRequiredService<IMediator>();
+        }
+
+        public string WriteFile(string name, string text)
+        {
+            string path = Path.Combine(Folder, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        public static ImportSettings Settings => new ImportSettings
+        {
+            Delimiter = ImportSettingsDelimiterEnum.comma,
+            FirstLineIsColumnNames = true,
+            EmptyAsNull = true,
+            TableExistsPolicy = ImportSettingsTableExistsEnum.stop
+        };
+
+        public async Task<RoutineFinalResult> ImportMeasures()
+        {
+            return await Mediator.Send(new ImportFileCommand(WriteFile("measures.csv", Csv), Settings, Reporter));
+        }
+    }
+
+    [Theory]
+    [InlineData("sqlite")]
+    [InlineData("mysql")]
+    public async Task D3_ImportsCsvAfterPrecheckAndRefusesBadColumnName(string provider)
+    {
+        var s = new Session(provider);
+        var pre = await s.Mediator.Send(new RunImportPrecheckCommand(s.WriteFile("measures.csv", Csv), Session.Settings));
+        Assert.Equal(["Name", "X", "Y", "Z"], pre.Columns.Values.Select(c => c.Name));
+        Assert.Equal("measures", pre.DbTableName);
+        Assert.Equal(6, pre.ImportedDt.Rows.Count);
+
+        var result = await s.ImportMeasures();
+        Assert.Equal(RoutineFinalResultEnum.completed, result.RoutineFinalResultEnumId);
+        Assert.Contains(s.Reporter.ReportedList, l => l.LogTxt == "7 lines processed, 6 inserted into measures");
+        var data = (await s.Mediator.Send(new GetTableDataQuery("measures", 0))).Data;
+        Assert.Equal(6, data.Rows.Count);
+        Assert.Equal(DBNull.Value, data.Select("Name = 'f'")[0]["X"]);
+        Assert.Equal(60, Convert.ToInt32(data.Select("Name = 'f'")[0]["Z"]));
+
+        // The table exists now: the "stop" policy stops a second import (no reporter given).
+        var again = await s.Mediator.Send(new ImportFileCommand(Path.Combine(s.Folder, "measures.csv"), Session.Settings));
+        Assert.Equal(RoutineFinalResultEnum.cancelled, again.RoutineFinalResultEnumId);
+
+        // Appending a file with one more column adds that column and the rows.
+        Directory.CreateDirectory(Path.Combine(s.Folder, "more"));
+        var appendSettings = Session.Settings;
+        appendSettings.TableExistsPolicy = ImportSettingsTableExistsEnum.append;
+        var appended = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("more/measures.csv", "Name,X,Y,Z,W\ng,6,8,70,1\n"), appendSettings));
+        Assert.Equal(RoutineFinalResultEnum.override_, appended.RoutineFinalResultEnumId);
+        data = (await s.Mediator.Send(new GetTableDataQuery("measures", 0))).Data;
+        Assert.Equal(7, data.Rows.Count);
+        Assert.Equal("1", data.Select("Name = 'g'")[0]["W"].ToString());
+
+        var bad = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("bad.csv", "Name,select\na,1\n"), Session.Settings));
+        Assert.Equal(RoutineFinalResultEnum.cancelled, bad.RoutineFinalResultEnumId);
+        Assert.False((await s.Mediator.Send(new TableExistsQuery("bad"))).Data);
+    }
+
+    [Theory]
+    [InlineData("sqlite")]
+    [InlineData("mysql")]
+    public async Task D4_ExportsQueryAndTableStatisticsToFiles(string provider)
+    {
+        var s = new Session(provider);
+        await s.ImportMeasures();
+        var settings = new ExportSettings
+        {
+            Sql = "SELECT Name, X FROM measures WHERE Y = 5 OR X IS NULL ORDER BY Name",
+            FilePath = Path.Combine(s.Folder, "out.csv"),
+            Delimiter = ImportSettingsDelimiterEnum.Semicolon,
+            FirstLineIsColumnNames = true,
+            NullValue = "NULL"
+        };
+        Assert.Null(await s.Mediator.Send(new ExportFileCommand(settings, "")));
+        Assert.Equal(["Name;X", "c;3", "e;5", "f;NULL"], File.ReadAllLines(settings.FilePath));
+        Assert.Equal(3, settings.ExportResult.WrittenLines);
+
+        string statFile = Path.Combine(s.Folder, "stat.csv");
+        var stat = await s.Mediator.Send(new ExportTableStatisticsCommand("measures", statFile, ImportSettingsDelimiterEnum.Comma));
+        Assert.True(stat.Successfull);
+        var lines = File.ReadAllLines(statFile);
+        Assert.StartsWith("ColumnName,", lines[0]);
+        Assert.Contains("Mean", lines[0].Split(','));
+        Assert.Equal(["X", "Y", "Z"], lines.Skip(1).Select(l => l.Split(',')[0]));
+    }
+
+    [Theory]
+    [InlineData("sqlite")]
+    [InlineData("mysql")]
+    public async Task D5_CreatesRenamesCopiesAndDropsTablesAndColumns(string provider)
+    {
+        var s = new Session(provider);
+        await s.ImportMeasures();
+        var m = s.Mediator;
+        var cols = new Dictionary<int, ImportFile_TableColumn>
+        {
+            [0] = new() { Name = "Code", TableColumnType = DataTypeEnum._nvarchar },
+            [1] = new() { Name = "Amount", TableColumnType = DataTypeEnum._int }
+        };
+        Assert.True((await m.Send(new CreateTableCommand("items", cols, false))).Successfull);
+        Assert.True((await m.Send(new RenameTableCommand("items", "goods"))).Successfull);
+        Assert.True((await m.Send(new RenameColumnCommand("goods", "Amount", "Qty"))).Successfull);
+        Assert.True((await m.Send(new DropColumnCommand("goods", "Code"))).Successfull);
+        var goods = (await m.Send(new GetTableDefinitionByTableNameQuery("goods"))).Data;
+        Assert.Equal(["Qty"], goods.Columns.Select(c => c.Name));
+
+        Assert.True((await m.Send(new CopyDataToNewTableByQueryCommand("bigy", "SELECT Name, Y FROM measures WHERE Y >= 5"))).Successfull);
+        Assert.Equal(3, (await m.Send(new GetTableDataQuery("bigy", 0))).Data.Rows.Count);
+        var nameAndY = new Dictionary<int, ImportFile_TableColumn> { [0] = new() { Name = "Name" }, [1] = new() { Name = "Y" } };
+        Assert.True((await m.Send(new MoveDataToOtherTableCommand("measures", "bigy", nameAndY))).Successfull);
+        Assert.Equal(9, (await m.Send(new GetTableDataQuery("bigy", 0))).Data.Rows.Count);
+        Assert.True((await m.Send(new DropTableCommand("goods"))).Successfull);
+        Assert.Equal(["bigy", "measures"], (await m.Send(new GetAllTablesQuery())).Data.OrderBy(t => t));
+    }
+
+    [Theory]
+    [InlineData("sqlite")]
+    [InlineData("mysql")]
+    public async Task D6_ComputesColumnStatisticsCorrelationsFrequenciesAndMissingValues(string provider)
+    {
+        var s = new Session(provider);
+        await s.ImportMeasures();
+        var m = s.Mediator;
+
+        // Y = 2,4,5,4,5,7: mean 4.5, median (4+5)/2, modes 4 and 5, population variance 13.5/6.
+        var stat = (await m.Send(new GetColumnStatisticResultsQuery("measures", "Y"))).Data.StatisticsItemList
+            .ToDictionary(i => i.Title, i => decimal.Parse(i.Value, System.Globalization.CultureInfo.InvariantCulture));
+        Assert.Equal(7m, stat["Maximum"]);
+        Assert.Equal(2m, stat["Minimum"]);
+        Assert.Equal(4.5m, stat["Mean"]);
+        Assert.Equal(4.5m, stat["Median"]);
+        Assert.Equal(4m, stat["Mode (Minimum)"]);
+        Assert.Equal(5m, stat["Mode (Maximum)"]);
+        Assert.Equal(2.25m, stat["Variance"]);
+        Assert.Equal(1.5m, stat["Standard Deviation"]);
+
+        // X = 1..5 and one missing value: the median leaves the missing one out.
+        var statX = (await m.Send(new GetColumnStatisticResultsQuery("measures", "X"))).Data.StatisticsItemList;
+        Assert.Equal(3m, decimal.Parse(statX.Single(i => i.Title == "Median").Value, System.Globalization.CultureInfo.InvariantCulture));
+
+        // Pearson: Sxy = 1030 - 27*200/6 = 130, Sxx = 13.5, Syy = 1933.33 -> 130 / sqrt(26100).
+        decimal pearson = (await m.Send(new GetPearsonCorrelationCoefficientQuery("measures", "Y", "Z"))).Data;
+        Assert.Equal(0.8047m, Math.Round(pearson, 4));
+        // Spearman with average ranks Y 1,2.5,4.5,2.5,4.5,6 and Z 1,2.5,2.5,4,5,6: sum d^2 = 6.5.
+        decimal spearman = (await m.Send(new GetSpearmanRhoCorrelationCoefficientQuery("measures", "Y", "Z"))).Data;
+        Assert.Equal(0.8143m, Math.Round(spearman, 4));
+
+        var freq = (await m.Send(new GetFrequencyDistributionQuery("measures", "Y"))).Data;
+        Assert.Equal([(2m, 1), (4m, 2), (5m, 2), (7m, 1)], freq.Select(f => (f.Value, f.Frequency)));
+
+        var columns = (await m.Send(new GetTableColumnInfoListByTableNameQuery("measures"))).Data
+            .Where(c => c.ColumnName is "X" or "Y").ToList();
+        var missing = (await m.Send(new GetMissingValueDataQuery(columns))).Data;
+        Assert.Equal(16.67m, Math.Round(missing["X"], 2));
+        Assert.Equal(0m, missing["Y"]);
+    }
+}
