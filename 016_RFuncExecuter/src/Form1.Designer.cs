@@ -1,4 +1,4 @@
-using Common_AppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 
 namespace R_Func_Executer
 {
