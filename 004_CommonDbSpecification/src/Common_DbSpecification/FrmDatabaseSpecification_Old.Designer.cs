@@ -1,4 +1,4 @@
-namespace Common_DbSpecification
+namespace JallaRel
 {
     partial class FrmDatabaseSpecification_Old
     {
@@ -150,7 +150,7 @@ namespace Common_DbSpecification
             this.ddDatabase.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
             this.ddDatabase.Name = "ddDatabase";
             this.ddDatabase.Properties.AutoHeight = false;
-            editorButtonImageOptions1.Image = global::Common_DbSpecification.Properties.Resources.refresh_16x16;
+            editorButtonImageOptions1.Image = global::JallaRel.Properties.Resources.refresh_16x16;
             this.ddDatabase.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo),
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph, "", -1, true, true, false, editorButtonImageOptions1, new DevExpress.Utils.KeyShortcut(System.Windows.Forms.Keys.None), serializableAppearanceObject1, serializableAppearanceObject2, serializableAppearanceObject3, serializableAppearanceObject4, "", 1, null, DevExpress.Utils.ToolTipAnchor.Default)});
@@ -290,7 +290,7 @@ namespace Common_DbSpecification
             this.ddServer.Location = new System.Drawing.Point(112, 90);
             this.ddServer.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
             this.ddServer.Name = "ddServer";
-            editorButtonImageOptions2.Image = global::Common_DbSpecification.Properties.Resources.Tik;
+            editorButtonImageOptions2.Image = global::JallaRel.Properties.Resources.Tik;
             this.ddServer.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo),
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph, "", -1, true, true, false, editorButtonImageOptions2, new DevExpress.Utils.KeyShortcut(System.Windows.Forms.Keys.None), serializableAppearanceObject5, serializableAppearanceObject6, serializableAppearanceObject7, serializableAppearanceObject8, "", null, null, DevExpress.Utils.ToolTipAnchor.Default)});

@@ -9,17 +9,16 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
-using Common_Extensions.EnumAndResourceHelper;
-using Common_Extensions.RegistryHelper;
-using Common_AppSettingsManagement;
-using Common_DbSpecificationAppLayer;
+using ZalraVia.EnumAndResourceHelper;
+using RhoAppSettingsManagement.Logic;
+using GarmeVo;
 
 using Microsoft.SqlServer.Management.Smo;
-using Common_ProgressReport;
-using Common_Extensions.Conversions;
+using CaldeNor;
+using ZalraVia.Conversions;
 using System.Linq;
 
-namespace Common_DbSpecification
+namespace JallaRel
 {
     public partial class FrmDatabaseSpecification_Old : Form
     {
@@ -50,11 +49,11 @@ namespace Common_DbSpecification
             {
                 dsp = value;
                 ddDataSource.EditValue = (int)value;
-                if (value == DataSourceType.SQLSrv)
+                if (value == DataSourceType.SQLServer)
                 {
                     SetGuiByMode(GUIMode.Mode1);
                 }
-                else if (value == DataSourceType.SQLCompactEdt)
+                else if (value == DataSourceType.SQLCompact)
                 {
                     SetGuiByMode(GUIMode.Mode2);
                 }
@@ -87,7 +86,7 @@ namespace Common_DbSpecification
             }
         }
         private bool showDataBaseName = true;
-        private DataSourceType dsp = DataSourceType.SQLSrv;
+        private DataSourceType dsp = DataSourceType.SQLServer;
         private enum GUIMode { Mode1, Mode2 }
         private GUIMode mode = GUIMode.Mode1;
 
@@ -177,11 +176,11 @@ namespace Common_DbSpecification
             lcgProgressBar.Visibility = LayoutVisibility.Never;
 
             lUpgradeReport.Text = "";
-            this.ddDataSource.Properties.DataSource = Common_Extensions.EnumAndResourceHelper.Extensions.ToEnumListStruct(typeof(DataSourceType), Properties.Resources.ResourceManager, null);
+            this.ddDataSource.Properties.DataSource = ZalraVia.EnumAndResourceHelper.Extensions.ToEnumListStruct(typeof(DataSourceType), Properties.Resources.ResourceManager, null);
             this.ddDataSource.Properties.ValueMember = ("Id");
             this.ddDataSource.Properties.DisplayMember = ("Name");
 
-            this.ddAuthentication.Properties.DataSource = Common_Extensions.EnumAndResourceHelper.Extensions.ToEnumListStruct(typeof(SqlAuthentication), Properties.Resources.ResourceManager, null);
+            this.ddAuthentication.Properties.DataSource = ZalraVia.EnumAndResourceHelper.Extensions.ToEnumListStruct(typeof(SqlAuthentication), Properties.Resources.ResourceManager, null);
             this.ddAuthentication.Properties.ValueMember = ("Id");
             this.ddAuthentication.Properties.DisplayMember = ("Name");
 
@@ -246,7 +245,7 @@ namespace Common_DbSpecification
                         if (!bw_RefreshDBList.IsBusy) {                            
                             // A null password becomes an empty one, so the builder gets a string.
                             // Windows authentication leaves out the user and password entirely.
-                            string connectionStringToSeachersver = ddAuthentication.EditValue.ToInt(0) == (int)SqlAuthentication.SqlServer
+                            string connectionStringToSeachersver = ddAuthentication.EditValue.ToInt(0) == (int)SqlAuthentication.SqlServerAuthentication
                                 ? new SqlConnectionStringBuilder { DataSource = ddServer.Text, UserID = lUsername.Text, Password = this._Password ?? "" }.ConnectionString
                                 : new SqlConnectionStringBuilder { DataSource = ddServer.Text, IntegratedSecurity = true }.ConnectionString;
                             bw_RefreshDBList.RunWorkerAsync(connectionStringToSeachersver);
@@ -265,7 +264,7 @@ namespace Common_DbSpecification
         private void comOk_Click(object sender, EventArgs e)
         {
             ConnectionTestResultEnum testResult = TestConnection();
-            if ( testResult == ConnectionTestResultEnum.succeed)
+            if ( testResult == ConnectionTestResultEnum.Successfull)
             {
                 // When saving is suppressed the dialog still returns OK, and _ConnectionString
                 // keeps its previous value.
@@ -279,7 +278,7 @@ namespace Common_DbSpecification
                 DialogResult = DialogResult.OK;
                 this.Close();
             }
-            else if(testResult == ConnectionTestResultEnum.DbDoesntExist)
+            else if(testResult == ConnectionTestResultEnum.ServerOKDbFailed)
             {                
                 // A missing database leads to the create offer instead of closing. A successful
                 // creation comes back here through bwUpgrade_RunWorkerCompleted.
@@ -301,12 +300,12 @@ namespace Common_DbSpecification
         private void comTest_Click(object sender, EventArgs e)
         {
             ConnectionTestResultEnum testResult = TestConnection();
-            if ( testResult == ConnectionTestResultEnum.succeed)
+            if ( testResult == ConnectionTestResultEnum.Successfull)
                 MessageBox.Show(Properties.Resources.ConnectionOk,
                   Application.CompanyName,
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Information);
-            else if(testResult == ConnectionTestResultEnum.DbDoesntExist)
+            else if(testResult == ConnectionTestResultEnum.ServerOKDbFailed)
             {                
                 _UpgradeDatabase();
             }
@@ -331,8 +330,8 @@ namespace Common_DbSpecification
         {
             // User name and password apply only to SQL Server login and are disabled for Windows
             // authentication.
-            lUsername.Enabled = ddAuthentication.EditValue.ToInt(0) == (int)SqlAuthentication.SqlServer;
-            lPassword.Enabled = ddAuthentication.EditValue.ToInt(0) == (int)SqlAuthentication.SqlServer;
+            lUsername.Enabled = ddAuthentication.EditValue.ToInt(0) == (int)SqlAuthentication.SqlServerAuthentication;
+            lPassword.Enabled = ddAuthentication.EditValue.ToInt(0) == (int)SqlAuthentication.SqlServerAuthentication;
             this.lUsername.Focus();
         }
 
@@ -353,7 +352,7 @@ namespace Common_DbSpecification
             // running.
             if (!bw_RefreshDBList.IsBusy)
             {
-                string connectionStringToSeachersver = ddAuthentication.EditValue.ToInt(0) == (int)SqlAuthentication.SqlServer
+                string connectionStringToSeachersver = ddAuthentication.EditValue.ToInt(0) == (int)SqlAuthentication.SqlServerAuthentication
                     ? new SqlConnectionStringBuilder { DataSource = ddServer.Text, UserID = lUsername.Text, Password = this._Password ?? "" }.ConnectionString
                     : new SqlConnectionStringBuilder { DataSource = ddServer.Text, IntegratedSecurity = true }.ConnectionString;
                 bw_RefreshDBList.RunWorkerAsync(connectionStringToSeachersver);
@@ -373,8 +372,8 @@ namespace Common_DbSpecification
         {
             var result = SqlDatabaseConnector.TestConnection(
                 _DataSourceProvider
-                , this.ddAuthentication.EditValue.ToInt(0) == 0 ? SqlAuthentication.SqlServer : SqlAuthentication.WindowsAuthentication
-                , _DataSourceProvider == DataSourceType.SQLite || _DataSourceProvider == DataSourceType.SQLCompactEdt ?
+                , this.ddAuthentication.EditValue.ToInt(0) == 0 ? SqlAuthentication.SqlServerAuthentication : SqlAuthentication.WindowsAuthentication
+                , _DataSourceProvider == DataSourceType.SQLite || _DataSourceProvider == DataSourceType.SQLCompact ?
                 this.tFileName.Text :
                 this.ddServer.Text
                 , this.lUsername.Text
@@ -386,7 +385,7 @@ namespace Common_DbSpecification
         public string GenerateCurrentGUIConnectionString(bool getEncodedPass)
         {
             string serverNameOrFilePath = "";
-            if (_DataSourceProvider == DataSourceType.SQLCompactEdt
+            if (_DataSourceProvider == DataSourceType.SQLCompact
                     || _DataSourceProvider == DataSourceType.SQLite)
                 serverNameOrFilePath = this.tFileName.Text;
             else
@@ -546,7 +545,7 @@ namespace Common_DbSpecification
                 , this.GetDbStructureCreationScript
                 , this.GetDbInitialDataScript
                 , new BackgroundWorkerProgressReporter(this.bwUpgrade, 0)
-                , _DataSourceProvider == DataSourceType.SQLCompactEdt ? this.tFileName.Text : this.ddServer.Text
+                , _DataSourceProvider == DataSourceType.SQLCompact ? this.tFileName.Text : this.ddServer.Text
                 , this.lUsername.Text
                 , this._Password
                 , _DataSourceProvider

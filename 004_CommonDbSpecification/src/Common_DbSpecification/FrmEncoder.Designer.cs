@@ -1,4 +1,4 @@
-namespace Common_DbSpecification
+namespace JallaRel
 {
     partial class FrmEncoder
     {

@@ -1,12 +1,17 @@
 using System.Windows.Forms;
+using ZalraVia.EncryptionHelper;
 
-namespace Common_DbSpecification
+namespace JallaRel
 {
     public partial class FrmEncoder : Form
     {
         public FrmEncoder()
         {
             InitializeComponent();
+            // The designer gives the Encode and Decode buttons no handler: each fills the other box
+            // with the same Encode/Decode the settings use for stored passwords.
+            comEncode.Click += (s, e) => tEncodedPassword.Text = tPassword.Text.Encode();
+            comDecode.Click += (s, e) => tPassword.Text = tEncodedPassword.Text.Decode();
         }
 
         /// <summary>

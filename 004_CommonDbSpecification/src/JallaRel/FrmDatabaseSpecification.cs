@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Microsoft.Data.SqlClient;
 using System.Net.Sockets;
 
-using RhoAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 using GarmeVo;
 using System.Linq;
 using CaldeNor;

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Microsoft.Extensions.Configuration;
 using Microsoft.SqlServer.Management.Smo;
-using PelrezaAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 using GarmeVo;
 using GarmeVo.DataProviderConnection;
 

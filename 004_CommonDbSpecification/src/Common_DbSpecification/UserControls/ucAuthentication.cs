@@ -1,15 +1,15 @@
 #pragma warning disable 108
 
-using Common_DbSpecification.Classes;
-using Common_DbSpecificationAppLayer.CredentialToken;
-using Common_Extensions.Conversions;
-using Common_Extensions.EnumAndResourceHelper;
+using Common_DbSpecificationAppLayer = GarmeVo;
+using static GarmeVo.CredentialToken;
+using ZalraVia.Conversions;
+using ZalraVia.EnumAndResourceHelper;
 using DevExpress.XtraEditors;
 using Microsoft.Extensions.Configuration;
 using System;
 using System.Windows.Forms;
 
-namespace Common_DbSpecification.Usercontrols
+namespace JallaRel.UserControls
 {
     public class ucAuthentication : DevExpress.XtraEditors.XtraUserControl
     {
@@ -147,8 +147,8 @@ namespace Common_DbSpecification.Usercontrols
             {
                 Common_DbSpecificationAppLayer.CredentialToken.WebAPI w = (Common_DbSpecificationAppLayer.CredentialToken.WebAPI)_token;
                 tGUID.Text = w.ApiGUID;
-                tPassword.Text = w.ApiRhoPassword;
-                tUsername.Text = w.ApiRhoUsername;
+                tPassword.Text = w.ApiPelrezaPassword;
+                tUsername.Text = w.ApiPelrezaUsername;
                 tVersion.Text = w.ApiVersion;
             }
             else if (_token is Common_DbSpecificationAppLayer.CredentialToken.Sqlite)
@@ -161,6 +161,12 @@ namespace Common_DbSpecification.Usercontrols
                 Common_DbSpecificationAppLayer.CredentialToken.MySql m = (Common_DbSpecificationAppLayer.CredentialToken.MySql)_token;
                 tPassword.Text = m.Password;
                 tUsername.Text = m.UserId;
+            }
+            else if (_token is Common_DbSpecificationAppLayer.CredentialToken.Postgres)
+            {
+                Common_DbSpecificationAppLayer.CredentialToken.Postgres p = (Common_DbSpecificationAppLayer.CredentialToken.Postgres)_token;
+                tPassword.Text = p.Password;
+                tUsername.Text = p.UserId;
             }
             else if (_token is Common_DbSpecificationAppLayer.CredentialToken.Sql_UseSql)
             {
@@ -221,6 +227,12 @@ namespace Common_DbSpecification.Usercontrols
                 cred.Password = tPassword.Text;
                 cred.UserId = tUsername.Text;
             }
+            else if (this._credentialToken is Common_DbSpecificationAppLayer.CredentialToken.Postgres)
+            {
+                Common_DbSpecificationAppLayer.CredentialToken.Postgres cred = (Common_DbSpecificationAppLayer.CredentialToken.Postgres)this._credentialToken;
+                cred.Password = tPassword.Text;
+                cred.UserId = tUsername.Text;
+            }
             else if (this._credentialToken is Common_DbSpecificationAppLayer.CredentialToken.Sqlite)
             {
                 Common_DbSpecificationAppLayer.CredentialToken.Sqlite cred = (Common_DbSpecificationAppLayer.CredentialToken.Sqlite)this._credentialToken;
@@ -230,8 +242,8 @@ namespace Common_DbSpecification.Usercontrols
             {
                 Common_DbSpecificationAppLayer.CredentialToken.WebAPI cred = (Common_DbSpecificationAppLayer.CredentialToken.WebAPI)this._credentialToken;
                 cred.ApiGUID = tGUID.Text;
-                cred.ApiRhoPassword = tPassword.Text;
-                cred.ApiRhoUsername = tUsername.Text;
+                cred.ApiPelrezaPassword = tPassword.Text;
+                cred.ApiPelrezaUsername = tUsername.Text;
                 cred.ApiVersion = tVersion.Text;
             }
         }
@@ -258,14 +270,14 @@ namespace Common_DbSpecification.Usercontrols
                     _credentialToken = new Common_DbSpecificationAppLayer.CredentialToken.WebAPI(_configuration, _prefix)
                     {
                         ApiGUID = this.tGUID.Text,
-                        ApiRhoPassword = this.tPassword.Text,
-                        ApiRhoUsername = this.tUsername.Text,
+                        ApiPelrezaPassword = this.tPassword.Text,
+                        ApiPelrezaUsername = this.tUsername.Text,
                         ApiVersion = this.tVersion.Text
                     };
                     if (!_c) _TokenTypeChanged?.Invoke(this, EventArgs.Empty);
                     break;
 
-                case Common_DbSpecificationAppLayer.DataProviderEnum.Sqlite:
+                case Common_DbSpecificationAppLayer.DataProviderEnum.SQLite:
                     var _s = _credentialToken != null && _credentialToken is Sqlite;
                     _credentialToken = new Common_DbSpecificationAppLayer.CredentialToken.Sqlite(_configuration, _prefix)
                     {
@@ -274,8 +286,8 @@ namespace Common_DbSpecification.Usercontrols
                     if (!_s) _TokenTypeChanged?.Invoke(this, EventArgs.Empty);
                     break;
 
-                case Common_DbSpecificationAppLayer.DataProviderEnum.MySql:
-                    var _m = _credentialToken != null && _credentialToken is MySql;
+                case Common_DbSpecificationAppLayer.DataProviderEnum.MySQL:
+                    var _m = _credentialToken != null && _credentialToken is Common_DbSpecificationAppLayer.CredentialToken.MySql;
                     _credentialToken = new Common_DbSpecificationAppLayer.CredentialToken.MySql(_configuration, _prefix)
                     {
                         Password = this.tPassword.Text,
@@ -284,7 +296,17 @@ namespace Common_DbSpecification.Usercontrols
                     if (!_m) _TokenTypeChanged?.Invoke(this, EventArgs.Empty);
                     break;
 
-                case Common_DbSpecificationAppLayer.DataProviderEnum.Sql:
+                case Common_DbSpecificationAppLayer.DataProviderEnum.Postgres:
+                    var _p = _credentialToken != null && _credentialToken is Postgres;
+                    _credentialToken = new Common_DbSpecificationAppLayer.CredentialToken.Postgres(_configuration, _prefix)
+                    {
+                        Password = this.tPassword.Text,
+                        UserId = this.tUsername.Text
+                    };
+                    if (!_p) _TokenTypeChanged?.Invoke(this, EventArgs.Empty);
+                    break;
+
+                case Common_DbSpecificationAppLayer.DataProviderEnum.SQLServer:
                     // Auth mode 1 builds a Windows token and any other value a SQL token; the four
                     // Sql* providers share this rule.
                     if (ddAuthMode.EditValue.ToInt() == 1)
@@ -307,7 +329,7 @@ namespace Common_DbSpecification.Usercontrols
                     }
                     break;
 
-                case Common_DbSpecificationAppLayer.DataProviderEnum.SqlPaket:
+                case Common_DbSpecificationAppLayer.DataProviderEnum.SQLExpress:
                     if (ddAuthMode.EditValue.ToInt() == 1)
                     {
                         var _cs = _credentialToken != null && _credentialToken is Sql_UseWindows;
@@ -326,7 +348,7 @@ namespace Common_DbSpecification.Usercontrols
                     }
                     break;
 
-                case Common_DbSpecificationAppLayer.DataProviderEnum.SqlBlkcoag:
+                case Common_DbSpecificationAppLayer.DataProviderEnum.SQL_ByIPAddress:
                     if (ddAuthMode.EditValue.ToInt() == 1)
                     {
                         var _cs = _credentialToken != null && _credentialToken is Sql_UseWindows;
@@ -345,7 +367,7 @@ namespace Common_DbSpecification.Usercontrols
                     }
                     break;
 
-                case Common_DbSpecificationAppLayer.DataProviderEnum.SqlDiscdev:
+                case Common_DbSpecificationAppLayer.DataProviderEnum.SQLExpress_InDataDirectory:
                     if (ddAuthMode.EditValue.ToInt() == 1)
                     {
                         var _cs = _credentialToken != null && _credentialToken is Sql_UseWindows;
@@ -382,9 +404,9 @@ namespace Common_DbSpecification.Usercontrols
 
             provider = _provider;
 
-            if (provider == Common_DbSpecificationAppLayer.DataProviderEnum.Sql || provider == Common_DbSpecificationAppLayer.DataProviderEnum.SqlPaket
-                || provider == Common_DbSpecificationAppLayer.DataProviderEnum.SqlBlkcoag
-                || provider == Common_DbSpecificationAppLayer.DataProviderEnum.SqlDiscdev)
+            if (provider == Common_DbSpecificationAppLayer.DataProviderEnum.SQLServer || provider == Common_DbSpecificationAppLayer.DataProviderEnum.SQLExpress
+                || provider == Common_DbSpecificationAppLayer.DataProviderEnum.SQL_ByIPAddress
+                || provider == Common_DbSpecificationAppLayer.DataProviderEnum.SQLExpress_InDataDirectory)
             {
                 lciAuthMode.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 // The check box row is shown only when _AuthMode equals SQLAuthModeEnum.Sql; it is
@@ -406,14 +428,14 @@ namespace Common_DbSpecification.Usercontrols
                     _h = 1;
                 }
             }
-            else if (provider == Common_DbSpecificationAppLayer.DataProviderEnum.MySql)
+            else if (provider == Common_DbSpecificationAppLayer.DataProviderEnum.MySQL || provider == Common_DbSpecificationAppLayer.DataProviderEnum.Postgres)
             {
                 lciUseIntegratedSecurity.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
                 lciUsername.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 lciPassword.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 _h = 2;
             }
-            else if (provider == Common_DbSpecificationAppLayer.DataProviderEnum.Sqlite)
+            else if (provider == Common_DbSpecificationAppLayer.DataProviderEnum.SQLite)
             {
                 lciUseIntegratedSecurity.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
                 lciPassword.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;

@@ -5,7 +5,7 @@ using System.Data;
 using Microsoft.Data.SqlClient;
 using ZalraVia.Conversions;
 using GarmeVo;
-using GarmeVo.DataProviderConnection.DataConnectionToken;
+using static GarmeVo.DataProviderConnection.DataConnectionToken;
 using System.Collections.Generic;
 using HeightChangedHandler = JallaRel.EventHandlers.HeightChangedHandler;
 
@@ -107,9 +107,9 @@ namespace JallaRel.UserControls
         public bool _Validate()
         {
             if (ddDatabase.Text == ""
-                && _Token.GetProvider() != DataProviderEnum.rdbXml
-                && _Token.GetProvider() != DataProviderEnum.rdbJson
-                && _Token.GetProvider() != DataProviderEnum.SQLServer_UsingConfigurationManager)
+                && _Token.GetProvider() != DataProviderEnum.SQLite
+                && _Token.GetProvider() != DataProviderEnum.WebAPI
+                && _Token.GetProvider() != DataProviderEnum.None)
             {
                 dxErrorProvider1.SetError(ddDatabase, "Can not be empty", DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical);
                 return false;
@@ -213,10 +213,10 @@ namespace JallaRel.UserControls
 
             switch (_provider)
             {
-                case DataProviderEnum.SQLServer_UsingConfigurationManager:
-                case DataProviderEnum.SQLServer_ByIPAddress:
+                case DataProviderEnum.SQLExpress:
+                case DataProviderEnum.SQL_ByIPAddress:
                 case DataProviderEnum.SQLServer:
-                case DataProviderEnum.rdbMsOle:
+                case DataProviderEnum.SQLExpress_InDataDirectory:
 
                     lciEncrypt.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 
@@ -240,7 +240,7 @@ namespace JallaRel.UserControls
             // kinds, so they are shown just for those two.
             switch (_provider)
             {
-                case DataProviderEnum.SQLServer_ByIPAddress:
+                case DataProviderEnum.SQL_ByIPAddress:
                 case DataProviderEnum.SQLServer:
                     _PackageSizeVisible = true;
                     _AsynchronousProcessingVisible = true;
@@ -327,7 +327,7 @@ namespace JallaRel.UserControls
             // Only the two SQL Server token kinds can list databases; every other provider returns
             // without starting the worker, which matches the refresh button being visible only for
             // these two.
-            if (_Token.GetProvider() == DataProviderEnum.SQLServer_ByIPAddress)
+            if (_Token.GetProvider() == DataProviderEnum.SQL_ByIPAddress)
             {
                 var connstring = ((SQLServer_ByIPAddress)_Token).GetServerConnectionString_ByVars();
                 bw_RefreshDBList.RunWorkerAsync(connstring);
@@ -432,7 +432,7 @@ namespace JallaRel.UserControls
         {
             if (refreshBtn != null)
             {
-                refreshBtn.Visible = (provider == DataProviderEnum.SQLServer_ByIPAddress ||
+                refreshBtn.Visible = (provider == DataProviderEnum.SQL_ByIPAddress ||
                         provider == DataProviderEnum.SQLServer);
             }
 

@@ -12,6 +12,7 @@ using GarmeVo;
 using ZalraVia.Conversions;
 using ZalraVia.EnumAndResourceHelper;
 using GarmeVo.SqlInstanceHelper;
+using DataProviderConnection = GarmeVo.DataProviderConnection;
 using System.Collections.Generic;
 using DevExpress.XtraEditors.DXErrorProvider;
 
@@ -180,7 +181,7 @@ namespace JallaRel.UserControls
 
             Height = 100;
             _HeightChanged?.Invoke(this, new HeightChangedArgs(100));
-            if (_ProviderEnum == DataProviderEnum.SQL_Server || _ProviderEnum == DataProviderEnum.SSCEv4)
+            if (_ProviderEnum == DataProviderEnum.SQLServer)
             {
 
                 lciServerLookup.Visibility = LayoutVisibility.Always;
@@ -188,15 +189,15 @@ namespace JallaRel.UserControls
                 // RefreshServerList ignores the request while a scan is still running.
                 RefreshServerList();
             }
-            else if (_ProviderEnum == DataProviderEnum.Oracle)
+            else if (_ProviderEnum == DataProviderEnum.SQL_ByIPAddress || _ProviderEnum == DataProviderEnum.MySQL || _ProviderEnum == DataProviderEnum.Postgres)
             {
                 lciServerTxt.Visibility = LayoutVisibility.Always;
             }
-            else if (_ProviderEnum == DataProviderEnum.SQLite_ADO || _ProviderEnum == DataProviderEnum.SQLite_EntityFramework || _ProviderEnum == DataProviderEnum.LiteDb)
+            else if (_ProviderEnum == DataProviderEnum.SQLite || _ProviderEnum == DataProviderEnum.SQLExpress || _ProviderEnum == DataProviderEnum.SQLExpress_InDataDirectory)
             {
                 lciSourceFile.Visibility = LayoutVisibility.Always;
             }
-            else if (_ProviderEnum == DataProviderEnum.NoDatabase)
+            else if (_ProviderEnum == DataProviderEnum.WebAPI)
             {
                 lciServerTxt.Text = JallaRel.Properties.Resources.ucProvider_Server_Specification_APIBaseUri;
                 lciServerTxt.Visibility = LayoutVisibility.Always;

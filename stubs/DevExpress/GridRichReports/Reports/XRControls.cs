@@ -122,11 +122,11 @@ namespace DevExpress.XtraReports.UI
         public float BorderWidth { get; set; }
         public PaddingInfo Padding { get; set; }
 
-        internal TextAlignment? textAlignment;
+        internal TextAlignment? OwnTextAlignment { get; private set; }
         public TextAlignment TextAlignment
         {
-            get => textAlignment ?? TextAlignment.TopLeft;
-            set => textAlignment = value;
+            get => OwnTextAlignment ?? TextAlignment.TopLeft;
+            set => OwnTextAlignment = value;
         }
 
         public string StyleName { get; set; }
@@ -203,11 +203,11 @@ namespace DevExpress.XtraReports.UI
         internal TextAlignment GetEffectiveTextAlignment(XtraReport report)
         {
             var style = FindStyle(report);
-            if (style?.textAlignment != null && (textAlignment == null || StylePriority.UseTextAlignment))
+            if (style?.textAlignment != null && (OwnTextAlignment == null || StylePriority.UseTextAlignment))
                 return style.textAlignment.Value;
             for (var c = this; c != null; c = c.Parent)
-                if (c.textAlignment != null)
-                    return c.textAlignment.Value;
+                if (c.OwnTextAlignment != null)
+                    return c.OwnTextAlignment.Value;
             return TextAlignment.TopLeft;
         }
     }
