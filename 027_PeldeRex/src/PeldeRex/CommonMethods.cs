@@ -7,7 +7,6 @@ using SkiaSharp;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using static PelrezaAppServices.GlobalStaticClass;
 
 namespace PeldeRex {
    public static class CommonMethods {

@@ -3,7 +3,6 @@ using EltaVik;
 using EltaVik.Interfaces;
 using ZalraVia.Conversions;
 using System.Reflection;
-using static ZalraVia.Logging.PelrezaLogger;
 
 namespace PeldeRex {
    /// <summary>

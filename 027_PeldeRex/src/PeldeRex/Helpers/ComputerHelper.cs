@@ -1,5 +1,6 @@
 using DevExpress.XtraEditors;
 using RhoComputerRoutines;
+using Cassia;
 using System;
 using System.Windows.Forms;
 

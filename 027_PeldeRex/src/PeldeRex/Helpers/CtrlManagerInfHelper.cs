@@ -1,4 +1,4 @@
-using EltaVik.CommonMethods;
+using static EltaVik.CommonMethods;
 using EltaVik.Interfaces;
 using PeldeRex.Interfaces;
 

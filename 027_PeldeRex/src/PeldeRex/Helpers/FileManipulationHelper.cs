@@ -1,5 +1,5 @@
 using DevExpress.Utils.Helpers;
-using EltaVik.CommonMethods;
+using static EltaVik.CommonMethods;
 using EltaVik.Interfaces;
 using RhoWin32_API.IconReader;
 

@@ -1,5 +1,5 @@
 using EltaVik.Interfaces;
-using EltaVik.CommonMethods;
+using static EltaVik.CommonMethods;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
 

@@ -1,5 +1,4 @@
 using Microsoft.SqlServer.Management.Smo;
-using EltaVik.CommonLayer;
 using JallaRel;
 using GarmeVo;
 using System;
@@ -19,7 +18,7 @@ namespace PeldeRex.Helpers
             Func<DataProviderEnum, string, string> _GetDbInitialDataScript,
             Func<IDataConnectionToken, string>? alternativeConnectionStringCreator = null)
         {
-            return SqlDatabaseConnector.GetConnectionToken(null,
+            return JallaRel.SqlDatabaseConnector.GetConnectionToken(null,
             prefix, _GetDbCreationScript,
             _GetDbStructureCreationScript,
             _GetDbInitialDataScript, alternativeConnectionStringCreator);

@@ -6,7 +6,7 @@ using DevExpress.XtraRichEdit.Commands;
 using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraRichEdit.Model;
 using EltaVik.Tokens;
-using EltaVik.CommonMethods;
+using static EltaVik.CommonMethods;
 
 namespace PeldeRex.Helpers
 {

@@ -31,6 +31,13 @@ public class ValidatorComponent : Component {
 
     public bool _Required(Control c, DevExpress.XtraEditors.DXErrorProvider.ErrorType et) {
         switch (c) {
+            case ucLookup Uucl:
+                if (Uucl._SelectedId == 0) {
+                    _dxe.SetError(Uucl, GetMessage(ValidatorMessage.Required), et);
+                    validForSave = false;
+                    return false;
+                } else { return true; }
+
             case LookUpEdit ULookUpEdit:
                 if (Convert.ToInt32(ULookUpEdit.EditValue) == 0) {
                     _dxe.SetError(ULookUpEdit, GetMessage(ValidatorMessage.Required), et);
@@ -55,13 +62,6 @@ public class ValidatorComponent : Component {
             case TextBox UTextBox:
                 if (string.IsNullOrEmpty(UTextBox.Text)) {
                     _dxe.SetError(c, GetMessage(ValidatorMessage.Required), et);
-                    validForSave = false;
-                    return false;
-                } else { return true; }
-
-            case ucLookup Uucl:
-                if (Uucl._SelectedId == 0) {
-                    _dxe.SetError(Uucl, GetMessage(ValidatorMessage.Required), et);
                     validForSave = false;
                     return false;
                 } else { return true; }
@@ -114,17 +114,18 @@ public class ValidatorComponent : Component {
                     return false;
                 } else { return true; }
 
+            case ucLookup Uucl:
+                if (Uucl._SelectedId == 0) {
+                    _dxe.SetError(Uucl, GetMessage(ValidatorMessage.Wanted), et);
+                    return false;
+                } else { return true; }
+
             case TextEdit UTextEdit:
                 if (string.IsNullOrEmpty(UTextEdit.Text)) {
                     _dxe.SetError(c, GetMessage(ValidatorMessage.Wanted), et);
                     return false;
                 } else { return true; }
 
-            case ucLookup Uucl:
-                if (Uucl._SelectedId == 0) {
-                    _dxe.SetError(Uucl, GetMessage(ValidatorMessage.Wanted), et);
-                    return false;
-                } else { return true; }
             default:
                 return true;
         }

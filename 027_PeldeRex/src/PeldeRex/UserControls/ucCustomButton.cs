@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using static PeldeRex.UserControls.General;
+using PeldeRex.UserControls.General;
 
 namespace PeldeRex.UserControls
 {

@@ -1,5 +1,5 @@
 using DevExpress.XtraEditors.Controls;
-using PelrezaAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 using GarmeVo;
 using ZalraVia;
 using ZalraVia.Conversions;
@@ -153,7 +153,7 @@ namespace PeldeRex.UserControls
             {
                 // A file-based source sends an empty server name.
                 ConnectionTestResultEnum result = SqlDatabaseConnector.TestConnection(_DataSourceProvider,
-                  ddAuthentication.EditValue.ToInt() == 0 ? SqlAuthentication.SQLServerAuthentication : SqlAuthentication.WindowsAuthentication,
+                  ddAuthentication.EditValue.ToInt() == 0 ? SqlAuthentication.SqlServerAuthentication : SqlAuthentication.WindowsAuthentication,
                  _DataSourceProvider == DataSourceType.SQLFileBase ? "" : ddServer.Text,
                  lUsername.Text, _Password, ddDatabase.Text
                     );

@@ -17,14 +17,12 @@ using DevExpress.XtraWaitForm;
 using MediatR;
 
 using EltaVik;
-using EltaVik.Helpers;
 using EltaVik.Interfaces;
 
 using ZalraVia.Conversions;
 
 using ElveTia;
 
-using PeldeRex.Enums;
 using PeldeRex.EventHandlers;
 using PeldeRex.Frames;
 using PeldeRex.Interfaces;
@@ -710,6 +708,11 @@ namespace PeldeRex.UserControls
             // 
             backgroundWorker1.DoWork += backgroundWorker1_DoWork;
             backgroundWorker1.RunWorkerCompleted += backgroundWorker1_RunWorkerCompleted;
+            // 
+            // ucLookup
+            // 
+            EditValueChanging += UcLookup_EditValueChanging;
+            EditValueChanged += UcLookup_EditValueChanged;
             ((System.ComponentModel.ISupportInitialize)fProperties).EndInit();
             ResumeLayout(false);
         }

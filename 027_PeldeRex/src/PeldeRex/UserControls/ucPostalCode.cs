@@ -4,7 +4,6 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using MediatR;
 using PeldeRex.Interfaces;
-using EltaVik.Commands;
 using EltaVik.Entities.AddressEntities;
 using EltaVik.Interfaces;
 using System.ComponentModel;

@@ -7,7 +7,6 @@ namespace PeldeRex.UserControls
     using System.Threading.Tasks;
     using System.Windows.Forms;
     using MediatR;
-    using ReportingBase.Constants;
     using PeldeRex.EventHandlers;
 
     partial class ucSearchLookup
