@@ -36,7 +36,10 @@ namespace PelrezaCreditCardRoutines
         {
             if (!IsCardNumberValid(cardNumber)) return CreditCardValidationResultEnum.CardNumberInvalid;
             if (cvv == null || (cvv.Length != 3 && cvv.Length != 4) || !cvv.All(char.IsDigit)) return CreditCardValidationResultEnum.CVVInvalid;
-            if (!DateTime.TryParseExact(expiryDate, new[] { "MM/yy", "MM/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime expiry))
+            // Two-digit card years are 20YY (the calendar's own cut-off differs between runtimes).
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.DateTimeFormat.Calendar.TwoDigitYearMax = 2099;
+            if (!DateTime.TryParseExact(expiryDate, new[] { "MM/yy", "MM/yyyy" }, culture, DateTimeStyles.None, out DateTime expiry))
                 return CreditCardValidationResultEnum.ExpiryDateInvalid;
             if (expiry.AddMonths(1) <= DateTime.Today) return CreditCardValidationResultEnum.ExpiryDateExpired;
             return CreditCardValidationResultEnum.Success;

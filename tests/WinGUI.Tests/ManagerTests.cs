@@ -1,0 +1,139 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using LicensingAPI_Logic;
+using LicensingAPI_WebClient;
+using MediatR;
+using Microsoft.Extensions.DependencyInjection;
+using PeldeRex.Frames;
+using PeldeRex.UserControls;
+using Application = LicensingAPI_Logic.Entities.Application;
+
+namespace WinGUI.Tests;
+
+/// <summary>
+/// The licensing API stand-in (stubs/LicensingApi, a .NET 10 program) on a free loopback port.
+/// </summary>
+sealed class LicensingApiStandIn : IDisposable
+{
+    readonly Process process;
+    public string Url { get; }
+
+    public LicensingApiStandIn()
+    {
+        var root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "BackEnd.sln"))) root = Path.GetDirectoryName(root)!;
+        var project = Path.Combine(root, "stubs", "LicensingApi");
+        var dll = Path.Combine(project, "bin", "Debug", "net10.0", "LicensingApi.dll");
+        if (!File.Exists(dll))
+            Process.Start(new ProcessStartInfo("dotnet", $"build \"{project}\"") { UseShellExecute = false })!.WaitForExit();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        Url = $"http://127.0.0.1:{port}";
+        process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --Port {port}") { UseShellExecute = false, RedirectStandardOutput = true })!;
+        for (int i = 0; i < 150; i++)
+        {
+            try { using var probe = new TcpClient("127.0.0.1", port); return; }
+            catch (SocketException) { Thread.Sleep(100); }
+        }
+        throw new InvalidOperationException("the licensing API stand-in did not start");
+    }
+
+    public void Dispose()
+    {
+        if (!process.HasExited) process.Kill();
+    }
+}
+
+/// <summary>Passes every request on to the real mediator and keeps its name and how it ended.</summary>
+sealed class RecordingMediator(IMediator inner) : IMediator
+{
+    public readonly List<(string Request, Exception? Error)> Sent = new();
+
+    public async Task<object?> Send(object request, CancellationToken cancellationToken = default)
+    {
+        try
+        {
+            var result = await inner.Send(request, cancellationToken);
+            Sent.Add((request.GetType().Name, null));
+            return result;
+        }
+        catch (Exception e)
+        {
+            Sent.Add((request.GetType().Name, e));
+            throw;
+        }
+    }
+
+    public Task<TResponse> Send<TResponse>(IRequest<TResponse> request, CancellationToken cancellationToken = default) => inner.Send(request, cancellationToken);
+    public Task Send<TRequest>(TRequest request, CancellationToken cancellationToken = default) where TRequest : IRequest => inner.Send(request, cancellationToken);
+    public IAsyncEnumerable<TResponse> CreateStream<TResponse>(IStreamRequest<TResponse> request, CancellationToken cancellationToken = default) => inner.CreateStream(request, cancellationToken);
+    public IAsyncEnumerable<object?> CreateStream(object request, CancellationToken cancellationToken = default) => inner.CreateStream(request, cancellationToken);
+    public Task Publish(object notification, CancellationToken cancellationToken = default) => inner.Publish(notification, cancellationToken);
+    public Task Publish<TNotification>(TNotification notification, CancellationToken cancellationToken = default) where TNotification : INotification => inner.Publish(notification, cancellationToken);
+}
+
+public class ManagerTests
+{
+    class ApplicationInf : ucGeneralInf
+    {
+        readonly TextEdit tName = new() { Name = "tName" };
+        public ApplicationInf(bool isNew) : base(isNew) { Name = "ApplicationInf"; Controls.Add(tName); }
+        public override Task SetDefaultValues() { selectedObj = new Application(); return Task.CompletedTask; }
+        public override void UpdateBaseClassWithNewValues() => ((Application)selectedObj).Name = tName.Text;
+    }
+
+    [Fact]
+    public void W1_manager_asks_the_mediator_for_its_requests_and_shows_the_refusal()
+    {
+        using var api = new LicensingApiStandIn();
+        Ui.Run(async () =>
+        {
+            var services = new ServiceCollection();
+            services.AddLogging();
+            services.Add_LicensingAPI_WebClient_AdminRepositoryImplementation(api.Url, "desk-key");
+            services.Add_Licensing_Logic();
+            var mediator = new RecordingMediator(services.BuildServiceProvider().GetRequiredService<IMediator>());
+
+            var manager = new FrmManager(mediator, "Application", typeof(Application).Assembly, "LicensingAPI_Logic",
+                typeof(Application).Assembly, "LicensingAPI_Logic", null,
+                (m, entity, isNew) => Task.FromResult<ucGeneralInf>(new ApplicationInf(isNew)),
+                new System.Resources.ResourceManager("PeldeRex.Properties.Resources", typeof(FrmManager).Assembly),
+                m => Task.FromResult(new List<object>()));
+            manager.Show();
+            await Ui.Until(() => mediator.Sent.Any(s => s.Request == "GetAllQuery") && mediator.Sent.Count >= 4);
+
+            // the list is asked for and refused by the licensing API: the manager shows no rows
+            var refused = mediator.Sent.Single(s => s.Request == "GetAllQuery").Error;
+            Assert.Contains("The licensing API refused the request", Assert.IsType<HttpRequestException>(refused).Message);
+            Assert.All(mediator.Sent.Where(s => s.Request == "GetEmptyEntityQuery"), s => Assert.Null(s.Error));
+            var grid = (GridView)Ui.Find<GridControl>(manager, "ddEntity").MainView;
+            Assert.Equal(0, grid.RowCount);
+            Assert.Equal("ApplicationInf", manager.Text);
+
+            // a new application: the editor opens, the save is sent and refused, the list stays empty
+            var typeName = new System.Windows.Forms.Timer { Interval = 100 };
+            typeName.Tick += (s, e) =>
+            {
+                var dialog = System.Windows.Forms.Application.OpenForms.OfType<FrmNewObj>().FirstOrDefault();
+                if (dialog == null) return;
+                typeName.Stop();
+                Ui.Find<TextEdit>(dialog, "tName").Text = "Harbour PMS";
+                Ui.Find<SimpleButton>(dialog, "comOk").PerformClick();
+            };
+            typeName.Start();
+            Ui.Find<SimpleButton>(manager, "comNew").PerformClick();
+            await Ui.Until(() => mediator.Sent.Count(s => s.Request == "GetAllQuery") == 2);
+
+            Assert.NotNull(mediator.Sent.Single(s => s.Request == "SaveCommand").Error);
+            Assert.Equal(0, grid.RowCount);
+        });
+    }
+}
