@@ -6,7 +6,7 @@ using LicensingAPI_WebClient;
 using Licensing_Helper;
 using MediatR;
 using Microsoft.Win32;
-using PelrezaComputerRoutines;
+using RhoComputerRoutines;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZalraVia.Conversions;
 using PeldeRex;
-using PelrezaAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 
 namespace LicenseCheck
 {
@@ -60,7 +60,7 @@ namespace LicenseCheck
 			// or blank value means renewal with the server is allowed.
 			if (allowedToRegisterVisit == null)
 			{
-				string preferredValue = AppSettingsManager.GetValue(AppSettingsManager.GetConfigPath_ProgramData(), "FENROREL_SILENTLY");
+				string preferredValue = AppSettingsManager.GetValue(AppSettingsManager.GetConfigPath_ProgramData(null), "FENROREL_SILENTLY");
 				allowedToRegisterVisit = true;
 				if (!string.IsNullOrWhiteSpace(preferredValue))
 				{

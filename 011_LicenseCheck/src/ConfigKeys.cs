@@ -1,4 +1,4 @@
-using PelrezaAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 
 namespace LicenseCheck
 {

@@ -4,7 +4,6 @@ using Licensing_Helper;
 using LicensingAPI_Logic.Administration_Logic.Commands;
 using LicensingAPI_Logic.Enums;
 using LicensingAPI_WebClient;
-using PelrezaBaseApp;
 using ZalraVia.Conversions;
 using PeldeRex;
 using System;
@@ -101,7 +100,7 @@ namespace LicenseCheck
 
 		/// <summary>
 		/// GetHicon creates a native handle that the Icon does not own; the clone keeps a managed
-		/// copy, and the handle is destroyed in every case.
+		/// copy, and the handle is destroyed in every case on Windows.
 		/// </summary>
 		private static Icon CreateWindowIcon(Bitmap logo)
 		{
@@ -113,7 +112,9 @@ namespace LicenseCheck
 			}
 			finally
 			{
-				DestroyIcon(iconHandle);
+				// Mono has no DestroyIcon: its GetHicon handle is not a native icon to free.
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+					DestroyIcon(iconHandle);
 			}
 		}
 

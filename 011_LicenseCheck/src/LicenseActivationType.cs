@@ -1,11 +1,12 @@
 namespace LicenseCheck;
 
 /// <summary>
-/// Members take implicit values 0, 1, 2; reordering changes their numbers.
+/// Members take implicit values 0, 1, 2, 3; reordering changes their numbers.
 /// </summary>
 public enum LicenseActivationType
 {
     Online,
     LicenseString,
-    LicenseFile
+    LicenseFile,
+    None
 }

@@ -1,6 +1,6 @@
 using DevExpress.XtraEditors;
 using Licensing_Helper;
-using PelrezaAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 using ZalraVia.Conversions;
 using ZalraVia.EncryptionHelper;
 using System;

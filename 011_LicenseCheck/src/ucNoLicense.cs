@@ -14,7 +14,7 @@ using LicensingAPI_Logic.Enums;
 using Licensing_Helper;
 using LicenseCheckHelper;
 using MediatR;
-using RhoAppSettingsManagement;
+using RhoAppSettingsManagement.Logic;
 using RhoComputerRoutines;
 using ZalraVia.EncryptionHelper;
 using PeldeRex;
@@ -283,7 +283,7 @@ namespace LicenseCheck
                     case HttpStatusCode.NotFound:
                     case HttpStatusCode.MethodNotAllowed:
                         return "The configured licensing endpoint is not available. Please contact ObriBex support.";
-                    case HttpStatusCode.TooManyRequests:
+                    case (HttpStatusCode)429: // TooManyRequests, not named on .NET Framework
                         return "Too many licensing requests were sent. Please wait a moment and try again.";
                     default:
                         return $"The licensing request failed ({(int)statusCode} {statusCode}).";
