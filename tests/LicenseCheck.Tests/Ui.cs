@@ -13,6 +13,7 @@ static class Ui
     public static readonly List<string> Messages = new List<string>();
 
     private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+    private static readonly Thread thread;
 
     /// <summary>
     /// One UI thread for all tests: Mono's WindowsFormsSynchronizationContext posts to a control
@@ -20,7 +21,7 @@ static class Ui
     /// </summary>
     static Ui()
     {
-        var thread = new Thread(() =>
+        thread = new Thread(() =>
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             foreach (var action in work.GetConsumingEnumerable()) action();
@@ -60,7 +61,9 @@ static class Ui
             for (int i = 0; i < 10; i++) Application.DoEvents();
             done.Set();
         });
-        done.Wait();
+        // the UI thread is gone if it could not start (no display): fail instead of waiting forever
+        while (!done.Wait(100))
+            if (!thread.IsAlive) throw new InvalidOperationException("the UI thread has ended (no display?)");
         if (error != null) throw new Exception(error.Message, error);
     }
 
