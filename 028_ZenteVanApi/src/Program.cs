@@ -43,8 +43,8 @@ builder.Services.AddSingleton(services =>
 builder.Services.AddSingleton<ICommercePaymentGateway>(services =>
 {
     var configuration = services.GetRequiredService<IConfiguration>();
-    return new UnpaidPaymentGateway(configuration["ZenteVan:Payments:NotificationSecret"] ?? string.Empty,
-        configuration["ZenteVan:Payments:CheckoutBaseUrl"] ?? "http://127.0.0.1/checkout");
+    // No notification secret: the stand-in refuses every payment notification.
+    return new UnpaidPaymentGateway(string.Empty, configuration["ZenteVan:Payments:CheckoutBaseUrl"] ?? "http://127.0.0.1/checkout");
 });
 builder.Services.AddSingleton<PlatformPasswordHasher>();
 builder.Services.AddSingleton<AdministrationIdentityService>();

@@ -1,8 +1,9 @@
 // Stand-in for the hosted payment provider behind ICommercePaymentGateway (a card-payment service
 // such as Stripe, which cannot be reached here). It never takes a payment: every checkout it opens
 // stays unpaid. A notification is accepted only when it carries the HMAC-SHA256 signature of its
-// exact payload under the configured secret, so only a caller holding that secret (a test) can
-// report a checkout as paid or failed.
+// exact payload under the secret it is built with. The service builds it with none, so it refuses
+// every notification; only a test that builds its own gateway with a secret can report a checkout
+// as paid or failed.
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -42,8 +43,4 @@ public sealed class UnpaidPaymentGateway : ICommercePaymentGateway
         return JsonSerializer.Deserialize<CommercePaymentNotification>(payload!, JsonSerializerOptions.Web)
             ?? throw new InvalidOperationException("The payment notification is empty.");
     }
-
-    /// <summary>The signature a notification needs: hex HMAC-SHA256 of the payload.</summary>
-    public static string Sign(string payload, string notificationSecret) =>
-        Convert.ToHexString(HMACSHA256.HashData(Encoding.UTF8.GetBytes(notificationSecret), Encoding.UTF8.GetBytes(payload)));
 }

@@ -1,12 +1,15 @@
 using System.Security.Cryptography;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
 using ZenteVan.Api;
 using ZenteVan.Domain.Administration;
 using ZenteVan.Domain.Billing;
 using ZenteVan.Domain.Entitlements;
 using ZenteVan.Domain.Identity;
+using ZenteVan.Logic.Billing;
 using ZenteVan.Logic.Identity;
+using ZenteVan.PaymentGateway.StandIn;
 using ZenteVan.WebClient;
 
 namespace ZenteVan.Tests;
@@ -27,7 +30,8 @@ public sealed class ServiceFixture : IDisposable
             .UseSetting("ZenteVan:ApiKey", ApiKey).UseSetting("ZenteVan:AdminApiKey", AdminKey)
             .UseSetting("ZenteVan:Leases:KeyId", "test-key").UseSetting("ZenteVan:Leases:PrivateKeyPath", Path.Combine(Folder, "lease.pem"))
             .UseSetting("ZenteVan:Mail:PickupDirectory", Path.Combine(Folder, "mail"))
-            .UseSetting("ZenteVan:Payments:NotificationSecret", PaymentSecret));
+            // The service's own gateway refuses every notification; the tests hand it one with their secret.
+            .ConfigureTestServices(services => services.AddSingleton<ICommercePaymentGateway>(new UnpaidPaymentGateway(PaymentSecret, "http://127.0.0.1/checkout"))));
         Client = Connect(ApiKey, AdminKey);
         Factory.Services.GetRequiredService<SqliteZenteVanRepository>().CreateAdministratorAsync("admin", "Administrator", new PlatformPasswordHasher().Hash(AdminPassword)).GetAwaiter().GetResult();
     }

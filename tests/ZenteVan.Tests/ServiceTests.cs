@@ -1,4 +1,5 @@
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using ZenteVan.Domain.Administration;
@@ -6,7 +7,6 @@ using ZenteVan.Domain.Billing;
 using ZenteVan.Domain.Entitlements;
 using ZenteVan.Domain.Identity;
 using ZenteVan.Logic.Entitlements;
-using ZenteVan.PaymentGateway.StandIn;
 using static ZenteVan.Tests.ServiceFixture;
 
 namespace ZenteVan.Tests;
@@ -168,7 +168,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
         var payload = JsonSerializer.Serialize(new CommercePaymentNotification(long.Parse(sessionId.Split('_')[1]), "evt-1", sessionId, "pay-1", "cus-1", true, DateTime.UtcNow, 1900, "USD"));
         Assert.Equal(HttpStatusCode.BadRequest, (await Notify(payload, "forged")).StatusCode);
         Assert.False((await client.EvaluateAsync(check)).IsAllowed);
-        Assert.Equal(HttpStatusCode.NoContent, (await Notify(payload, UnpaidPaymentGateway.Sign(payload, PaymentSecret))).StatusCode);
+        Assert.Equal(HttpStatusCode.NoContent, (await Notify(payload, Sign(payload))).StatusCode);
         Assert.True((await client.EvaluateAsync(check)).IsAllowed);
     }
 
@@ -196,6 +196,10 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
         Assert.Equal(HttpStatusCode.BadRequest, await Refused(() => client.RevokeGrantAsync(1, "", "")));
         Assert.Equal(HttpStatusCode.NotFound, await Refused(() => client.SetCustomerStatusAsync(new SetCustomerStatusRequest(999999, false, "admin", "x"))));
     }
+
+    /// <summary>The signature the test's gateway expects: hex HMAC-SHA256 of the payload under the test's secret.</summary>
+    private static string Sign(string payload) =>
+        Convert.ToHexString(HMACSHA256.HashData(Encoding.UTF8.GetBytes(PaymentSecret), Encoding.UTF8.GetBytes(payload)));
 
     private async Task<HttpResponseMessage> Notify(string payload, string signature)
     {
