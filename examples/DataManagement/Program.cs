@@ -1,4 +1,6 @@
+using System.Data;
 using CaldeNor;
+using Dapper;
 using DataManagementApp;
 using DataManagementApp.Database_Logic.Commands;
 using DataManagementApp.Database_Logic.Queries;
@@ -6,13 +8,15 @@ using GarmeVo;
 using GarmeVo.DataProviderConnection;
 using MediatR;
 using Microsoft.Extensions.DependencyInjection;
+using VelvaTor;
 using ZalraVia.ImportExport;
 
 namespace DataManagement;
 
 /// <summary>
 /// Imports a CSV file into a database through DataManagementApp's mediator, lists the tables,
-/// prints column statistics and a correlation, and exports the table to a file.
+/// prints column statistics and a correlation, and exports the table to a file. With postgres it
+/// writes the CSV through VelvaTor.PostgreSql instead.
 /// </summary>
 public static class Program
 {
@@ -20,23 +24,29 @@ public static class Program
         Usage:
           DataManagement <csv file> [sqlite <database file>]
           DataManagement <csv file> mysql <host[:port]> <database> <user> <password>
+          DataManagement <csv file> postgres <host[:port]> <database> <user> <password>
         The CSV is comma-delimited with column names in its first line; the table takes the file's name.
         Without a connection a SQLite file data.db is made beside the CSV.
         """;
 
     public static async Task<int> Main(string[] args)
     {
-        if (args.Length < 1 || !File.Exists(args[0]) || (args.Length > 1 && args[1] == "mysql" && args.Length < 6))
+        string mode = args.Length > 1 ? args[1] : "sqlite";
+        if (args.Length < 1 || !File.Exists(args[0]) || mode is not ("sqlite" or "mysql" or "postgres") || (mode != "sqlite" && args.Length < 6))
         {
             Console.WriteLine(Usage);
             return 1;
         }
         string csvPath = Path.GetFullPath(args[0]);
+        if (mode == "postgres")
+        {
+            return Postgres(csvPath, args);
+        }
 
         IDataConnectionToken token;
         var services = new ServiceCollection();
         services.Add_DataManagement_Logic();
-        if (args.Length > 1 && args[1] == "mysql")
+        if (mode == "mysql")
         {
             token = new DataConnectionToken.MySQLServer(null, "")
             {
@@ -72,10 +82,20 @@ public static class Program
         {
             Console.WriteLine($"  [{line.State}] {line.LogTxt}");
         }
+        foreach (var e in imported.Exceptions)
+        {
+            Console.WriteLine($"  {e.CustomMessage} {e.Exception?.Message}");
+        }
         string table = imported.RoutineIdentity;
         Console.WriteLine($"Import of {table}: {imported.RoutineFinalResultEnumId} {imported.FinalMessage}");
 
-        Console.WriteLine("Tables: " + string.Join(", ", (await mediator.Send(new GetAllTablesQuery())).Data));
+        var tables = await mediator.Send(new GetAllTablesQuery());
+        if (tables.Data == null)
+        {
+            Console.WriteLine("No table list: " + string.Join(" ", tables.MessageList));
+            return 1;
+        }
+        Console.WriteLine("Tables: " + string.Join(", ", tables.Data));
 
         var columns = (await mediator.Send(new GetTableColumnInfoListByTableNameQuery(table))).Data.ToList();
         var numeric = columns.Where(c => c.IsNumeric()).Select(c => c.ColumnName).ToList();
@@ -105,5 +125,44 @@ public static class Program
             ? $"Exported {export.ExportResult.WrittenLines} rows to {export.FilePath}"
             : $"Export failed: {failure.Message}");
         return failure == null ? 0 : 2;
+    }
+
+    /// <summary>
+    /// What a caller of VelvaTor.PostgreSql does: creates a table named after the CSV and inserts its
+    /// rows with parameters in one transaction, then reads the row count and the rows back.
+    /// </summary>
+    static int Postgres(string csvPath, string[] args)
+    {
+        string[] host = args[2].Split(':');
+        string cs = $"Host={host[0]};Port={(host.Length > 1 ? host[1] : "5432")};Database={args[3]};Username={args[4]};Password={args[5]};";
+        string table = $"\"{Path.GetFileNameWithoutExtension(csvPath)}\"";
+        var lines = File.ReadLines(csvPath).Where(l => l != "").Select(l => l.Split(',')).ToList();
+        try
+        {
+            var tx = PostgreSql.GetTransactionObj(cs);
+            PostgreSql.ExecuteNoneQuery($"CREATE TABLE {table} ({string.Join(", ", lines[0].Select(c => $"\"{c}\" text"))})", tx);
+            foreach (var row in lines.Skip(1))
+            {
+                var prm = new DynamicParameters();
+                for (int i = 0; i < lines[0].Length; i++)
+                {
+                    prm.Add("p" + i, row.ElementAtOrDefault(i));
+                }
+                PostgreSql.ExecuteNoneQuery($"INSERT INTO {table} VALUES ({string.Join(", ", lines[0].Select((_, i) => "@p" + i))})", tx, prm);
+            }
+            PostgreSql.CommitTransaction(tx);
+            tx.Connection?.Close();
+            Console.WriteLine($"Rows in {table}: {PostgreSql.ExecuteScalar<long>($"SELECT COUNT(*) FROM {table}", cs)}");
+            foreach (DataRow row in PostgreSql.Select($"SELECT * FROM {table}", cs).Rows)
+            {
+                Console.WriteLine("  " + string.Join(", ", row.ItemArray));
+            }
+            return 0;
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex.Message);
+            return 1;
+        }
     }
 }

@@ -1,16 +1,19 @@
+using System.Data.Common;
 using System.Resources;
 using EltaVik;
+using EltaVik.Entities.AddressEntities;
 using EltaVik.Tokens;
 using MeldeLor;
 using SkiaSharp;
 using SolreZo;
+using VelvaTor;
 using ZalraVia.EncryptionHelper;
 using ZalraVia.ImageAndByteManipulation;
 
 namespace Utilities;
 
 /// <summary>
-/// Runs the utility jobs of EltaVik, ZalraVia, SolreZo and MeldeLor on what is given on the command line.
+/// Runs the utility jobs of EltaVik, ZalraVia, SolreZo, MeldeLor and VelvaTor on what is given on the command line.
 /// </summary>
 public static class Program
 {
@@ -24,6 +27,7 @@ public static class Program
           diff <folder A> <folder B>              compare two folders
           r <Rscript> <script file> [args]        run an R script by file (a copy of it: the runner deletes the file it runs)
           r-text <Rscript> <R code> [args]        run R code given as text
+          countries <sqlite file>                 print the rows of its table AddressCountry
         """;
 
     public class Recipient
@@ -36,6 +40,19 @@ public static class Program
     }
 
     public static int Main(string[] args)
+    {
+        try
+        {
+            return Run(args);
+        }
+        catch (Exception ex) when (ex is IOException or FormatException or DbException)
+        {
+            Console.Error.WriteLine(ex.Message);
+            return 1;
+        }
+    }
+
+    static int Run(string[] args)
     {
         switch (args.FirstOrDefault())
         {
@@ -71,6 +88,14 @@ public static class Program
 
             case "r-text" when args.Length >= 3:
                 Console.Write(RStreams.RunScriptByScript(args[1], args[2], string.Join(" ", args.Skip(3))));
+                return 0;
+
+            case "countries" when args.Length == 2:
+                foreach (var country in Sqlite.SelectFromDB(AddressCountry.GetObjByDataReader,
+                    "SELECT AddressCountryId, Alpha2, Alpha3, Iso, Name, CountryCode FROM AddressCountry", $"Data Source={args[1]};Mode=ReadOnly"))
+                {
+                    Console.WriteLine($"{country.AddressCountryId} {country.Alpha2} {country.Alpha3} {country.Iso} {country.Name} {country.CountryCode}");
+                }
                 return 0;
 
             default:

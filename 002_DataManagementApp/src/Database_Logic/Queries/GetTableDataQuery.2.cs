@@ -8,7 +8,7 @@ namespace DataManagementApp.Database_Logic.Queries
     /// <summary>
     /// Request for the rows of one table, limited by TopRows.
     /// </summary>
-    public partial class GetTableDataQuery : IRequest<ResponseResult<DataTable>>
+    public class GetTableDataQuery : IRequest<ResponseResult<DataTable>>
     {
 
 

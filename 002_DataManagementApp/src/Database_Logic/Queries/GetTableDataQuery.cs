@@ -11,8 +11,15 @@ namespace DataManagementApp.Database_Logic.Queries
     /// Request for table rows. TopRows limits the number of rows read; null passes no limit to the
     /// repository.
     /// </summary>
-    public partial class GetTableDataQuery : IRequest<ResponseResult<DataTable>>
+    public class GetTableDataQuery : IRequest<ResponseResult<DataTable>>
     {
-        // Constructor, TableName and TopRows (int) are in GetTableDataQuery.2.cs.
+        public GetTableDataQuery(string tableName, int? topRows)
+        {
+            TableName = tableName;
+            TopRows = topRows;
+        }
+
+        public string TableName { get; set; }
+        public int? TopRows { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace DataManagementApp.Database_Logic.Queries
     /// <summary>
     /// Request for the definition of a single table by name.
     /// </summary>
-    public partial class GetTableDefinitionByTableNameQuery : IRequest<ResponseResult<TableDefinition>>
+    public class GetTableDefinitionByTableNameQuery : IRequest<ResponseResult<TableDefinition>>
     {
 
         /// <summary>

@@ -4,6 +4,7 @@ using RhoLogic;
 using DataManagementApp.Database_Logic;
 using Dto = DataManagementApp.Database_Logic.Dto;
 using DataManagementApp.Interfaces;
+using DataManagementApp.Extensions;
 
 namespace DataManagementApp.Database_Logic.Queries
 {
@@ -11,8 +12,13 @@ namespace DataManagementApp.Database_Logic.Queries
     /// Request for a table definition built from column info. The Name on the result is this
     /// TableName.
     /// </summary>
-    public partial class GetTableDefinitionByTableNameQuery : IRequest<ResponseResult<Dto.TableDefinition>>
+    public class GetTableDefinitionByTableNameQuery : IRequest<ResponseResult<Dto.TableDefinition>>
     {
-        // Constructors, TableName and handler are in GetTableDefinitionByTableNameQuery.2.cs.
+        public GetTableDefinitionByTableNameQuery(string tableName)
+        {
+            TableName = tableName;
+        }
+        
+        public string TableName { get; set; }
     }
 }

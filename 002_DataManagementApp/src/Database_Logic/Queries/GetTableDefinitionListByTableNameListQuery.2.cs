@@ -10,7 +10,7 @@ namespace DataManagementApp.Database_Logic.Queries
     /// <summary>
     /// Request for the definitions of several tables in one call.
     /// </summary>
-    public partial class GetTableDefinitionListByTableNameListQuery : IRequest<ResponseResult<IEnumerable<TableDefinition>>>
+    public class GetTableDefinitionListByTableNameListQuery : IRequest<ResponseResult<IEnumerable<TableDefinition>>>
     {
         /// <summary>
         /// Starts as an empty list so callers using the parameterless constructor can add names

@@ -1,3 +1,4 @@
+using DataManagementApp.Database_Logic.Exceptions;
 using DataManagementApp.Database_Logic.Queries;
 using DataManagementApp.Interfaces;
 using MediatR;
@@ -11,9 +12,8 @@ namespace DataManagementApp.Database_Logic.Queries
     /// <summary>
     /// Request for several table definitions. A null TableNameList gives an empty success.
     /// </summary>
-    public partial class GetTableDefinitionListByTableNameListQuery : IRequest<ResponseResult<IEnumerable<Dto.TableDefinition>>>
+    public class GetTableDefinitionListByTableNameListQuery : IRequest<ResponseResult<IEnumerable<Dto.TableDefinition>>>
     {
-        // TableNameList (List<string>), constructors and handler are in
-        // GetTableDefinitionListByTableNameListQuery.2.cs.
+        public IEnumerable<string> TableNameList { get; set; }
     }
 }

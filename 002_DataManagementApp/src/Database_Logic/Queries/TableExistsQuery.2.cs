@@ -7,7 +7,7 @@ namespace DataManagementApp.Database_Logic.Queries
     /// <summary>
     /// Request asking whether a table with the given name exists.
     /// </summary>
-    public partial class TableExistsQuery : IRequest<ResponseResult<bool>>
+    public class TableExistsQuery : IRequest<ResponseResult<bool>>
     {
 
 

@@ -10,8 +10,8 @@ namespace DataManagementApp.Database_Logic.Queries
     /// <summary>
     /// Request that checks whether a table exists. It carries only the table name.
     /// </summary>
-    public partial class TableExistsQuery : IRequest<ResponseResult<bool>>
+    public class TableExistsQuery : IRequest<ResponseResult<bool>>
     {
-        // TableName, constructor and handler are in TableExistsQuery.2.cs.
+        public string TableName { get; set; }
     }
 }
