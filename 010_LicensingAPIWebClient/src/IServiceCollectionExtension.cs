@@ -72,6 +72,10 @@ namespace LicensingAPI_WebClient
             // Release access and guides (013) are modern .NET only.
             services.AddScoped<IApplicationReleaseAccessRepository, ApplicationReleaseAccess_WebAPIRepositoryClient>();
             services.AddScoped<Licensing_Logic.ApplicationGuides.Repositories.IApplicationGuideRepository, ApplicationGuide_WebAPIRepositoryClient>();
+            services.AddScoped<Licensing_Logic.Configuration.ILicensingSettingsRepository>(serviceProvider => new LicensingSettings_WebAPIRepositoryClient(
+                serviceProvider.GetRequiredService<IHttpClientFactory>().CreateClient(LicensingAdminApiClient.HttpClientName),
+                adminApiBaseUrl,
+                apiKey));
 #endif
         }
 #if NET

@@ -655,6 +655,8 @@ namespace LicenseCheck
             LicenseStatus state = LicenseStatus.Empty;
             string msg;
             LicenseEntity lic = _LicenseToken.ParseLicense(licenseStr, out state, out msg);
+            // A licence parsed as Valid or Trial is submitted, or overwrites the licence file there.
+            if (state == LicenseStatus.Valid || state == LicenseStatus.Trial) state = File.Exists(_LicenseFilePath) ? LicenseStatus.OverwriteLicense : LicenseStatus.Submitted;
             string effectiveLicenseStr = licenseStr;
 
             // A licence issued for another application is rejected here, before anything is
@@ -699,6 +701,7 @@ namespace LicenseCheck
                         // state is reported.
                         effectiveLicenseStr = visitResponse.LicenseString.Trim();
                         lic = _LicenseToken.ParseLicense(effectiveLicenseStr, out state, out msg);
+                        if (state == LicenseStatus.Valid || state == LicenseStatus.Trial) state = File.Exists(_LicenseFilePath) ? LicenseStatus.OverwriteLicense : LicenseStatus.Submitted;
 
                         // The renewed licence must pass every gate the original did: it parses, it
                         // is Submitted or OverwriteLicense, its last visit is valid again, and it

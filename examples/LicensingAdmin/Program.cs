@@ -1,17 +1,21 @@
 // Licensing administration against a licensing API (by default the stand-in in stubs/LicensingApi):
 // wires 013/014's handlers to 010's repositories as LicensingAPI_WebClient's DI helpers do, sends
-// a check-in, a licence fetch and the administration reads, and prints what comes back.
+// a check-in, a licence fetch and the administration reads, reaches 013's release-access rules (a
+// publish request, an access token, a deployment manifest) and prints what comes back.
 // Usage: dotnet run --project examples/LicensingAdmin [-- <api base url> <api key>]
+using System.Text;
 using LicenseCheckHelper;
+using Licensing_Domain.ReleaseAccess;
 using Licensing_Logic;
 using Licensing_Logic.ApplicationGuides;
 using Licensing_Logic.Configuration;
+using Licensing_Logic.ReleaseAccess;
+using Licensing_Logic.ReleaseAccess.Commands;
 using Licensing_Logic.ReleaseAccess.Queries;
 using LicensingAPI_Logic;
 using LicensingAPI_Logic.Administration_Logic.Commands;
 using LicensingAPI_Logic.Administration_Logic.Queries;
 using LicensingAPI_WebClient;
-using LicensingAPI_WebClient.Repositories;
 using MediatR;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -25,7 +29,6 @@ services.Add_LicensingAPI_WebClient_ForClients(url, 1, key);
 services.Add_LicensingAPI_WebClient_AdminRepositoryImplementation(url, key);
 services.AddLicensingLogic(false);
 services.Add_Licensing_Logic();
-services.AddScoped<ILicensingSettingsRepository>(_ => new LicensingSettings_WebAPIRepositoryClient(new HttpClient(), url, key));
 services.AddScoped<LicensingRuntimeSettingsService>();
 using var provider = services.BuildServiceProvider();
 using var scope = provider.CreateScope();
@@ -40,6 +43,22 @@ await Show("release matrix", async () => (await mediator.Send(new GetApplication
 await Show("product guide", async () => await scope.ServiceProvider.GetRequiredService<ApplicationGuideService>().GetMetadataAsync(applicationId));
 await Show("runtime settings", async () => await scope.ServiceProvider.GetRequiredService<LicensingRuntimeSettingsService>().LoadRequiredAsync());
 
+var publish = new ApplicationReleasePublishRequest
+{
+    ApplicationId = applicationId, UploadToken = "staged-1", Version = "1.2.0", Label = "Setup", AdministratorActor = "admin",
+    AccessKind = ApplicationReleaseAccessKind.ClickOnceInstall, Platform = ApplicationReleasePlatform.X64,
+};
+await Show("release publish", async () => (await mediator.Send(new QueueApplicationReleasePublishJobCommand(publish))).PublishJobId);
+publish.Label = " ";
+await Show("release publish without a label", async () => (await mediator.Send(new QueueApplicationReleasePublishJobCommand(publish))).PublishJobId);
+var tokens = new PrivateClickOnceAccessTokenService(key);
+string token = tokens.CreateToken(applicationId, ApplicationReleasePlatform.X64);
+await Show("access token", async () => tokens.TryValidateToken(token, out int id, out var platform) ? $"{token} valid for application {id} ({platform})" : "not valid");
+await Show("token of another key", async () => tokens.TryValidateToken(new PrivateClickOnceAccessTokenService("another-key").CreateToken(applicationId, ApplicationReleasePlatform.X64), out _, out _) ? "valid" : "not valid");
+const string manifest = """<?xml version="1.0" encoding="utf-8"?><asmv1:assembly xmlns="urn:schemas-microsoft-com:asm.v2" xmlns:asmv1="urn:schemas-microsoft-com:asm.v1"><deployment install="true"><deploymentProvider codebase="https://downloads.invalid/app.application" /></deployment></asmv1:assembly>""";
+await Show("deployment manifest", async () => Encoding.UTF8.GetString(await new PrivateClickOnceManifestService().RewriteDeploymentProviderAsync(
+    new MemoryStream(Encoding.UTF8.GetBytes(manifest)), new Uri($"{url.TrimEnd('/')}/private/{token}/app.application"), default)).TrimStart('\uFEFF'));
+
 static async Task Show(string job, Func<Task<object>> call)
 {
     try
@@ -49,5 +68,9 @@ static async Task Show(string job, Func<Task<object>> call)
     catch (HttpRequestException ex)
     {
         Console.WriteLine($"{job}: refused, HTTP {(int?)ex.StatusCode}: {ex.Message}");
+    }
+    catch (ArgumentException ex)
+    {
+        Console.WriteLine($"{job}: refused: {ex.Message}");
     }
 }
