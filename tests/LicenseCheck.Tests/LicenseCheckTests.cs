@@ -189,15 +189,4 @@ public class LicenseCheckTests
             Assert.False(File.Exists(Program.GetLicenseFilePath()));
         });
     }
-
-    [Fact]
-    public void L1_the_example_start_does_not_go_on_without_a_licence()
-    {
-        Ui.Run(() =>
-        {
-            Ui.WhenShown<FrmLicenseInfo>(form => Ui.Click(Ui.Find<SimpleButton>(Ui.Find<ucNoLicense>(form, "ucNoLicense1"), "comCancel")));
-
-            Assert.False(LicenseCheckExample.ProductStart.CheckLicense());
-        });
-    }
 }

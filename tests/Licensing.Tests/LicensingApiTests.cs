@@ -7,7 +7,6 @@ using LicensingAPI_Logic;
 using LicensingAPI_Logic.Administration_Logic.Commands;
 using LicensingAPI_Logic.Administration_Logic.Queries;
 using LicensingAPI_WebClient;
-using LicensingAPI_WebClient.Repositories;
 using MediatR;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -69,12 +68,11 @@ public class LicensingApiTests(StandInFixture standIn) : IClassFixture<StandInFi
         using var scope = provider.CreateScope();
         var mediator = scope.ServiceProvider.GetRequiredService<IMediator>();
 
-        var ex = await Assert.ThrowsAsync<HttpRequestException>(() => mediator.Send(new LicensingAPI_Logic.Application_Logic.Queries.GetAllQuery()));
-        Assert.Equal("The licensing API refused the request: the X-ElviNia-Admin-Key is not valid.", ex.Message);
+        await AssertRefused(() => mediator.Send(new LicensingAPI_Logic.Application_Logic.Queries.GetAllQuery()));
         await AssertRefused(() => mediator.Send(new GetApplicationReleaseMatrixQuery(1004)));
         // A refusal is not read as "no guide".
         await AssertRefused(() => scope.ServiceProvider.GetRequiredService<ApplicationGuideService>().GetMetadataAsync(1004));
-        var settings = new LicensingRuntimeSettingsService(new LicensingSettings_WebAPIRepositoryClient(new HttpClient(), standIn.Url, Key));
+        var settings = new LicensingRuntimeSettingsService(scope.ServiceProvider.GetRequiredService<ILicensingSettingsRepository>());
         await AssertRefused(() => settings.LoadRequiredAsync());
     }
 }
