@@ -68,9 +68,9 @@ public class LicenseCheckTests
     {
         var validator = (ValidatorComponent)screen.GetType().GetField("validatorComponent1", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(screen);
         var provider = (DXErrorProvider)typeof(ValidatorComponent).GetField("_dxe", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(validator);
-        // The text of the error icon beside the control (the tooltip the user sees).
+        // The text of the error icon inside the editor, beside its inner control (the tooltip the user sees).
         var icons = (System.Collections.IDictionary)typeof(DXErrorProvider).GetField("providers", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(provider);
-        return icons.Values.Cast<ErrorProvider>().Select(p => p.GetError(c)).FirstOrDefault(t => t != "") ?? "";
+        return icons.Values.Cast<ErrorProvider>().Select(p => p.GetError(c.Controls[0])).FirstOrDefault(t => t != "") ?? "";
     }
 
     /// <summary>A licence string in the right form whose signature was not made with the product's key.</summary>

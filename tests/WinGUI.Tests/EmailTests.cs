@@ -37,7 +37,7 @@ sealed class SmtpSink : IDisposable
     }
 
     public string[] Messages()
-        => Directory.Exists(Path.Combine(Maildir, "new")) ? Directory.GetFiles(Path.Combine(Maildir, "new")).Select(File.ReadAllText).ToArray() : new string[0];
+        => Directory.Exists(Path.Combine(Maildir, "new")) ? Directory.GetFiles(Path.Combine(Maildir, "new")) : new string[0];
 
     public void Dispose()
     {
@@ -52,19 +52,6 @@ public class EmailTests
     {
         [MergeField("Name", "Recipient")]
         public string Name { get; set; } = "";
-    }
-
-    static string Decoded(string mime)
-    {
-        // The HTML view and the attachment are base64 or quoted-printable parts: decode every
-        // base64 block so the test can read what the recipient sees.
-        var text = mime;
-        foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(mime, @"\r?\n\r?\n([A-Za-z0-9+/=\r\n]{8,})(\r?\n--|$)"))
-        {
-            try { text += "\n" + System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[1].Value.Replace("\r", "").Replace("\n", ""))); }
-            catch (FormatException) { }
-        }
-        return text.Replace("=\r\n", "").Replace("=\n", "");
     }
 
     [Fact]
@@ -88,11 +75,13 @@ public class EmailTests
         });
 
         Assert.True(sent, error?.ToString());
-        var mail = Decoded(Assert.Single(sink.Messages()));
-        Assert.Contains("Subject: Offer for Anna Berg", mail);
-        Assert.Contains("Dear Anna Berg,", mail);
-        Assert.DoesNotContain("Recipient_Name", mail);
-        Assert.Contains("price-list.txt", mail);
-        Assert.Contains("apples 3", mail);
+        var mail = MimeKit.MimeMessage.Load(Assert.Single(sink.Messages()));
+        Assert.Equal("Offer for Anna Berg", mail.Subject);
+        Assert.Contains("Dear Anna Berg,", mail.HtmlBody);
+        Assert.DoesNotContain("Recipient_Name", mail.HtmlBody);
+        var file = (MimeKit.MimePart)Assert.Single(mail.Attachments);
+        Assert.Equal("price-list.txt", file.FileName);
+        using var content = new StreamReader(file.Content.Open());
+        Assert.Equal("apples 3\npears 4\n", content.ReadToEnd());
     }
 }

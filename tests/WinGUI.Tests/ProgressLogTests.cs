@@ -34,6 +34,11 @@ public class ProgressLogTests
             Assert.Equal("Import failed", lines[2]);
             Assert.StartsWith("Row 7 is broken", rows[2].AdditionalTxt);
             Assert.Equal((int)LineState.Error, rows[2].StateInt);
+
+            // the layout fits the title, the bars and Stop into the control
+            var layout = Ui.Find<Control>(log, "layoutControl1");
+            foreach (var name in new[] { "lTitle", "progressBarControl3", "comStop" })
+                Assert.True(layout.ClientRectangle.Contains(Ui.Find<Control>(log, name).Bounds), name);
         });
     }
 }

@@ -36,4 +36,20 @@ public class TouchTests
             Assert.Single(accepted);
         });
     }
+
+    [Fact]
+    public void W9_touch_keyboard_types_into_the_note()
+    {
+        Ui.Run(() =>
+        {
+            var add = new ucAddNote();
+            using var form = Ui.Host(add, 640, 520);
+            var keys = Ui.Find<Control>(add, "pnlKeys").Controls.Cast<Control>().ToDictionary(k => (string)k.Tag);
+
+            foreach (var key in "plums 43".Select(c => c.ToString()).Concat(new[] { "{BACKSPACE}", "2" }))
+                Tap(keys[key]);
+
+            Assert.Equal("plums 42", add._NoteText);
+        });
+    }
 }

@@ -8,12 +8,12 @@ public class ValidatorTests
 {
     const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 
-    // The text of the error icon beside the control (the tooltip the user sees).
+    // The text of the error icon inside the editor, beside its inner control (the tooltip the user sees).
     static string ErrorOf(ValidatorComponent validator, Control c)
     {
         var provider = (DXErrorProvider)typeof(ValidatorComponent).GetField("_dxe", Private)!.GetValue(validator);
         var icons = (System.Collections.IDictionary)typeof(DXErrorProvider).GetField("providers", Private)!.GetValue(provider);
-        return icons.Values.Cast<ErrorProvider>().Select(p => p.GetError(c)).FirstOrDefault(t => t != "") ?? "";
+        return icons.Values.Cast<ErrorProvider>().Select(p => p.GetError(c.Controls[0])).FirstOrDefault(t => t != "") ?? "";
     }
 
     [Fact]

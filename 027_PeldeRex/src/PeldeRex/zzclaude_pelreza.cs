@@ -61,6 +61,7 @@ namespace PeldeRex
             System.Net.Mail.AlternateView htmlView = CreateHtmlView();
             message.AlternateViews.Add(htmlView);
             message.IsBodyHtml = true;
+            message.Body ??= ""; // with a null Body, Mono's SmtpClient leaves out the HTML view's opening boundary
         }
 
         /// <summary>

@@ -187,24 +187,27 @@ namespace DevExpress.XtraEditors.DXErrorProvider
 
         public void SetError(Control control, string errorText) => SetError(control, errorText, ErrorType.Default);
 
+        /// <summary>An editor shows the icon inside its right edge, in room it keeps beside its inner control.</summary>
         public void SetError(Control control, string errorText, ErrorType errorType)
         {
+            Control target = (control as BaseEdit)?.InnerControl ?? control;
             if (errors.TryGetValue(control, out ErrorType old))
             {
-                providers[old].SetError(control, "");
+                providers[old].SetError(target, "");
                 errors.Remove(control);
             }
+            if (control is BaseEdit edit)
+                edit.Padding = new System.Windows.Forms.Padding(0, 0, string.IsNullOrEmpty(errorText) ? 0 : 18, 0);
             if (string.IsNullOrEmpty(errorText))
                 return;
-            ProviderFor(errorType).SetError(control, errorText);
+            ProviderFor(errorType).SetError(target, errorText);
             errors[control] = errorType;
         }
 
         public void ClearErrors()
         {
-            foreach (ErrorProvider p in providers.Values)
-                p.Clear();
-            errors.Clear();
+            foreach (Control control in new List<Control>(errors.Keys))
+                SetError(control, "");
         }
 
         ErrorProvider ProviderFor(ErrorType type)
@@ -212,7 +215,8 @@ namespace DevExpress.XtraEditors.DXErrorProvider
             if (!providers.TryGetValue(type, out ErrorProvider p))
             {
                 p = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink, ContainerControl = containerControl };
-                p.Icon = type == ErrorType.Warning ? SystemIcons.Warning : type == ErrorType.Information ? SystemIcons.Information : SystemIcons.Error;
+                Icon icon = type == ErrorType.Warning ? SystemIcons.Warning : type == ErrorType.Information ? SystemIcons.Information : SystemIcons.Error;
+                p.Icon = Icon.FromHandle(new Bitmap(icon.ToBitmap(), 16, 16).GetHicon());
                 providers[type] = p;
             }
             return p;

@@ -60,6 +60,9 @@ namespace DevExpress.XtraEditors
         /// <summary>The WinForms control that shows the value and takes input.</summary>
         internal Control InnerControl { get; }
 
+        /// <summary>Inside the padding, where the error icon keeps its room (Mono's docking leaves the padding out).</summary>
+        public override Rectangle DisplayRectangle => new Rectangle(Padding.Left, Padding.Top, ClientSize.Width - Padding.Horizontal, ClientSize.Height - Padding.Vertical);
+
         protected abstract Control CreateInnerControl();
 
         protected virtual RepositoryItem CreateRepositoryItem() => new RepositoryItem();

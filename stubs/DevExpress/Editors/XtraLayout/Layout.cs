@@ -1,4 +1,4 @@
-// Stand-in for DevExpress WinForms 22.2 (DevExpress.XtraLayout): items place their controls where their Location and Size say.
+// Stand-in for DevExpress WinForms 22.2 (DevExpress.XtraLayout): items place their controls by their Location and Size, fitted to the control.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -115,6 +115,9 @@ namespace DevExpress.XtraLayout
             textSize = Scale(textSize);
         }
 
+        /// <summary>Whether the item keeps its designed width (or height) when its group is resized: a maximum size is set.</summary>
+        internal virtual bool KeepsSize(bool width) => SizeConstraintsType == SizeConstraintsType.Custom && (width ? maxSize.Width : maxSize.Height) > 0;
+
         /// <summary>Places this item in <paramref name="cell"/> (layout control coordinates).</summary>
         internal abstract void Arrange(Rectangle cell, LayoutControl owner);
 
@@ -172,6 +175,8 @@ namespace DevExpress.XtraLayout
             control.Visible = true;
         }
 
+        internal override bool KeepsSize(bool width) => base.KeepsSize(width) || !width && control != null && (HasOwnHeight(control) || control is LabelControl);
+
         /// <summary>A one-line editor keeps its own height.</summary>
         static bool HasOwnHeight(Control c) => c is BaseEdit edit && edit.Properties.AutoHeight && !(c is MemoEdit) && !(c is TokenEdit) && !(c is RadioGroup) && !(c is PictureEdit);
 
@@ -196,6 +201,8 @@ namespace DevExpress.XtraLayout
     /// <summary>A line between items.</summary>
     public class SimpleSeparator : BaseLayoutItem
     {
+        internal override bool KeepsSize(bool width) => width ? Width < Height : Height <= Width;
+
         internal override void Arrange(Rectangle cell, LayoutControl owner)
         {
             Label line = owner.CaptionOf(this);
@@ -268,17 +275,47 @@ namespace DevExpress.XtraLayout
             }
             else
                 frame.Visible = false;
-            List<(int Top, int Bottom)> removed = RemovedBands();
             foreach (BaseLayoutItem item in Items)
-            {
                 if (item.Visibility == LayoutVisibility.Never)
-                {
                     item.Hide(owner);
-                    continue;
-                }
-                int up = removed.Where(b => b.Bottom <= item.Location.Y).Sum(b => b.Bottom - b.Top);
-                item.Arrange(new Rectangle(client.X + item.Location.X, client.Y + item.Location.Y - up, item.EffectiveSize.Width, ShownHeight(item)), owner);
-            }
+            // The items keep their order and spacing in the group's room: widths follow its width, free height goes to the items that can grow.
+            var shown = ShownItems();
+            Dictionary<int, int> x = Fit(Spans(shown, true), client.Width), y = Fit(Spans(shown, false), client.Height);
+            foreach (var (item, place) in shown)
+                item.Arrange(Rectangle.FromLTRB(client.X + x[place.Left], client.Y + y[place.Top], client.X + x[place.Right], client.Y + y[place.Bottom]), owner);
+        }
+
+        internal override bool KeepsSize(bool width) => base.KeepsSize(width) || Slices(Spans(ShownItems(), width)).All(s => s.Keeps);
+
+        /// <summary>The shown items, each where it is once the rows that hidden items left empty are closed.</summary>
+        List<(BaseLayoutItem Item, Rectangle Place)> ShownItems()
+        {
+            List<(int Top, int Bottom)> removed = RemovedBands();
+            return Items.Where(i => i.Visibility != LayoutVisibility.Never).Select(i => (i, new Rectangle(i.Location.X,
+                i.Location.Y - removed.Where(b => b.Bottom <= i.Location.Y).Sum(b => b.Bottom - b.Top), i.EffectiveSize.Width, ShownHeight(i)))).ToList();
+        }
+
+        static List<(int Start, int End, bool Keeps)> Spans(List<(BaseLayoutItem Item, Rectangle Place)> shown, bool width)
+            => shown.Select(s => width ? (s.Place.Left, s.Place.Right, s.Item.KeepsSize(true)) : (s.Place.Top, s.Place.Bottom, s.Item.KeepsSize(false))).ToList();
+
+        /// <summary>The stretches between the items' edges along one side, each kept when an item that keeps its size covers it.</summary>
+        static List<(int Start, int End, bool Keeps)> Slices(List<(int Start, int End, bool Keeps)> spans)
+        {
+            var cuts = spans.SelectMany(s => new[] { s.Start, s.End }).Append(0).Distinct().OrderBy(c => c).ToList();
+            return cuts.Zip(cuts.Skip(1), (a, b) => (a, b, spans.Any(s => s.Keeps && s.Start <= a && s.End >= b))).ToList();
+        }
+
+        /// <summary>Where each edge goes when the items are fitted into <paramref name="length"/>: the stretches not kept share the difference.</summary>
+        static Dictionary<int, int> Fit(List<(int Start, int End, bool Keeps)> spans, int length)
+        {
+            var slices = Slices(spans);
+            int free = slices.Where(s => !s.Keeps).Sum(s => s.End - s.Start);
+            double scale = free == 0 ? 1 : Math.Max(0, 1 + (double)(length - spans.Select(s => s.End).DefaultIfEmpty(0).Max()) / free);
+            var at = new Dictionary<int, int> { [0] = 0 };
+            double position = 0;
+            foreach (var (start, end, keeps) in slices)
+                at[end] = (int)Math.Round(position += (end - start) * (keeps ? 1 : scale));
+            return at;
         }
 
         /// <summary>An item's height once the rows its hidden items left empty are closed.</summary>
@@ -343,8 +380,8 @@ namespace DevExpress.XtraLayout
     }
 
     /// <summary>
-    /// A control that lays its child controls out by the items of its Root group: each control goes where its item's Location and Size
-    /// say, with the item's caption beside it, and is hidden while its item's Visibility is Never.
+    /// A control that lays its child controls out by the items of its Root group, fitted to its client size: each control goes where its
+    /// item's Location and Size say, with the item's caption beside it, and is hidden while its item's Visibility is Never.
     /// </summary>
     public class LayoutControl : Control, ISupportInitialize, IStyleController
     {
@@ -438,10 +475,7 @@ namespace DevExpress.XtraLayout
             {
                 SuspendLayout();
                 if (root.IsShown)
-                {
-                    Size size = root.Size.IsEmpty ? ClientSize : root.Size;
-                    root.Arrange(new Rectangle(Point.Empty, new Size(size.Width, size.Height - root.RemovedBands().Sum(b => b.Bottom - b.Top))), this);
-                }
+                    root.Arrange(new Rectangle(Point.Empty, ClientSize), this);
                 else
                     root.Hide(this);
                 foreach (var frame in frames.Values)

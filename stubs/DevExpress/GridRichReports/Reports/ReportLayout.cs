@@ -9,6 +9,10 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraPrinting;
 
+// The tests read the laid-out pages as text.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Reports.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("WinGUI.Tests")]
+
 namespace DevExpress.XtraReports.UI
 {
     internal class ReportDrawItem

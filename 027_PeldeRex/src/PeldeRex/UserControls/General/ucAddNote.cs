@@ -20,7 +20,6 @@ namespace PeldeRex.UserControls.General
         public ucAddNote()
         {
             InitializeComponent();
-            tNote.Focus();
         }
 
         protected override void OnLoad(EventArgs e)
@@ -29,6 +28,7 @@ namespace PeldeRex.UserControls.General
             // Clears any result left on the host form so it stays open until OK or Cancel; this
             // control must already sit on a form by load time.
             base.ParentForm.DialogResult = DialogResult.None;            
+            base.ParentForm.Shown += (s, a) => tNote.Focus();
         }
 
         #endregion

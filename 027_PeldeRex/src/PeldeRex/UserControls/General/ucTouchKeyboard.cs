@@ -46,7 +46,18 @@ namespace PeldeRex.UserControls.General
         private void Key__Clicked(object sender, EventArgs e)
         {
             string keys = (string)((Control)sender).Tag;
-            SendKeys.Send(keys == BackSpaceKey ? keys : EscapeForSendKeys(keys));
+            // Mono's SendKeys reaches only the active window's ActiveControl, never a text box inside a user control: type into the focused one here
+            Control focused = FindForm();
+            while (focused is ContainerControl container && container.ActiveControl != null)
+                focused = container.ActiveControl;
+            if (!(focused is TextBoxBase box))
+            {
+                SendKeys.Send(keys == BackSpaceKey ? keys : EscapeForSendKeys(keys));
+                return;
+            }
+            if (keys == BackSpaceKey && box.SelectionLength == 0 && box.SelectionStart > 0)
+                box.Select(box.SelectionStart - 1, 1);
+            box.SelectedText = keys == BackSpaceKey ? "" : keys;
         }
 
         private static string EscapeForSendKeys(string text)

@@ -1,12 +1,12 @@
-// Stand-in for DevExpress WinForms 22.2 (XtraReport.ExportToText): writes the text of every
-// printed control, page after page, one line each, as the preview lays them out.
+// Test helper for the XtraReports stand-in (linked into Reports.Tests and WinGUI.Tests): writes the
+// text of every printed control, page after page, one line each, as the preview lays them out.
 using System;
 using System.IO;
 using System.Text;
 
 namespace DevExpress.XtraReports.UI
 {
-    public static class ReportTextExport
+    static class ReportTextExport
     {
         public static void ExportToText(this XtraReport report, Stream stream)
         {
