@@ -1,3 +1,4 @@
+using EltaVik;
 using EltaVik.Attributes;
 using EltaVik.Interfaces;
 using MediatR;
@@ -7,11 +8,12 @@ using DevExpress.XtraEditors;
 namespace WinGUIExample.Logic.Entities
 {
     /// <summary>The example's entity: a fruit, kept in memory.</summary>
-    public class Fruit : IBaseClass
+    public class Fruit : IBaseClass, IUpdateable, IDeleteable
     {
         [LookupListProperty(_isValueMember: true, _columnOrder: -1)]
         public int FruitId { get; set; }
 
+        [ManagerListProperty(200, sorted: true)]
         [LookupListProperty(200, _isDisplayMember: true)]
         public string Name { get; set; } = "";
 
@@ -39,6 +41,37 @@ namespace WinGUIExample.Logic.Fruit_Logic.Queries
                 => Task.FromResult<object>(new Fruit());
         }
     }
+
+    public class GetAllQuery : IRequest<object>
+    {
+        public class Handler : IRequestHandler<GetAllQuery, object>
+        {
+            public Task<object> Handle(GetAllQuery request, CancellationToken cancellationToken)
+                => Task.FromResult<object>(Fruit.Store.ToList());
+        }
+    }
+
+    public class GetByIdQuery(int id) : IRequest<object>
+    {
+        public int Id { get; } = id;
+
+        public class Handler : IRequestHandler<GetByIdQuery, object>
+        {
+            public Task<object> Handle(GetByIdQuery request, CancellationToken cancellationToken)
+                => Task.FromResult<object>(Fruit.Store.Single(f => f.FruitId == request.Id));
+        }
+    }
+
+    public class ValidForDeleteQuery(int id) : IRequest<object>
+    {
+        public int Id { get; } = id;
+
+        public class Handler : IRequestHandler<ValidForDeleteQuery, object>
+        {
+            public Task<object> Handle(ValidForDeleteQuery request, CancellationToken cancellationToken)
+                => Task.FromResult<object>(new ValidForSaveResult(Fruit.Store.Any(f => f.FruitId == request.Id)));
+        }
+    }
 }
 
 namespace WinGUIExample.Logic.Fruit_Logic.Commands
@@ -62,6 +95,17 @@ namespace WinGUIExample.Logic.Fruit_Logic.Commands
             }
         }
     }
+
+    public class DeleteByIdCommand(int id) : IRequest<object>
+    {
+        public int Id { get; } = id;
+
+        public class Handler : IRequestHandler<DeleteByIdCommand, object>
+        {
+            public Task<object> Handle(DeleteByIdCommand request, CancellationToken cancellationToken)
+                => Task.FromResult<object>(Fruit.Store.RemoveAll(f => f.FruitId == request.Id));
+        }
+    }
 }
 
 namespace WinGUIExample
@@ -79,6 +123,7 @@ namespace WinGUIExample
             Size = new Size(320, 60);
             Controls.Add(tName);
             Controls.Add(new LabelControl { Text = "Name of the fruit", Dock = DockStyle.Top });
+            tName.EditValueChanged += (s, e) => RaiseChangedEvent();
         }
 
         public override Task SetDefaultValues()

@@ -6,15 +6,16 @@ using MediatR;
 using Microsoft.Extensions.DependencyInjection;
 using PeldeRex.Frames;
 using PeldeRex.UserControls;
+using WinGUIExample.Logic.Entities;
 using Application = LicensingAPI_Logic.Entities.Application;
 
 namespace WinGUIExample;
 
 /// <summary>
 /// The entity manager for the licensing applications: 014's logic, its repositories from 010,
-/// talking to the licensing API at the given address.
+/// talking to the licensing API at the given address; or for the example's own fruits, kept in memory.
 /// </summary>
-static class Manager
+public static class Manager
 {
     public static IMediator LicensingMediator(string licensingApiUrl, string apiKey)
     {
@@ -28,6 +29,12 @@ static class Manager
     public static FrmManager Open(IMediator mediator) => new FrmManager(mediator, "Application",
         typeof(Application).Assembly, "LicensingAPI_Logic", typeof(Application).Assembly, "LicensingAPI_Logic", null,
         (m, entity, isNew) => Task.FromResult<ucGeneralInf>(new ApplicationInf(isNew)),
+        new ResourceManager("WinGUIExample.Resources", typeof(Manager).Assembly),
+        m => Task.FromResult(new List<object>()));
+
+    public static FrmManager OpenFruits() => new FrmManager(Program.ExampleMediator(), "Fruit",
+        typeof(Fruit).Assembly, "WinGUIExample.Logic", typeof(Fruit).Assembly, "WinGUIExample.Logic", null,
+        (m, entity, isNew) => Task.FromResult<ucGeneralInf>(new FruitInf(isNew)),
         new ResourceManager("WinGUIExample.Resources", typeof(Manager).Assembly),
         m => Task.FromResult(new List<object>()));
 }

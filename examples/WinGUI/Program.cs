@@ -20,7 +20,7 @@ namespace WinGUIExample;
 /// Opens the screens of the PeldeRex library as a program built on it would:
 ///   controls                         lookups, validator, progress log, touch controls
 ///   followup HOST PORT FROM TO       a follow-up e-mail in ucFollowUpPresenter; Send mails it through HOST:PORT
-///   manager  LICENSING-API-URL KEY   the entity manager for the licensing applications (014/010)
+///   manager  [LICENSING-API-URL KEY] the entity manager for the fruits, or for the licensing applications (014/010)
 /// </summary>
 static class Program
 {
@@ -36,11 +36,14 @@ static class Program
             case "followup" when args.Length == 5:
                 Application.Run(new FollowUpForm(args[1], int.Parse(args[2]), args[3], args[4]));
                 return 0;
+            case "manager" when args.Length == 1:
+                Application.Run(Manager.OpenFruits());
+                return 0;
             case "manager" when args.Length == 3:
                 Application.Run(Manager.Open(Manager.LicensingMediator(args[1], args[2])));
                 return 0;
             default:
-                Console.Error.WriteLine("usage: WinGUI.exe controls | followup <smtp host> <smtp port> <from address> <to address> | manager <licensing api url> <admin api key>");
+                Console.Error.WriteLine("usage: WinGUI.exe controls | followup <smtp host> <smtp port> <from address> <to address> | manager [<licensing api url> <admin api key>]");
                 return 2;
         }
     }

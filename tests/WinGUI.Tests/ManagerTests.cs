@@ -12,6 +12,7 @@ using MediatR;
 using Microsoft.Extensions.DependencyInjection;
 using PeldeRex.Frames;
 using PeldeRex.UserControls;
+using WinGUIExample.Logic.Entities;
 using Application = LicensingAPI_Logic.Entities.Application;
 
 namespace WinGUI.Tests;
@@ -135,5 +136,60 @@ public class ManagerTests
             Assert.NotNull(mediator.Sent.Single(s => s.Request == "SaveCommand").Error);
             Assert.Equal(0, grid.RowCount);
         });
+    }
+
+    [Fact]
+    public void W1_fruit_manager_lists_adds_renames_and_deletes_fruits()
+    {
+        Ui.Run(async () =>
+        {
+            var manager = WinGUIExample.Manager.OpenFruits();
+            manager.Show();
+            var grid = (GridView)Ui.Find<GridControl>(manager, "ddEntity").MainView;
+            var name = Ui.Find<TextEdit>(manager, "tName");
+            Func<IEnumerable<string>> listed = () => Enumerable.Range(0, grid.RowCount).Select(i => ((Fruit)grid.GetRow(i)).Name).ToList();
+            Action<string> click = text => All(manager).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Text == text).PerformClick();
+            await Ui.Until(() => grid.RowCount == 3);
+            Assert.Equal(new[] { "Apple", "Pear", "Plum" }, listed());
+
+            // a new fruit: typed in the editor dialog, saved, listed and focused
+            Answer(f => f is FrmNewObj, dialog =>
+            {
+                Ui.Find<TextEdit>(dialog, "tName").Text = "Cherry";
+                Ui.Find<SimpleButton>(dialog, "comOk").PerformClick();
+            });
+            Ui.Find<SimpleButton>(manager, "comNew").PerformClick();
+            await Ui.Until(() => name.Text == "Cherry");
+            Assert.Equal(new[] { "Apple", "Cherry", "Pear", "Plum" }, listed());
+
+            // renamed in the side panel and saved
+            name.Text = "Quince";
+            click("Save");
+            await Ui.Until(() => listed().Last() == "Quince");
+            Assert.Equal(new[] { "Apple", "Pear", "Plum", "Quince" }, listed());
+
+            // deleted once the question is answered Yes
+            Answer(f => f.GetType().Name == "MessageBoxForm" && f.Visible, box => box.DialogResult = DialogResult.Yes);
+            click("Delete");
+            await Ui.Until(() => grid.RowCount == 3);
+            Assert.Equal(new[] { "Apple", "Pear", "Plum" }, listed());
+            Assert.Equal(new[] { "Apple", "Pear", "Plum" }, Fruit.Store.Select(f => f.Name));
+        });
+    }
+
+    static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => All(c).Prepend(c));
+
+    /// <summary>Acts on the first open form that matches, once it opens (a modal dialog blocks the test).</summary>
+    static void Answer(Func<Form, bool> match, Action<Form> act)
+    {
+        var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            var form = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(match);
+            if (form == null) return;
+            timer.Stop();
+            act(form);
+        };
+        timer.Start();
     }
 }
