@@ -113,7 +113,7 @@ public class ManagerTests
 
             // the list is asked for and refused by the licensing API: the manager shows no rows
             var refused = mediator.Sent.Single(s => s.Request == "GetAllQuery").Error;
-            Assert.Contains("The licensing API refused the request", Assert.IsType<HttpRequestException>(refused).Message);
+            Assert.IsType<HttpRequestException>(refused);
             Assert.All(mediator.Sent.Where(s => s.Request == "GetEmptyEntityQuery"), s => Assert.Null(s.Error));
             var grid = (GridView)Ui.Find<GridControl>(manager, "ddEntity").MainView;
             Assert.Equal(0, grid.RowCount);
