@@ -133,8 +133,12 @@ public static class Program
     /// </summary>
     static int Postgres(string csvPath, string[] args)
     {
-        string[] host = args[2].Split(':');
-        string cs = $"Host={host[0]};Port={(host.Length > 1 ? host[1] : "5432")};Database={args[3]};Username={args[4]};Password={args[5]};";
+        string cs = new DataConnectionToken.Postgres(null, "")
+        {
+            Server = args[2],
+            Database = args[3],
+            CredentialToken = new CredentialToken.Postgres(null, "") { UserId = args[4], Password = args[5] }
+        }.GetConnectionString_ByVars_Decoded();
         string table = $"\"{Path.GetFileNameWithoutExtension(csvPath)}\"";
         var lines = File.ReadLines(csvPath).Where(l => l != "").Select(l => l.Split(',')).ToList();
         try

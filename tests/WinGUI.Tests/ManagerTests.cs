@@ -120,16 +120,11 @@ public class ManagerTests
             Assert.Equal("ApplicationInf", manager.Text);
 
             // a new application: the editor opens, the save is sent and refused, the list stays empty
-            var typeName = new System.Windows.Forms.Timer { Interval = 100 };
-            typeName.Tick += (s, e) =>
+            Answer(f => f is FrmNewObj, dialog =>
             {
-                var dialog = System.Windows.Forms.Application.OpenForms.OfType<FrmNewObj>().FirstOrDefault();
-                if (dialog == null) return;
-                typeName.Stop();
                 Ui.Find<TextEdit>(dialog, "tName").Text = "Harbour PMS";
                 Ui.Find<SimpleButton>(dialog, "comOk").PerformClick();
-            };
-            typeName.Start();
+            });
             Ui.Find<SimpleButton>(manager, "comNew").PerformClick();
             await Ui.Until(() => mediator.Sent.Count(s => s.Request == "GetAllQuery") == 2);
 
