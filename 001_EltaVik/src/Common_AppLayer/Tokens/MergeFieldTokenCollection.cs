@@ -95,9 +95,9 @@ namespace Common_AppLayer.Tokens
                         // Attribute instances come from reflection and get their resources and
                         // value assigned here before use.
                         attr.Resources = resources;
-                        // Values are stored as strings, and null becomes "". An SKImage value
-                        // therefore arrives as its ToString text.
-                        attr.MergeFieldValue = property.GetValue(o)?.ToString() ?? "";
+                        // Values are stored as read, and null becomes "". An SKImage value
+                        // therefore keeps its type.
+                        attr.MergeFieldValue = property.GetValue(o) ?? "";
                         // With ignoreNullValues set, empty values are dropped so their
                         // placeholders stay in the text.
                         if (ignoreNullValues && (attr.MergeFieldValue == null || ((attr.MergeFieldValue is string) && string.IsNullOrEmpty(attr.MergeFieldValue.ToString("", "")))))
@@ -130,7 +130,8 @@ namespace Common_AppLayer.Tokens
                     if (attrE != null)
                     {
                         MergeFieldAttribute att = (MergeFieldAttribute)attrE;
-                        att.MergeFieldValue = property.GetValue(t)?.ToString() ?? "";
+                        att.Resources = mergeFieldTokens.FirstOrDefault()?.Resources;
+                        att.MergeFieldValue = property.GetValue(t) ?? "";
                         // The key includes the localized category, so it depends on the resources
                         // assigned to the stored tokens.
                         var mergeFieldItem = mergeFieldTokens.Where(t0 => t0.MergeFieldKey == att.MergeFieldKey).FirstOrDefault();
