@@ -73,9 +73,9 @@ public static class CommonMethods
         public static string Download([NotNull] byte[] fileData, [NotNull] string FilePath)
         {
             MemoryStream memoryStream = new(fileData);
-            // OpenOrCreate does not truncate, so if the new data is shorter than an existing file,
-            // old bytes stay at the end.
-            FileStream fileStream = new(FilePath, FileMode.OpenOrCreate);
+            // Create truncates an existing file, so no old bytes stay at the end when the new data
+            // is shorter.
+            FileStream fileStream = new(FilePath, FileMode.Create);
             memoryStream.WriteTo(fileStream);
             fileStream.Close();
             memoryStream.Close();
