@@ -80,7 +80,7 @@ public class MergeFieldTokenCollection
     }
 
     /// <summary>
-    /// Null objects in the list are skipped. Each value is stored as a string, and null becomes "".
+    /// Null objects in the list are skipped. Each value other than an image is stored as a string, and null becomes "".
     /// </summary>
     public List<MergeFieldAttribute> GetApplicableMergeFieldItems(List<object?>? _mergeFieldClasses, ResourceManager resources)
     {
@@ -101,10 +101,11 @@ public class MergeFieldTokenCollection
                     // The attribute instance is changed in place, so the resources and value here
                     // belong to this collection.
                     attr.Resources = resources;
-                    attr.MergeFieldValue = propInfo.GetValue(mfClass)?.ToString() ?? "";
+                    object? rawValue = propInfo.GetValue(mfClass);
+                    attr.MergeFieldValue = rawValue is SKImage ? rawValue : rawValue?.ToString() ?? "";
 
-                    // When ignoring nulls, empty values are dropped as well, since every value has
-                    // already been turned into a string.
+                    // When ignoring nulls, empty values are dropped as well, since every value other
+                    // than an image has already been turned into a string.
                     if (!ignoreNullValues ||
     (attr.MergeFieldValue != null && (!(attr.MergeFieldValue is string str) || !string.IsNullOrEmpty(str.ToString()))))
                     {
@@ -138,7 +139,12 @@ public class MergeFieldTokenCollection
             {
                 if (Attribute.GetCustomAttribute(info, typeof(MergeFieldAttribute)) is MergeFieldAttribute att)
                 {
-                    att.MergeFieldValue = info.GetValue(m)?.ToString() ?? "";
+                    if (mergeFieldTokens.Count > 0)
+                    {
+                        att.Resources = mergeFieldTokens[0].Resources;
+                    }
+                    object? rawValue = info.GetValue(m);
+                    att.MergeFieldValue = rawValue is SKImage ? rawValue : rawValue?.ToString() ?? "";
 
                     MergeFieldAttribute? mInner = mergeFieldTokens.Where(t0 => t0.MergeFieldKey == att.MergeFieldKey).FirstOrDefault();
                     if (mInner != null)
