@@ -81,7 +81,9 @@ namespace DataManagementApp.Database_Logic.Dto
             string whereClause = "";
             Connections.ForEach(con =>
             {
-                whereClause = !string.IsNullOrEmpty(whereClause) ? string.Join(" AND ", whereClause, con.GetWhereCondition(Provider)) : con.GetWhereCondition(Provider);
+                var condition = con.GetWhereCondition(Provider);
+                if (string.IsNullOrEmpty(condition)) return;
+                whereClause = !string.IsNullOrEmpty(whereClause) ? string.Join(" AND ", whereClause, condition) : condition;
             });
 
             if (!string.IsNullOrEmpty(additionalCondition) && !string.IsNullOrEmpty(whereClause))
