@@ -88,7 +88,7 @@ namespace DataManagementApp.Entities
                     break;
             }
 
-            // Milliseconds have no case here, so that time format adds nothing.
+            // Milliseconds use the same colon layout as the SQL Server pattern.
             switch (TimeFormat)
             {
                 case TimeFormatEnum.hour_minute:
@@ -97,6 +97,10 @@ namespace DataManagementApp.Entities
 
                 case TimeFormatEnum.hour_minute_second:
                     dtFormat = dtFormat + " %" + hour + ":%i:%s";
+                    break;
+
+                case TimeFormatEnum.hour_minute_second_milisecond:
+                    dtFormat = dtFormat + " %" + hour + ":%i:%s:%f";
                     break;
             }
 
