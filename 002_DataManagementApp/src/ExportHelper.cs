@@ -29,15 +29,16 @@ namespace DataManagementApp {
 
         internal static string GetCountQueryByQuery(string sql) {
             // Lowercases and flattens line breaks and tabs so a FROM keyword at a line start still
-            // matches " from "; the returned tail is lowercased too.
-            var rawSql = sql.ToLower().Replace("\t", " ").Replace("\r\n", " ").Replace("\n", " ").Replace("\r", " ");
+            // matches " from "; the returned tail keeps its original case.
+            var flatSql = sql.Replace("\t", " ").Replace("\r\n", " ").Replace("\n", " ").Replace("\r", " ");
+            var rawSql = flatSql.ToLower();
             // Takes the first " from ", so a subquery in the select list makes the count wrong; no
             // match gives null.
             var posFrom = rawSql.IndexOf(" from ");
             if (posFrom < 0) {
                 return null;
             }
-            return "SELECT COUNT(*) " + rawSql[posFrom..];
+            return "SELECT COUNT(*) " + flatSql[posFrom..];
         }
     }
 }
