@@ -235,10 +235,15 @@ namespace DataManagementApp.Repositories
 
         public Task<ResponseResult> RenameTable(string tableName,string newName)
         {
-            string queryStr = $@"EXEC sp_rename '[{tableName}]', [{newName}]; ";
+            string queryStr = $@"EXEC sp_rename @ObjName, @NewName; ";
+            List<SqlParameter> parameters = new List<SqlParameter>()
+            {
+                new SqlParameter("ObjName", QuoteName(tableName)) { SqlDbType = SqlDbType.NVarChar },
+                new SqlParameter("NewName", newName) { SqlDbType = SqlDbType.NVarChar },
+            };
             try
             {
-                ExecuteNoneQuery(queryStr, _connectionString, null, timeOut);
+                ExecuteNoneQuery(queryStr, _connectionString, parameters, timeOut);
             }
             catch (Exception ex)
             {
@@ -576,7 +581,7 @@ namespace DataManagementApp.Repositories
                 var columnName = columnInfo.ColumnName;
                 if (!columnInfo.IsNumeric()) return Task.FromResult(ResponseResult<StatisticResults>.Succeed(null));
                 string queryStr = $@"
-                            DECLARE @Median decimal 
+                            DECLARE @Median sql_variant 
                             SELECT TOP 1 @Median =[{columnName}]
                             FROM
                             (
@@ -587,9 +592,9 @@ namespace DataManagementApp.Repositories
                             ) AS DT
                             ORDER BY [{columnName}] DESC
 
-                            DECLARE @MinMode decimal 
+                            DECLARE @MinMode sql_variant 
                             DECLARE @MinModeFrequency  int
-                            DECLARE @MaxMode decimal 
+                            DECLARE @MaxMode sql_variant 
                             DECLARE @MaxModeFrequency int
 
                             SELECT TOP 1 @MinMode =[{columnName}],  @MinModeFrequency  = COUNT_BIG(*) 
@@ -675,9 +680,9 @@ namespace DataManagementApp.Repositories
                               /
                               (
                                 SQRT(
-                                  SUM(CAST([{columnName1}] AS decimal) * CAST([{columnName1}] AS decimal)) - (SUM(CAST([{columnName1}] AS decimal)) * SUM(CAST([{columnName1}] AS decimal))) / COUNT_BIG(*)
+                                  SUM(CAST([{columnName1}] AS float) * CAST([{columnName1}] AS float)) - (SUM(CAST([{columnName1}] AS float)) * SUM(CAST([{columnName1}] AS float))) / COUNT_BIG(*)
                                 ) * SQRT(
-                                  SUM(CAST([{columnName2}] AS decimal) * CAST([{columnName2}] AS decimal)) - (SUM(CAST([{columnName2}] AS decimal)) * SUM(CAST([{columnName2}] AS decimal))) / COUNT_BIG(*)
+                                  SUM(CAST([{columnName2}] AS float) * CAST([{columnName2}] AS float)) - (SUM(CAST([{columnName2}] AS float)) * SUM(CAST([{columnName2}] AS float))) / COUNT_BIG(*)
                                 )
                               ) AS [Pearson Correlation Coefficient]
                             FROM
