@@ -166,11 +166,11 @@ namespace DataManagementApp.Repositories
 
         private DataTypeEnum GetDataTypeEnum(string str)
         {
-            if (str.ToLower().StartsWith("int64") || str.ToLower().StartsWith("uint64") || str.ToLower().StartsWith("int64"))
+            if (str.ToLower().StartsWith("int64") || str.ToLower().StartsWith("uint64") || str.ToLower().StartsWith("bigint"))
             {
                 return DataTypeEnum._bigint;
             }
-            if (str.ToLower().StartsWith("int") || str.ToLower().StartsWith("uint") || str.ToLower().StartsWith("year") || str.ToLower().StartsWith("byte") || str.ToLower().StartsWith("ubyte"))
+            if (str.ToLower().StartsWith("int") || str.ToLower().StartsWith("uint") || str.ToLower().StartsWith("year") || str.ToLower().StartsWith("byte") || str.ToLower().StartsWith("ubyte") || str.ToLower().StartsWith("tinyint") || str.ToLower().StartsWith("smallint") || str.ToLower().StartsWith("mediumint"))
             {
                 return DataTypeEnum._int;
             }
@@ -178,7 +178,7 @@ namespace DataManagementApp.Repositories
             {
                 return DataTypeEnum._decimal;
             }
-            if (str.ToLower().StartsWith("varchar") || str.ToLower().StartsWith("varstring") || str.ToLower().StartsWith("tinytext") || str.ToLower().StartsWith("longtext") || str.ToLower().StartsWith("text") || str.ToLower().StartsWith("mediumtext") || str.ToLower().StartsWith("tinytext") || str.ToLower().StartsWith("string") || str.ToLower().StartsWith("json"))
+            if (str.ToLower().StartsWith("varchar") || str.ToLower().StartsWith("varstring") || str.ToLower().StartsWith("tinytext") || str.ToLower().StartsWith("longtext") || str.ToLower().StartsWith("text") || str.ToLower().StartsWith("mediumtext") || str.ToLower().StartsWith("tinytext") || str.ToLower().StartsWith("string") || str.ToLower().StartsWith("json") || str.ToLower().StartsWith("char"))
             {
                 return DataTypeEnum._nvarchar;
             }
