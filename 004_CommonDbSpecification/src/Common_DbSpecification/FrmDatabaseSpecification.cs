@@ -416,6 +416,7 @@ namespace Common_DbSpecification
             }
             catch
             {
+                conn.Dispose();
                 return;
             }
 
@@ -428,7 +429,8 @@ namespace Common_DbSpecification
             
             // The open reader is handed back to the UI thread, which reads the database names. The
             // connection stays open after this method returns.
-            SqlDataReader reader = command.ExecuteReader();
+            SqlDataReader reader = command.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
+            command.Dispose();
             e.Result = reader;
         }
 
@@ -438,10 +440,17 @@ namespace Common_DbSpecification
             {
                 SqlDataReader reader = (SqlDataReader)e.Result;
                 List<string> databaseList = new List<string>();
-                while(reader.Read())
+                try
                 {
-                    // Takes the first column of sp_databases, which holds the database name.
-                    databaseList.Add(reader.GetString(0));
+                    while(reader.Read())
+                    {
+                        // Takes the first column of sp_databases, which holds the database name.
+                        databaseList.Add(reader.GetString(0));
+                    }
+                }
+                finally
+                {
+                    reader.Dispose();
                 }
                 ddDatabase.Properties.DataSource = databaseList;
             }
@@ -461,7 +470,7 @@ namespace Common_DbSpecification
         /// </summary>
         protected virtual void bw_fillServer_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result is string[])
+            if (e.Error == null && e.Result is string[])
             {
                 string[] serverList = (string[])e.Result;
                 ddServer.Properties.DataSource = (string[])e.Result;
@@ -486,7 +495,7 @@ namespace Common_DbSpecification
             // All control values are copied into the argument struct on the UI thread, because the
             // worker must not read controls from its own thread.
             DbUpgradeBackgroundWorkerArgs args = new DbUpgradeBackgroundWorkerArgs
-                (GetDbCreationScript, GetDbStructureCreationScript, GetDbInitialDataScript, new BackgroundWorkerProgressReporter(bwUpgrade, 0), _DataSourceProvider == DataSourceType.MSSQLCE ? tFileName.Text : ddServer.Text, lUsername.Text, _Password, _DataSourceProvider, (SqlAuthentication)ddAuthentication.EditValue, ddDatabase.Text);
+                (GetDbCreationScript, GetDbStructureCreationScript, GetDbInitialDataScript, new BackgroundWorkerProgressReporter(bwUpgrade, 0), (_DataSourceProvider == DataSourceType.MSSQLCE || _DataSourceProvider == DataSourceType.LocalDb) ? tFileName.Text : ddServer.Text, lUsername.Text, _Password, _DataSourceProvider, (SqlAuthentication)ddAuthentication.EditValue, ddDatabase.Text);
             bwUpgrade.RunWorkerAsync(args);
         }
 
