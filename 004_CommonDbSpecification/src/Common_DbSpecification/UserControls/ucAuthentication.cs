@@ -98,7 +98,8 @@ namespace JallaRel.UserControls
             ddAuthMode.Properties.DataSource = typeof(Common_DbSpecificationAppLayer.SQLAuthModeEnum).ToEnumListStruct(Common_DbSpecificationAppLayer.Properties.Resources.ResourceManager, null);
             ddAuthMode.Properties.ValueMember = "Id";
             ddAuthMode.Properties.DisplayMember = "Name";
-            ddAuthMode.EditValue = 0;
+            if (ddAuthMode.EditValue == null)
+                ddAuthMode.EditValue = 0;
             loading = false;
         }
 
@@ -186,8 +187,7 @@ namespace JallaRel.UserControls
                 // An empty user id on a Windows-mode token is read as integrated security. Setting
                 // the check box raises CheckedChanged, whose handler calls _SetProvider even while
                 // loading, because it has no loading guard.
-                if (string.IsNullOrEmpty(s.UserId))
-                    cUseIntegratedSecurity.Checked = true;
+                cUseIntegratedSecurity.Checked = string.IsNullOrEmpty(s.UserId);
             }
             loading = false;
             // The configuration passed here is the one stored by an earlier _SetProvider call; it
