@@ -329,15 +329,16 @@ public class ucDatabaseSpecification : XtraUserControl
         if (e.Argument == null) return;
         if (!(e.Argument is string)) return;
 
+        SqlConnection? con = null;
         try
         {
-            SqlConnection con = new SqlConnection(e.Argument.ToString());
+            con = new SqlConnection(e.Argument.ToString());
             con.Open();
             SqlCommand Command = new SqlCommand();
             Command.Connection = con;
             Command.CommandType = CommandType.StoredProcedure;
             Command.CommandText = "sp_databases";
-            SqlDataReader Reader = Command.ExecuteReader();
+            SqlDataReader Reader = Command.ExecuteReader(CommandBehavior.CloseConnection);
             // The open reader is handed to the completion handler, which runs on the UI thread and
             // reads and closes it there. The connection stays open until then. Any exception
             // leaves Result null, so the list is left unchanged without any message.
@@ -345,7 +346,7 @@ public class ucDatabaseSpecification : XtraUserControl
         }
         catch
         {
-            // ignored
+            con?.Dispose();
         }
     }
 
@@ -485,7 +486,7 @@ public class ucDatabaseSpecification : XtraUserControl
     private void ddDatabase_Enter(object sender, EventArgs e)
     {
         // Focusing the box loads the list lazily, once per distinct token.
-        if (lastRefreshedToken == null || !_Token.IsEqual(lastRefreshedToken))
+        if (_Token != null && (lastRefreshedToken == null || !_Token.IsEqual(lastRefreshedToken)))
             _RefreshDbList();
     }
 
