@@ -199,7 +199,7 @@ namespace Common_DbSpecification.Usercontrols
         {
             // Any result that is not a List<string>, such as a failed scan, leaves the current
             // list and the running icon unchanged.
-            if (e != null && e.Result != null && e.Result is List<string>)
+            if (e != null && e.Error == null && e.Result != null && e.Result is List<string>)
             {
                 List<string> all = (List<string>)e.Result;
                 ddServer.Properties.DataSource = (List<string>)e.Result;
