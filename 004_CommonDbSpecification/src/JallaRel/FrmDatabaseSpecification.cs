@@ -481,7 +481,7 @@ namespace JallaRel
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
             cmd.CommandText = "sp_databases";
 
-            SqlDataReader reader = cmd.ExecuteReader();
+            SqlDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
 
             // The reader is handed to the completion handler still open, and its rows are read
             // there.
@@ -492,7 +492,7 @@ namespace JallaRel
         {
             if (e.Result is SqlDataReader)
             {
-                SqlDataReader reader = (SqlDataReader)e.Result;
+                using SqlDataReader reader = (SqlDataReader)e.Result;
 
                 List<String> rr = [];
                 while (reader.Read())
@@ -515,9 +515,9 @@ namespace JallaRel
 
         protected virtual void bw_fillServer_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Any result other than a string array leaves the list empty and keeps the "updating"
-            // glyph set in Load.
-            if (e.Result is String[])
+            // A failed scan, or any result other than a string array, leaves the list empty and
+            // keeps the "updating" glyph set in Load.
+            if (e.Error == null && e.Result is String[])
             {
                 var ss = (String[])e.Result;
                 ddServer.Properties.DataSource = (String[])e.Result;
@@ -542,7 +542,7 @@ namespace JallaRel
                                     this.GetDbStructureCreationScript,
                                     this.GetDbInitialDataScript,
                                     new CaldeNor.BackgroundWorkerProgressReporter(this.bwUpgrade),
-                                    _DataSourceProvider == DataSourceType.Access ? tFileName.Text : ddServer.Text,
+                                    (_DataSourceProvider == DataSourceType.Access || _DataSourceProvider == DataSourceType.SQLite) ? tFileName.Text : ddServer.Text,
                                     lUsername.Text,
                                     _Password,
                                     _DataSourceProvider,
