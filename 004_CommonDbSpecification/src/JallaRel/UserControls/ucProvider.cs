@@ -237,7 +237,7 @@ namespace JallaRel.UserControls
            
             // A result that is not a List<string>, including a scan that threw, leaves the list
             // and the button image unchanged.
-            if (e != null && e.Result != null && e.Result is List<string>)
+            if (e != null && e.Error == null && e.Result != null && e.Result is List<string>)
             {
                 var list = (List<string>)e.Result;
                 ddServer.Properties.DataSource = (List<string>)e.Result;
