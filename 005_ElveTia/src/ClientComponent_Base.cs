@@ -16,8 +16,8 @@ namespace ElveTia
 
         #region  Public properties
         /// <summary>
-        /// Empty means not logged in; only a Login reply from the server sets it and a Logout reply
-        /// clears it.
+        /// Empty means not logged in; only a Login reply from the server sets it, and a Logout reply
+        /// or a new connection clears it.
         /// </summary>
         public string SenderId { get; private set; } = "";
         public int CheckConnectionEveryMillisecond { get; set; }
@@ -166,7 +166,7 @@ namespace ElveTia
                 await StopConnect();
 
             SetupConnection();
-            StartConnect();
+            await Connection.Start();
         }
         public virtual async Task StopConnect()
         {
@@ -188,6 +188,7 @@ namespace ElveTia
         public virtual void SetupConnection()
         {
             Connection = new HubConnection(HostUrl + HubMappingAddress, false);
+            SenderId = "";
             Connection.StateChanged -= Connection_StateChanged;
             Connection.StateChanged += Connection_StateChanged;
             Proxy = Connection.CreateHubProxy(this.HubName);
@@ -266,8 +267,8 @@ namespace ElveTia
         }
 
         /// <summary>
-        /// Logout only clears SenderId and raises no event; the LoggedOut branch below is never
-        /// reached, because CommandName "Logout" is handled here.
+        /// Logout clears SenderId here and then goes on to the LoggedOut branch below, which raises
+        /// LoggedOut.
         /// </summary>
         protected virtual void OnDataReceived(DataFlowStruct receivedData)
         {
@@ -277,7 +278,6 @@ namespace ElveTia
                 { 
                 this.SenderId = "";
             }
-            else
             {
                 // The server assigns SenderId in the Login reply; later Login, Logout and
                 // Heartbeat calls send it back.

@@ -96,7 +96,6 @@ namespace ElveTia
             if (receivedData.CommandName == "Logout")
 
                 this.SenderId = "";
-            else
             {
                 // Accepts both the base "Login" reply and this client's "Login2" reply as
                 // assigning SenderId.
@@ -155,8 +154,7 @@ namespace ElveTia
                 else
                      if (receivedData.CommandName == "Logout" && LoggedOut != null)
                 {
-                    // Never reached, because a "Logout" reply is handled earlier by only clearing
-                    // SenderId.
+                    // Reached after a "Logout" reply has cleared SenderId.
                     foreach (LoggedOutHandler subscriber in LoggedOut.GetInvocationList())
                     {
                         ISynchronizeInvoke syncInvoke = subscriber.Target as ISynchronizeInvoke;
@@ -228,7 +226,7 @@ namespace ElveTia
         {
             get
             {
-                return Connection.State;
+                return Connection?.State ?? ConnectionState.Disconnected;
             }
 
         }
@@ -300,7 +298,7 @@ namespace ElveTia
                     await StopConnect();
 
                 SetupConnection();
-                StartConnect();
+                await Connection.Start();
             }
             catch 
             {
@@ -333,6 +331,7 @@ namespace ElveTia
         public virtual void SetupConnection()
         {
             Connection = new HubConnection(HostUrl + HubMappingAddress, false);
+            SenderId = "";
             Connection.StateChanged -= Connection_StateChanged;
             Connection.StateChanged += Connection_StateChanged;
             Proxy = Connection.CreateHubProxy(this.HubName);
