@@ -19,7 +19,7 @@ namespace ElveTia
         public int RestaurantId { get; set; }
         /// <summary>
         /// Empty means "not logged in". A Connected state change with an empty SenderId triggers an
-        /// automatic Login, and any incoming Logout resets it to empty.
+        /// automatic Login, and any incoming Logout or a new connection resets it to empty.
         /// </summary>
         public string SenderId { get; private set; } = "";
         public string HostUrl { get; set; } = "";
@@ -126,7 +126,6 @@ namespace ElveTia
             {
                 SenderId = "";
             }
-            else
             {
                 // Both "Login" and "Login2" are accepted because Login() sends "Login2". SenderId
                 // is stored even when nobody subscribes to LoggedIn.
@@ -262,18 +261,17 @@ namespace ElveTia
         public HubConnection Connection { get; set; }
         /// <summary>
         /// Throws NullReferenceException until SetupConnection has created Connection, so
-        /// PerformCommand cannot be the first call on a fresh component.
+        /// PerformCommand connects first while Connection is null.
         /// </summary>
         public ConnectionState ConnectionState => Connection.State;
 
         /// <summary>
-        /// Reconnects whenever the state is not Connected. Connect starts the connection without
-        /// awaiting it, so the Invoke below can run before the connection is up. Invoke failures
-        /// are swallowed.
+        /// Reconnects whenever the state is not Connected. Connect awaits the start of the
+        /// connection before the Invoke below runs. Invoke failures are swallowed.
         /// </summary>
         public async Task PerformCommand(string commandName, DataFlowStruct_RestaurantNotification messageStruct = null)
         {
-            if ((ConnectionState != ConnectionState.Connected))
+            if ((Connection == null || ConnectionState != ConnectionState.Connected))
                 await Connect();
             try
             {
@@ -316,8 +314,10 @@ namespace ElveTia
                 if (Connection != null)
                     if (Connection.State == ConnectionState.Connected)
                         await StopConnect();
+                    else
+                        Connection.Stop();
                 SetupConnection();
-                StartConnect();
+                await Connection.Start();
             }
             catch
             {
@@ -343,6 +343,7 @@ namespace ElveTia
         public virtual void SetupConnection()
         {
             Connection = new HubConnection(HostUrl + HubMappingAddress, false);
+            SenderId = "";
             // Removing before adding keeps a single subscription even if the same connection ever
             // gets this handler again.
             Connection.StateChanged -= Connection_StateChanged;
