@@ -18,7 +18,7 @@ namespace ElveTia
         public int RestaurantId { get; set; }
         /// <summary>
         /// Empty means "not logged in". A Connected state change with an empty SenderId triggers an
-        /// automatic Login, and any incoming Logout resets it to empty.
+        /// automatic Login, and any incoming Logout or a new connection resets it to empty.
         /// </summary>
         public string SenderId { get; private set; } = "";
         public string HostUrl { get; set; } = "";
@@ -126,7 +126,6 @@ namespace ElveTia
             {
                 SenderId = "";
             }
-            else
             {
                 // "Login4" is what Login() sends, and "Login" is also accepted. SenderId is stored
                 // even with no LoggedIn subscribers.
@@ -267,12 +266,12 @@ namespace ElveTia
         public ConnectionState ConnectionState => Connection.State;
 
         /// <summary>
-        /// Reconnects whenever the state is not Connected. Start is not awaited, so the Invoke
-        /// below can run before the connection is up. Invoke failures are swallowed.
+        /// Reconnects whenever the state is not Connected. Connect awaits the start of the
+        /// connection before the Invoke below runs. Invoke failures are swallowed.
         /// </summary>
         public async Task PerformCommand(string commandName, DataFlowStruct_RestaurantOpenTableCountChanged messageStruct = null)
         {
-            if ((ConnectionState != ConnectionState.Connected))
+            if ((Connection == null || ConnectionState != ConnectionState.Connected))
                 await Connect();
             try
             {
@@ -315,7 +314,7 @@ namespace ElveTia
                     if (Connection.State == ConnectionState.Connected)
                         await StopConnect();
                 SetupConnection();
-                StartConnect();
+                await Connection.Start();
             }
             catch
             {
@@ -339,7 +338,13 @@ namespace ElveTia
         }
         public virtual void SetupConnection()
         {
+            if (Connection != null)
+            {
+                Connection.StateChanged -= Connection_StateChanged;
+                Connection.Dispose();
+            }
             Connection = new HubConnection(HostUrl + HubMappingAddress, false);
+            SenderId = "";
             // Removing before adding keeps a single subscription to StateChanged.
             Connection.StateChanged -= Connection_StateChanged;
             Connection.StateChanged += Connection_StateChanged;
