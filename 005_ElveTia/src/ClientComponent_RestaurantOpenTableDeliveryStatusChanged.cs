@@ -33,7 +33,7 @@ namespace ElveTia
         public int RestaurantId { get; set; } 
         /// <summary>
         /// Empty means not logged in; the state handler logs in again only while this is empty, and
-        /// Logout resets it.
+        /// Logout or a new connection resets it.
         /// </summary>
         public string SenderId { get; private set; } = ""; 
         public string HostUrl { get; set; } = "";
@@ -105,13 +105,12 @@ namespace ElveTia
         {
             DataFlowStruct message = GetDataFlowStruct(json);
 
-            // Logout clears SenderId without raising LoggedOut, because this branch takes every
-            // Logout and the later Logout branch is never reached.
+            // Logout clears SenderId here and then goes on to the later Logout branch, which
+            // raises LoggedOut.
             if (message.CommandName == "Logout")
             { 
                 SenderId = ""; 
             }
-            else
             { 
                 // Both names are accepted because Login sends "Login5" while the hub may answer
                 // with "Login".
@@ -233,8 +232,8 @@ namespace ElveTia
         public ConnectionState ConnectionState => this.Connection.State;
 
         /// <summary>
-        /// Connects first when needed; Connect returns before the start completes, so an invoke
-        /// right after may fail and is silently dropped.
+        /// Connects first when needed; Connect waits for the start to complete, and an invoke
+        /// that still fails is silently dropped.
         /// </summary>
         public async Task PerformCommand(string commandName, DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged messageStruct = null)
         { 
@@ -291,7 +290,7 @@ namespace ElveTia
                     await this.StopConnect();
                 
                 SetupConnection();
-                StartConnect();
+                await Connection.Start();
             }
             catch
             {              
@@ -320,6 +319,13 @@ namespace ElveTia
 
         public virtual void SetupConnection()
         {
+            if (Connection != null)
+            {
+                Connection.StateChanged -= Connection_StateChanged;
+                Connection.Dispose();
+            }
+            SenderId = "";
+
             // useDefaultUrl false keeps the address as given, so HostUrl plus "/" plus the hub
             // name is the full endpoint.
             Connection = new HubConnection(HostUrl + HubMappingAddress, useDefaultUrl: false); 
