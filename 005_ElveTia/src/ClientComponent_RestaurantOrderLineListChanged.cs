@@ -39,7 +39,7 @@ namespace ElveTia
         public int TableId { get; set; } 
         /// <summary>
         /// Empty means not logged in; the state handler logs in again only while this is empty, and
-        /// Logout resets it.
+        /// Logout or a new connection resets it.
         /// </summary>
         public string SenderId { get; private set; } = ""; 
         public string HostUrl { get; set; } = "";
@@ -106,9 +106,9 @@ namespace ElveTia
         {
             DataFlowStruct message = GetDataFlowStruct(json);
 
-            // Logout clears SenderId without raising LoggedOut, because this branch takes every
-            // Logout and the later Logout branch is never reached.
-            if (message.CommandName == "Logout")
+            // Logout with no LoggedOut subscribers only clears SenderId here; otherwise the later
+            // Logout branch clears it and raises LoggedOut.
+            if (message.CommandName == "Logout" && LoggedOut == null)
             { 
                 SenderId = ""; 
             }
@@ -165,6 +165,7 @@ namespace ElveTia
                 }
                 else if (message.CommandName == "Logout" && LoggedOut != null)
                 {
+                    SenderId = "";
                     foreach (LoggedOutHandler singleCast in LoggedOut.GetInvocationList())
                     {
                         System.ComponentModel.ISynchronizeInvoke syncInvoke = singleCast.Target as System.ComponentModel.ISynchronizeInvoke;
@@ -234,8 +235,8 @@ namespace ElveTia
         public ConnectionState ConnectionState => this.Connection.State;
 
         /// <summary>
-        /// Connects first when needed; Connect returns before the start completes, so an invoke
-        /// right after may fail and is silently dropped.
+        /// Connects first when needed and waits for the start to complete; a failed invoke is
+        /// silently dropped.
         /// </summary>
         public async Task PerformCommand(string commandName, DataFlowStruct_RestaurantOrderLineListChanged messageStruct = null)
         { 
@@ -290,9 +291,14 @@ namespace ElveTia
             {
                 if (Connection != null && Connection.State == ConnectionState.Connected)
                     await this.StopConnect();
+                else if (Connection != null)
+                {
+                    Connection.StateChanged -= Connection_StateChanged;
+                    Connection.Dispose();
+                }
                 
                 SetupConnection();
-                StartConnect();
+                await Connection.Start();
             }
             catch
             {              
@@ -324,6 +330,7 @@ namespace ElveTia
             // useDefaultUrl false keeps the address as given, so HostUrl plus "/" plus the hub
             // name is the full endpoint.
             Connection = new HubConnection(HostUrl + HubMappingAddress, useDefaultUrl: false); 
+            SenderId = "";
 
             //subscribe to connection changed, so as to authorize this client for connection. 
             Connection.StateChanged -= Connection_StateChanged;
