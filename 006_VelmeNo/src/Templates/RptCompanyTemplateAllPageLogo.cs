@@ -43,8 +43,8 @@ namespace VelmeNo.Templates
             _ReportTemplateData=reportData;
             // These icons replace the ones InitializeComponent loaded by resource key.
             xrPictureBox1.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg",Properties.Resources.address_template_ImageSource);
-            xrPictureBox2.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.phone_template_ImageSource);
-            xrPictureBox3.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.mail_template_ImageSource);
+            xrPictureBox2.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.mail_template_ImageSource);
+            xrPictureBox3.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.phone_template_ImageSource);
 
         }
       
@@ -56,8 +56,8 @@ namespace VelmeNo.Templates
             
             InitializeComponent();
             xrPictureBox1.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.address_template_ImageSource);
-            xrPictureBox2.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.phone_template_ImageSource);
-            xrPictureBox3.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.mail_template_ImageSource);
+            xrPictureBox2.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.mail_template_ImageSource);
+            xrPictureBox3.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource("svg", Properties.Resources.phone_template_ImageSource);
 
         }
 
