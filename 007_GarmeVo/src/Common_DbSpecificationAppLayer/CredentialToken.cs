@@ -74,15 +74,15 @@ namespace Common_DbSpecificationAppLayer {
             }
 
             /// <summary>
-            /// Matching is case-sensitive and needs the exact "User ID=" and "Password=" spellings
-            /// with no leading space. The "; " separator that GetForConnectionString_Decoded writes
-            /// leaves a space before "User ID", so that part is not read back.
+            /// Matching is case-sensitive and needs the exact "User ID=" and "Password=" spellings.
+            /// Leading spaces before a key are ignored, so the "; " separator that
+            /// GetForConnectionString_Decoded writes is read back.
             /// </summary>
             public void SetVarsByConnectionString(string connectionString) {
                 string[] parts = connectionString.Split(";");
                 foreach (string part in parts) {
-                    if (part.StartsWith("User ID=")) UserId = part.Replace("User ID=", "");
-                    else if (part.StartsWith("Password=")) Password = part.Replace("Password=", "");
+                    if (part.TrimStart().StartsWith("User ID=")) UserId = part.TrimStart().Replace("User ID=", "");
+                    else if (part.TrimStart().StartsWith("Password=")) Password = part.TrimStart().Replace("Password=", "");
                 }
             }
 
@@ -534,6 +534,15 @@ namespace Common_DbSpecificationAppLayer {
             public bool Equals(ICredentialToken? other) {
                 if (other == null) return false;
                 return this.IsEqual(other);
+            }
+
+            public override bool Equals(object? obj) {
+                return this.IsEqual(obj);
+            }
+            public override int GetHashCode() {
+                unchecked {
+                    return ApiRhoUsername.GetHashCode() + ApiRhoPassword.GetHashCode() + ApiGUID.GetHashCode() + prefix.GetHashCode() + ApiLoginUserId;
+                }
             }
 
             public new bool Equals(object? x, object? y) {
