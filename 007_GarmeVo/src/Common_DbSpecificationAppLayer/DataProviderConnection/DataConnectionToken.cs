@@ -215,10 +215,9 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
             }
             public void SetVarsByConnectionString(string connectionString)
             {
-                // Parsing matches the exact lower-case keys this class writes ("server=",
-                // "database="). Keys in any other case or spacing are ignored. A server read back
-                // this way keeps its ";Port=n" as a separate part, so the port is not restored
-                // into Server.
+                // Parsing matches the exact keys this class writes ("server=", "database=",
+                // "Port="). Keys in any other case or spacing are ignored. A server read back
+                // this way has its ";Port=n" part joined back onto Server after a ':'.
                 string[] parts = connectionString.Split(";");
                 foreach (var tmpPart in parts)
                 {
@@ -226,6 +225,8 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
                         Database = tmpPart.Replace("database=", "");
                     else if (tmpPart.StartsWith("server="))
                         Server = tmpPart.Replace("server=", "");
+                    else if (tmpPart.StartsWith("Port="))
+                        Server = Server + ":" + tmpPart.Replace("Port=", "");
                 }
 
                 // A credential is created only when none is set, so an existing credential object
@@ -1027,13 +1028,16 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
                 }
             }
             /// <summary>
-            /// File.Exists receives the stored relative name without the |DataDirectory| prefix. It
-            /// is resolved against the current directory, not against the data directory the
-            /// connection string uses.
+            /// File.Exists receives the stored relative name joined to the data directory the
+            /// connection string uses, or to the application base folder when none is set.
             /// </summary>
             public ServerConnectionTestResult TestServerConnection(Func<IDataConnectionToken, string> alternativeConnectionStringCreator)
             {
-                if (File.Exists(AttachDBFilename))
+                string dataDirectory = AppDomain.CurrentDomain.GetData("DataDirectory") as string;
+                if (string.IsNullOrEmpty(dataDirectory))
+                    dataDirectory = AppDomain.CurrentDomain.BaseDirectory;
+
+                if (File.Exists(Path.Combine(dataDirectory, AttachDBFilename.TrimStart('\\', '/'))))
                     return new ServerConnectionTestResult() { _ConnectionResult = true };
 
                 return new ServerConnectionTestResult() { _ConnectionResult = false, _Exception = new Exception(Resources.FileNotExists) };
@@ -1604,13 +1608,16 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
                 string[] parts = connectionString.Split(";");
                 foreach (var tmpPart in parts)
                 {
-                    // The reader expects "Data Source=" and "Initial Catalog=", while the builders
-                    // write "Server=" and "Database=". A string built by this class therefore does
-                    // not give back Server or Database when parsed.
+                    // The reader accepts "Data Source=" and "Initial Catalog=" as well as the
+                    // "Server=" and "Database=" keys that the builders write.
                     if (tmpPart.StartsWith("Data Source="))
                         Server = tmpPart.Replace("Data Source=", "");
                     else if (tmpPart.StartsWith("Initial Catalog="))
                         Database = tmpPart.Replace("Initial Catalog=", "");
+                    else if (tmpPart.StartsWith("Server="))
+                        Server = tmpPart.Replace("Server=", "");
+                    else if (tmpPart.StartsWith("Database="))
+                        Database = tmpPart.Replace("Database=", "");
                     else if (tmpPart.StartsWith("Trusted_Connection="))
                         TrustedConnection = tmpPart.Replace("Trusted_Connection=", "") == "Yes" ? true : false;
                     else if (tmpPart.StartsWith("Asynchronous Processing="))
@@ -1832,6 +1839,7 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
                     PacketSize == other.PacketSize &&
                     TrustedConnection == other.TrustedConnection &&
                     Encrypt == other.Encrypt &&
+                    Server == other.Server &&
                     Prefix == other.Prefix;
             }
 
@@ -2043,9 +2051,8 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
             {
                 string x = "Provider = sqloledb;";
 
-                // Data Source is added only when Database is non-empty.
-                if (!string.IsNullOrEmpty(Database))
-                    x = $"{x}Data Source={DataSource};";
+                // Data Source is always added, while the database is left out at server level.
+                x = $"{x}Data Source={DataSource};";
 
                 x = $"{x}Network Library={NetProtocol.ToString()};";
 
@@ -2054,7 +2061,15 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
                 if (TrustedConnection)
                     x += "Trusted_Connection=Yes;";
 
-                return x;
+                return ForSqlClient(x);
+            }
+            /// <summary>
+            /// SqlConnection does not accept the OLE DB Provider key, so that part is dropped
+            /// before a string is opened with it.
+            /// </summary>
+            private static string ForSqlClient(string connectionString)
+            {
+                return string.Join(";", connectionString.Split(';').Where(p => !p.TrimStart().StartsWith("Provider", StringComparison.OrdinalIgnoreCase)));
             }
             public void SetVarsByConnectionString(string connectionString)
             {
@@ -2142,7 +2157,7 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
 
                 try
                 {
-                    SqlConnection connection = new SqlConnection(connectionString);
+                    SqlConnection connection = new SqlConnection(ForSqlClient(connectionString));
                     ((DbConnection)connection).Open();
                     ((DbConnection)connection).Close();
                     connection.Dispose();
@@ -2164,7 +2179,7 @@ namespace Common_DbSpecificationAppLayer.DataProviderConnection
                 if (connectionString == null)
                     connectionString = GetServerConnectionString_ByVars();
 
-                SqlConnection connection = new SqlConnection(connectionString);
+                SqlConnection connection = new SqlConnection(ForSqlClient(connectionString));
 
                 try
                 {
