@@ -558,8 +558,9 @@ namespace GarmeVo
 				}
 
 				UpgradeDbResult pr2 = ImportInitialData(dbType, dbName, serverName, username, password, authType, GetDbInitialDataImportScript);
-				// An import failure does not change Succeed, which still reflects the schema
-				// refresh; the import's message is only appended to ErrorStr after a space.
+				// Succeed takes the import's outcome; the import's message is appended to
+				// ErrorStr after a space.
+				pr.Succeed = pr2.Succeed;
 				pr.ErrorStr = pr.ErrorStr + " " + pr2.ErrorStr;
 			}
 
