@@ -199,8 +199,9 @@ namespace GarmeVo.DataProviderConnection
 
             /// <summary>
             /// Keys are matched case-insensitively but the whole part is lowercased before the
-            /// prefix is cut, so "Server=DbHost" stores "dbhost". Parts with no match are left for
-            /// the credential token to parse.
+            /// prefix is cut, so "Server=DbHost" stores "dbhost". A "Port=n" part is joined back
+            /// onto Server after a ':'. Parts with no match are left for the credential token to
+            /// parse.
             /// </summary>
             public void SetVarsByConnectionString(string connectionString)
             {
@@ -214,6 +215,10 @@ namespace GarmeVo.DataProviderConnection
                     else if (str.ToLower().StartsWith("server="))
                     {
                         Server = str.ToLower().Replace("server=", "");
+                    }
+                    else if (str.ToLower().StartsWith("port="))
+                    {
+                        Server = Server + ":" + str.ToLower().Replace("port=", "");
                     }
                 }
 
@@ -1541,9 +1546,13 @@ namespace GarmeVo.DataProviderConnection
 
             public ServerConnectionTestResult TestServerConnection(Func<IDataConnectionToken, string> alternativeConnectionStringCreator)
             {
-                // File.Exists is given the stored relative name without resolving |DataDirectory|,
-                // so it is checked against the current directory.
-                if (System.IO.File.Exists(AttachDBFilename))
+                // The stored relative name is joined to the data directory that |DataDirectory|
+                // stands for, or to the application base folder when none is set.
+                string dataDirectory = AppDomain.CurrentDomain.GetData("DataDirectory") as string;
+                if (string.IsNullOrEmpty(dataDirectory))
+                    dataDirectory = AppDomain.CurrentDomain.BaseDirectory;
+
+                if (System.IO.File.Exists(System.IO.Path.Combine(dataDirectory, AttachDBFilename.TrimStart('\\', '/'))))
                 {
                     return new ServerConnectionTestResult
                     {
@@ -2185,10 +2194,9 @@ namespace GarmeVo.DataProviderConnection
             }
 
             /// <summary>
-            /// Only "Data Source=" and "Initial Catalog=" are recognised, while the builders emit
-            /// "Server=" and "Database=", so a string produced here does not round-trip these two
-            /// values. TrustServerCertificate is the one value matched without lowercasing the
-            /// prefix cut.
+            /// Both "Data Source="/"Initial Catalog=" and the "Server="/"Database=" form emitted by
+            /// the builders are recognised. TrustServerCertificate is the one value matched without
+            /// lowercasing the prefix cut.
             /// </summary>
             public void SetVarsByConnectionString(string connectionString)
             {
@@ -2202,6 +2210,14 @@ namespace GarmeVo.DataProviderConnection
                     else if (str.ToLower().StartsWith("Initial Catalog=".ToLower()))
                     {
                         Database = str.ToLower().Replace("Initial Catalog=".ToLower(), "");
+                    }
+                    else if (str.ToLower().StartsWith("Server=".ToLower()))
+                    {
+                        Server = str.ToLower().Replace("Server=".ToLower(), "");
+                    }
+                    else if (str.ToLower().StartsWith("Database=".ToLower()))
+                    {
+                        Database = str.ToLower().Replace("Database=".ToLower(), "");
                     }
                     else if (str.ToLower().StartsWith("Trusted_Connection=".ToLower()))
                     {
@@ -2527,8 +2543,8 @@ namespace GarmeVo.DataProviderConnection
         }
 
         /// <summary>
-        /// Builds OLE DB style strings that include Provider and Network Library, yet all tests and
-        /// database calls pass them to SqlClient's SqlConnection.
+        /// Builds strings that include Network Library, with Provider kept only in the encoded
+        /// form; all tests and database calls pass them to SqlClient's SqlConnection.
         /// </summary>
         public class SQLServer_ByIPAddress : ISqlConnectionToken, IDbCreator
         {
@@ -2631,7 +2647,7 @@ namespace GarmeVo.DataProviderConnection
 
             public string GetConnectionString_ByVars_Decoded()
             {
-                string result = "Provider = sqloledb;";
+                string result = "";
                 result = result + "Data Source=" + DataSource + ";";
 
                 if (!string.IsNullOrEmpty(Database))
@@ -2711,11 +2727,10 @@ namespace GarmeVo.DataProviderConnection
 
             public string GetServerConnectionString_ByVars()
             {
-                string result = "Provider = sqloledb;";
+                string result = "";
 
-                // Data Source is only added when Database is non-empty, so a token with no
-                // database produces a server string without any server.
-                if (!string.IsNullOrEmpty(Database))
+                // Data Source is only added when DataSource is non-empty.
+                if (!string.IsNullOrEmpty(DataSource))
                 {
                     result = result + "Data Source=" + DataSource + ";";
                 }
