@@ -44,7 +44,7 @@ namespace ZalraVia
 
         public static class EmailAddressValidator
         {
-            public static Regex EmailRegex = new Regex(@"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*", RegexOptions.Compiled);
+            public static Regex EmailRegex = new Regex(@"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*\z", RegexOptions.Compiled);
             public static bool IsValidEmail(string email, bool nullIsValid = false)
             {
                 if (string.IsNullOrEmpty(email))
