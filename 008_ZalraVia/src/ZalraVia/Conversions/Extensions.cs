@@ -7,6 +7,7 @@ using ZalraVia.EnumAndResourceHelper;
 using System.Resources;
 using System.Reflection;
 using System.IO;
+using System.Globalization;
 
 namespace ZalraVia.Conversions
 {
@@ -318,6 +319,7 @@ namespace ZalraVia.Conversions
                 try
                 {
                     // Impossible dates such as day 31 in month 2 throw here and produce null.
+                    if (yearString.Length == 2) year = CultureInfo.CurrentCulture.Calendar.ToFourDigitYear(year);
                     return new DateTime(year, month, day);
                 }
                 catch (ArgumentOutOfRangeException)
@@ -457,11 +459,11 @@ namespace ZalraVia.Conversions
         /// <param name="variableName">variable name</param>
         public static String ToQueryString(this object dataObject, string variableName)
         {
-            // Spaces are turned into '%', not encoded as %20, and no other characters are escaped.
-            if (dataObject is string) return variableName + "=" + dataObject.ToString().Replace(" ", "%");
+            // Text values are percent-encoded so spaces and reserved characters are escaped.
+            if (dataObject is string) return variableName + "=" + Uri.EscapeDataString(dataObject.ToString());
             else if (dataObject is int || dataObject is decimal || dataObject is double || dataObject is float) return variableName + "=" + dataObject.ToString();
             else if (dataObject is DateTime) return variableName + "=" + (dataObject).ToString("yyyy-MM-dd", "");
-            else return variableName + "=" + dataObject.ToString("", "").Replace(" ", "%");
+            else return variableName + "=" + Uri.EscapeDataString(dataObject.ToString("", ""));
         }
         #endregion
 
@@ -641,9 +643,10 @@ namespace ZalraVia.Conversions
         public static string GetAssemblyFilePath(this Assembly ass, AssemblyExtensionEnum outputExtension = AssemblyExtensionEnum.Exe)
         {
             if (ass == null) ass = Assembly.GetEntryAssembly();
-            // The whole path is lowercased before the extension is swapped, so the returned path
-            // loses its original casing.
-            return new FileInfo(ass.Location).FullName.ToLower().Replace(outputExtension == AssemblyExtensionEnum.Exe ? ".dll" : ".exe", outputExtension == AssemblyExtensionEnum.Exe ? ".exe" : ".dll");
+            // Only the file extension is swapped, and the path keeps its original casing.
+            string path = new FileInfo(ass.Location).FullName;
+            string fromExt = outputExtension == AssemblyExtensionEnum.Exe ? ".dll" : ".exe";
+            return string.Equals(Path.GetExtension(path), fromExt, StringComparison.OrdinalIgnoreCase) ? Path.ChangeExtension(path, outputExtension == AssemblyExtensionEnum.Exe ? ".exe" : ".dll") : path;
         }
         public static string GetAssemblyProductName(this Assembly ass)
         {
