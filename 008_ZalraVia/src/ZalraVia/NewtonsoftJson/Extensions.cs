@@ -76,7 +76,9 @@ namespace ZalraVia.NewtonsoftJson
                     };
                 }
 
-                res = JsonConvert.DeserializeObject<object>(json, settings);
+                res = t != null && !t.IsInterface
+                    ? JsonConvert.DeserializeObject(json, t, settings)
+                    : JsonConvert.DeserializeObject<object>(json, settings);
 
                 if (t != null && !t.IsInterface)
                 {
