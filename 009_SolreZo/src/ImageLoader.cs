@@ -76,8 +76,8 @@ namespace SolreZo
             if (image == null)
                 return null;
             // Encode the image
-            SKData encoded = image.Encode(imageFormat, 100);
-            return encoded.AsStream();
+            SKData? encoded = image.Encode(imageFormat, 100);
+            return encoded?.AsStream();
         }
 
         public static SKImage? LoadImageFromFile_FixOrientation(string fileName)
@@ -123,6 +123,8 @@ namespace SolreZo
             using (SKManagedStream managedStream = new SKManagedStream(stream))
             {
                 codec = SKCodec.Create(managedStream);
+                if (codec == null)
+                    return null;
                 // This flag is computed but never read.
                 bool transformedDimensions = codec.EncodedFormat != SKEncodedImageFormat.Bmp;
 
@@ -150,11 +152,12 @@ namespace SolreZo
                         return surface.Snapshot();
                     }
                 }
-                finally
+                catch
                 {
-                    // The codec is disposed on every path, so the one returned through the out
-                    // parameter is already disposed.
+                    // The codec is disposed only when decoding fails; on success the caller owns
+                    // the one returned through the out parameter.
                     codec?.Dispose();
+                    throw;
                 }
             }
         }
@@ -169,8 +172,8 @@ namespace SolreZo
             if (image == null)
                 return null;
             // Encode the image
-            SKData encoded = image.Encode(imageFormat, 100);
-            return encoded.ToArray();
+            SKData? encoded = image.Encode(imageFormat, 100);
+            return encoded?.ToArray();
         }
 
         public static byte[]? ImageToByteArray(SKImage? skImage)
@@ -238,9 +241,10 @@ namespace SolreZo
             if (byteArray == null)
                 return null;
 
-            // The stream is left positioned at its end, so readers must rewind it before reading.
+            // The stream is rewound to its start, so readers can read it directly.
             MemoryStream stream = new MemoryStream();
             stream.Write(byteArray, 0, byteArray.Length);
+            stream.Position = 0;
             return stream;
         }
     }

@@ -37,6 +37,8 @@ namespace SolreZo
             using (SKManagedStream managedStream = new(stream))
             {
                 codec = SKCodec.Create(managedStream);
+                if (codec == null)
+                    return null;
                 // This flag is computed but never read.
                 bool transformedDimensions = codec.EncodedFormat != SKEncodedImageFormat.Bmp;
 
@@ -125,11 +127,12 @@ namespace SolreZo
                         return surface.Snapshot();
                     }
                 }
-                finally
+                catch
                 {
-                    // The codec passed out has been disposed by the time callers see it, so only
-                    // values already read from it are reliable.
+                    // The codec is disposed only when decoding fails; on success the caller owns
+                    // the one returned through the out parameter.
                     codec?.Dispose();
+                    throw;
                 }
             }
         }
@@ -163,15 +166,6 @@ namespace SolreZo
             if (stream == null)
                 return null;
 
-            // The codec handed out below is disposed before it returns, so the source format is
-            // read first, through a codec of its own that leaves the stream open.
-            SKEncodedImageFormat sourceFormat;
-            if (stream.CanSeek)
-                stream.Position = 0;
-            using (SKManagedStream formatStream = new SKManagedStream(stream))
-            using (SKCodec formatCodec = SKCodec.Create(formatStream))
-                sourceFormat = formatCodec.EncodedFormat;
-
             using (SKImage? processedImage = FixImageOrientationToImage(stream, out width, out height, out codec, qualityPercent))
             {
                 if (processedImage == null)
@@ -179,8 +173,8 @@ namespace SolreZo
 
                 // Convert back to Stream only once, using the processed image
                 var outputStream = new MemoryStream();
-                // Re-encodes in the source's own format.
-                using (SKData data = processedImage.Encode(sourceFormat, qualityPercent))
+                // Re-encodes in the source's own format, read from the codec's EncodedFormat.
+                using (SKData data = processedImage.Encode(codec.EncodedFormat, qualityPercent))
                 {
                     data.SaveTo(outputStream);
                     // The caller must rewind the returned stream, because SaveTo leaves it
