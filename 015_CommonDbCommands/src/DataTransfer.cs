@@ -38,13 +38,13 @@ public class DataTransfer
                     CreateTable( sqliteConnection, table, columns );
                     reporter?.ReportProgress( 0, 1, $"Table {table} created.", LineState.Clear );
                 }
-                catch ( Exception )
+                catch ( SQLiteException ex ) when ( ex.Message.Contains( "already exists" ) )
                 {
                     reporter?.ReportProgress( 0, 1, $"Table {table} creation failed. It might be already exists.", LineState.Clear );
                 }
 
-                // This runs even when creation failed, so rows go into whatever table of that name
-                // already exists.
+                // This runs even when the table already exists, so rows go into the existing table
+                // of that name.
                 InsertData( sqliteConnection, table, columns, data, reporter );
             }
         }
@@ -72,7 +72,7 @@ public class DataTransfer
     {
         var columns = new List<ColumnInfo>();
 
-        using ( var command = new SqlCommand( "SELECT COLUMN_NAME, DATA_TYPE, IS_NULLABLE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tableName", connection ) )
+        using ( var command = new SqlCommand( "SELECT COLUMN_NAME, DATA_TYPE, IS_NULLABLE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tableName AND OBJECT_ID( QUOTENAME( TABLE_SCHEMA ) + '.' + QUOTENAME( TABLE_NAME ) ) = OBJECT_ID( QUOTENAME( @tableName ) ) ORDER BY ORDINAL_POSITION", connection ) )
         {
             command.Parameters.AddWithValue( "@tableName", tableName );
 

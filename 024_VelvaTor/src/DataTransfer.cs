@@ -46,8 +46,8 @@ namespace VelvaTor
                     // Get table data from SQL Server
                     var data = GetTableData(sqlServerConnection, tableName);
 
-                    // A failed CREATE does not stop the loop. Rows are still inserted, so they go
-                    // into whatever table of that name already exists.
+                    // A CREATE that fails because the table already exists does not stop the loop.
+                    // Rows are still inserted into the existing table of that name.
                     try
                     {
                         // Create the SQLite table
@@ -58,7 +58,7 @@ namespace VelvaTor
                                 lineTypeId: LineType.Data);
                         }
                     }
-                    catch
+                    catch (Microsoft.Data.Sqlite.SqliteException ex) when (ex.Message.Contains("already exists"))
                     {
                         if (reporter != null)
                         {
@@ -96,7 +96,7 @@ namespace VelvaTor
         private static ColumnInfo[] GetColumnInfo(SqlConnection connection, string tableName)
         {
             var columns = new List<ColumnInfo>();
-            using (var command = new SqlCommand("SELECT COLUMN_NAME, DATA_TYPE, IS_NULLABLE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tableName", connection))
+            using (var command = new SqlCommand("SELECT COLUMN_NAME, DATA_TYPE, IS_NULLABLE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tableName AND OBJECT_ID(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)) = OBJECT_ID(QUOTENAME(@tableName)) ORDER BY ORDINAL_POSITION", connection))
             {
                 command.Parameters.AddWithValue("@tableName", tableName);
                 using (var reader = command.ExecuteReader())
