@@ -30,7 +30,7 @@ namespace Common_DbCommands
                     {
                         foreach (MySqlParameter prm in prmList)
                         {
-                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString("").Replace("'", "''");
+                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString("");
                             cmd.Parameters.Add(prm);
                         }
                     }
@@ -67,7 +67,7 @@ namespace Common_DbCommands
                     {
                         foreach (MySqlParameter prm in prmList)
                         {
-                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString("").Replace("'", "''");
+                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString("");
                             command.Parameters.Add(prm);
                         }
                     }
@@ -105,7 +105,7 @@ namespace Common_DbCommands
                     {
                         foreach (MySqlParameter prm in prmList)
                         {
-                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString("").Replace("'", "''");
+                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString("");
                             cmd.Parameters.Add(prm);
                         }
                     }
@@ -140,7 +140,7 @@ namespace Common_DbCommands
                     {
                         foreach (MySqlParameter prm in prmList)
                         {
-                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString("").Replace("'", "''");
+                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString("");
                             cmd.Parameters.Add(prm);
                         }
                     }
@@ -334,7 +334,7 @@ namespace Common_DbCommands
                                 var prmDate = (DateTime)prm.Value;
                                 if (prmDate == DateTime.MinValue || prmDate == DateTime.MaxValue) prm.Value = DBNull.Value;
                             }
-                            else if (prm.DbType == DbType.String && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString().Replace("'", "''");
+                            else if (prm.DbType == DbType.String && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString();
                             cmd.Parameters.Add(prm);
                         }
                     }
@@ -353,8 +353,8 @@ namespace Common_DbCommands
         public static string GetSearchCondition(Type objType, string searchKey)
         {
             var searchAttributeCondition = "";
-            bool bIsNumerical = IsNumber(searchKey);
-            var likeKey = searchKey?.Replace("\\", "\\\\").Replace("'", "''");
+            bool bIsNumerical = IsNumber(searchKey ?? "");
+            var likeKey = searchKey?.Replace("\\", "\\\\").Replace("'", "''") ?? "";
             foreach (PropertyInfo myPropInfo in objType.GetProperties())
             {
                 var att = myPropInfo.GetCustomAttribute(typeof(SearchPropertyAttribute));
@@ -373,8 +373,8 @@ namespace Common_DbCommands
                     if ((myPropInfo.PropertyType == typeof(int) || myPropInfo.PropertyType == typeof(decimal) || myPropInfo.PropertyType == typeof(float)) && bIsNumerical) if (searchAttributeCondition != "") searchAttributeCondition += string.Format(" or {0} = {1}", myPropInfo.Name, searchKey); else searchAttributeCondition += string.Format("{0} = {1}", myPropInfo.Name, searchKey);
                     else if ((myPropInfo.PropertyType == typeof(int) || myPropInfo.PropertyType == typeof(decimal) || myPropInfo.PropertyType == typeof(float)) && !bIsNumerical)
                     {
-                        if (searchAttributeCondition != "") searchAttributeCondition += string.Format(" or Cast({0} as nvarchar) like '%{1}%'", myPropInfo.Name, likeKey.Replace(" ", "%").Replace("%%", "%"));
-                        else searchAttributeCondition += string.Format(" Cast({0} as nvarchar) like '%{1}%'", myPropInfo.Name, likeKey.Replace(" ", "%").Replace("%%", "%"));
+                        if (searchAttributeCondition != "") searchAttributeCondition += string.Format(" or Cast({0} as char) like '%{1}%'", myPropInfo.Name, likeKey.Replace(" ", "%").Replace("%%", "%"));
+                        else searchAttributeCondition += string.Format(" Cast({0} as char) like '%{1}%'", myPropInfo.Name, likeKey.Replace(" ", "%").Replace("%%", "%"));
                     }
                 }
             }
@@ -427,7 +427,7 @@ namespace Common_DbCommands
                     {
                         foreach (MySqlParameter prm in prmList)
                         {
-                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString().Replace("'", "''");
+                            if (((prm.MySqlDbType == MySqlDbType.VarString || prm.MySqlDbType == MySqlDbType.String || prm.MySqlDbType == MySqlDbType.VarChar)) && prm.Value != DBNull.Value) prm.Value = prm.Value.ToString();
                             cmd.Parameters.Add(prm);
                         }
                     }
@@ -603,7 +603,7 @@ namespace Common_DbCommands
         }
         public static Task CommitTransactionAsync(System.Data.Common.DbTransaction transaction)
         {
-            return transaction?.CommitAsync();
+            return transaction?.CommitAsync() ?? Task.CompletedTask;
         }
         public static MySqlTransaction GetTransactionObj(string _connectionString)
         {
