@@ -57,7 +57,7 @@ public static class SqlServer
                     foreach (SqlParameter prm in prmList)
                     {
                         if (prm.SqlDbType == SqlDbType.NVarChar && prm.Value != DBNull.Value)
-                            prm.Value = prm.Value.ToString(defaultString: "").Replace("'", "''");
+                            prm.Value = prm.Value.ToString(defaultString: "");
                         cm.Parameters.Add(prm);
                     }
                 }
@@ -100,7 +100,7 @@ public static class SqlServer
                     foreach (SqlParameter prm in prmList)
                     {
                         if (prm.SqlDbType == SqlDbType.NVarChar && prm.Value != DBNull.Value)
-                            prm.Value = prm.Value.ToString(defaultString: "").Replace("'", "''");
+                            prm.Value = prm.Value.ToString(defaultString: "");
                         cm.Parameters.Add(prm);
                     }
                 }
@@ -144,7 +144,7 @@ public static class SqlServer
                     foreach (SqlParameter prm in prmList)
                     {
                         if (prm.SqlDbType == SqlDbType.NVarChar && prm.Value != DBNull.Value)
-                            prm.Value = prm.Value.ToString(defaultString: "").Replace("'", "''");
+                            prm.Value = prm.Value.ToString(defaultString: "");
                         cm.Parameters.Add(prm);
                     }
                 }
@@ -181,7 +181,7 @@ public static class SqlServer
                     foreach (SqlParameter prm in prmList)
                     {
                         if (prm.SqlDbType == SqlDbType.NVarChar && prm.Value != DBNull.Value)
-                            prm.Value = prm.Value.ToString(defaultString: "").Replace("'", "''");
+                            prm.Value = prm.Value.ToString(defaultString: "");
                         cm.Parameters.Add(prm);
                     }
                 }
@@ -426,7 +426,7 @@ public static class SqlServer
                         }
                         else
                             if (prm.DbType == DbType.String && prm.Value != DBNull.Value)
-                            prm.Value = prm.Value.ToString().Replace("'", "''");
+                            prm.Value = prm.Value.ToString();
 
                         cm.Parameters.Add(prm);
                     }
@@ -575,7 +575,7 @@ public static class SqlServer
                     foreach (SqlParameter prm in prmList)
                     {
                         if (prm.SqlDbType == SqlDbType.NVarChar && prm.Value != DBNull.Value)
-                            prm.Value = prm.Value.ToString().Replace("'", "''");
+                            prm.Value = prm.Value.ToString(defaultString: "");
                         cm.Parameters.Add(prm);
                     }
                 }
@@ -823,7 +823,7 @@ public static class SqlServer
     public static Task CommitTransactionAsync(DbTransaction transaction)
     {
         if (transaction == null)
-            return null;
+            return Task.CompletedTask;
 
         return transaction.CommitAsync();
     }
