@@ -33,7 +33,7 @@ namespace Common_DbCommands
                         foreach (SQLiteParameter p in prmList)
                         {
                             if (p.DbType == System.Data.DbType.String && p.Value != DBNull.Value)
-                                p.Value = p.Value.ToString("").Replace("'", "''") ?? "";
+                                p.Value = p.Value.ToString("");
 
                             cmd.Parameters.Add(p);
                         }
@@ -68,7 +68,7 @@ namespace Common_DbCommands
                         foreach (SQLiteParameter p in prmList)
                         {
                             if (p.DbType == System.Data.DbType.String && p.Value != DBNull.Value)
-                                p.Value = p.Value.ToString("").Replace("'", "''");
+                                p.Value = p.Value.ToString("");
 
                             cmd.Parameters.Add(p);
                         }
@@ -101,7 +101,7 @@ namespace Common_DbCommands
                         foreach (SQLiteParameter p in prmList)
                         {
                             if (p.DbType == System.Data.DbType.String && p.Value != DBNull.Value)
-                                p.Value = p.Value.ToString("").Replace("'", "''");
+                                p.Value = p.Value.ToString("");
 
                             cmd.Parameters.Add(p);
                         }
@@ -283,7 +283,7 @@ namespace Common_DbCommands
                             }
                             else if (p.DbType == DbType.String && p.Value != DBNull.Value)
                             {
-                                p.Value = p.Value.ToString().Replace("'", "''");
+                                p.Value = p.Value.ToString();
                             }
                             cmd.Parameters.Add(p);
                         }
@@ -409,7 +409,7 @@ namespace Common_DbCommands
                         foreach (SQLiteParameter p in prmList)
                         {
                             if (p.DbType == System.Data.DbType.String && p.Value != DBNull.Value)
-                                p.Value = p.Value.ToString().Replace("'", "''");
+                                p.Value = p.Value.ToString();
                             cmd.Parameters.Add(p);
                         }
                     }
@@ -598,7 +598,7 @@ namespace Common_DbCommands
 
         public static Task CommitTransactionAsync(DbTransaction transaction)
         {
-            return transaction?.CommitAsync();
+            return transaction?.CommitAsync() ?? Task.CompletedTask;
         }
 
         public static SQLiteTransaction GetTransactionObj(SQLiteConnection cn)
