@@ -117,10 +117,10 @@ namespace Common_ProgressReport
 
             if (_action != null)
             {
-                // Clamped to HundredPercentProgressValue and then scaled: a scale of 50 and 80
-                // percent give 50, reported as 50 * 50 / 100 = 25.
-                if (percentProgress > this.HundredPercentProgressValue)
-                    percentProgress = this.HundredPercentProgressValue;
+                // Clamped to 100 and then scaled: a scale of 50 and 80 percent are reported as
+                // 50 * 80 / 100 = 40.
+                if (percentProgress > 100)
+                    percentProgress = 100;
 
                 if (percentProgress < 0)
                     percentProgress = 0;
