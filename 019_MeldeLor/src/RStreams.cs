@@ -16,7 +16,7 @@ namespace MeldeLor
         {
             try
             {
-                var ar = scriptArgs == null || scriptArgs == "" ? scriptpath : scriptpath + " " + scriptArgs;
+                var ar = scriptArgs == null || scriptArgs == "" ? "\"" + scriptpath + "\"" : "\"" + scriptpath + "\" " + scriptArgs;
                 var psi = new ProcessStartInfo
                 {
                     FileName = rpath,
