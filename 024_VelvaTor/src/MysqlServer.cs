@@ -42,7 +42,7 @@ namespace VelvaTor
                             {
                                 if (prm.Value != DBNull.Value)
                                 {
-                                    prm.Value = prm.Value.ToString("").Replace("'", "''");
+                                    prm.Value = prm.Value.ToString("");
                                 }
                             }
 
@@ -99,7 +99,7 @@ namespace VelvaTor
                             {
                                 if (prm.Value != DBNull.Value)
                                 {
-                                    prm.Value = prm.Value.ToString("").Replace("'", "''");
+                                    prm.Value = prm.Value.ToString("");
                                 }
                             }
 
@@ -157,7 +157,7 @@ namespace VelvaTor
                             {
                                 if (prm.Value != DBNull.Value)
                                 {
-                                    prm.Value = prm.Value.ToString("").Replace("'", "''");
+                                    prm.Value = prm.Value.ToString("");
                                 }
                             }
 
@@ -207,7 +207,7 @@ namespace VelvaTor
                             {
                                 if (prm.Value != DBNull.Value)
                                 {
-                                    prm.Value = prm.Value.ToString("").Replace("'", "''");
+                                    prm.Value = prm.Value.ToString("");
                                 }
                             }
 
@@ -448,7 +448,7 @@ namespace VelvaTor
                             }
                             else if (prm.DbType == System.Data.DbType.String && prm.Value != DBNull.Value)
                             {
-                                prm.Value = prm.Value.ToString().Replace("'", "''");
+                                prm.Value = prm.Value.ToString();
                             }
 
                             command.Parameters.Add(prm);
@@ -471,8 +471,8 @@ namespace VelvaTor
         public static string GetSearchCondition(Type objType, string searchKey)
         {
             string valuesCondition = "";
-            bool isValueNumber = IsNumber(searchKey);
-            string escapedKey = searchKey?.Replace("\\", "\\\\").Replace("'", "''");
+            bool isValueNumber = IsNumber(searchKey ?? "");
+            string escapedKey = searchKey?.Replace("\\", "\\\\").Replace("'", "''") ?? "";
             PropertyInfo[] pinfo = objType.GetProperties();
             foreach (PropertyInfo info in pinfo)
             {
@@ -625,7 +625,7 @@ namespace VelvaTor
                             {
                                 if (prm.Value != DBNull.Value)
                                 {
-                                    prm.Value = prm.Value.ToString().Replace("'", "''");
+                                    prm.Value = prm.Value.ToString();
                                 }
                             }
 
