@@ -200,7 +200,7 @@ namespace VelvaTor
     public static string GetSearchCondition(Type objType, string searchKey)
     {
       string res = "";
-      searchKey = searchKey?.Replace("'", "''");
+      searchKey = (searchKey ?? "").Replace("'", "''");
       bool number_mode = IsNumber(searchKey);
       foreach (System.Reflection.PropertyInfo pi in objType.GetProperties())
       {
