@@ -60,7 +60,7 @@ namespace VelvaTor
                         {
                             if (s.SqlDbType == SqlDbType.NVarChar && s.Value != DBNull.Value)
                             {
-                                s.Value = Extensions.ToString(s.Value, "", "").Replace("'", "''");
+                                s.Value = Extensions.ToString(s.Value, "", "");
                             }
                             command.Parameters.Add(s);
                         }
@@ -116,7 +116,7 @@ namespace VelvaTor
                         {
                             if (s.SqlDbType == SqlDbType.NVarChar && s.Value != DBNull.Value)
                             {
-                                s.Value = Extensions.ToString(s.Value, "", "").Replace("'", "''");
+                                s.Value = Extensions.ToString(s.Value, "", "");
                             }
                             command.Parameters.Add(s);
                         }
@@ -173,7 +173,7 @@ namespace VelvaTor
                             {
                                 if (s.SqlDbType == SqlDbType.NVarChar && s.Value != DBNull.Value)
                                 {
-                                    s.Value = Extensions.ToString(s.Value, "", "").Replace("'", "''");
+                                    s.Value = Extensions.ToString(s.Value, "", "");
                                 }
                                 command.Parameters.Add(s);
                             }
@@ -225,7 +225,7 @@ namespace VelvaTor
                         {
                             if (s.SqlDbType == SqlDbType.NVarChar && s.Value != DBNull.Value)
                             {
-                                s.Value = Extensions.ToString(s.Value, "", "").Replace("'", "''");
+                                s.Value = Extensions.ToString(s.Value, "", "");
                             }
                             command.Parameters.Add(s);
                         }
@@ -514,7 +514,7 @@ namespace VelvaTor
                             }
                             else if (s.DbType == DbType.String && s.Value != DBNull.Value)
                             {
-                                s.Value = s.Value.ToString().Replace("'", "''");
+                                s.Value = s.Value.ToString();
                             }
                             command.Parameters.Add(s);
                         }
@@ -539,7 +539,7 @@ namespace VelvaTor
         public static string GetSearchCondition(Type objType, string searchKey)
         {
             string condition = "";
-            searchKey = searchKey?.Replace("'", "''");
+            searchKey = searchKey?.Replace("'", "''") ?? "";
             bool isNumber = !string.IsNullOrEmpty(searchKey) && IsNumber(searchKey);
 
             PropertyInfo[] properties = objType.GetProperties();
@@ -684,7 +684,7 @@ namespace VelvaTor
                             {
                                 if (s.SqlDbType == SqlDbType.NVarChar && s.Value != System.DBNull.Value)
                                 {
-                                    s.Value = s.Value.ToString().Replace("'", "''");
+                                    s.Value = s.Value.ToString();
                                 }
                                 command.Parameters.Add(s);
                             }
