@@ -36,7 +36,7 @@ namespace VelvaTor
                         {
                             if (prm.DbType == DbType.String && prm.Value != DBNull.Value)
                             {
-                                prm.Value = (prm.Value.ToString("", "").Replace("'", "''")) ?? "";
+                                prm.Value = prm.Value.ToString("", "") ?? "";
                             }
                             command.Parameters.Add(prm);
                         }
@@ -72,7 +72,7 @@ namespace VelvaTor
                         {
                             if (prm.DbType == DbType.String && prm.Value != DBNull.Value)
                             {
-                                prm.Value = prm.Value.ToString("", "").Replace("'", "''");
+                                prm.Value = prm.Value.ToString("", "");
                             }
                             command.Parameters.Add(prm);
                         }
@@ -112,8 +112,8 @@ namespace VelvaTor
                         {
                             if (prm.DbType == DbType.String && prm.Value != DBNull.Value)
                             {
-                                // Remove single quote problem while Filtering
-                                prm.Value = prm.Value.ToString("", "").Replace("'", "''");
+                                // Bound parameters take the text as is while Filtering
+                                prm.Value = prm.Value.ToString("", "");
                             }
 
                             command.Parameters.Add(prm);
@@ -317,8 +317,8 @@ namespace VelvaTor
                             }
                             else if (prm.DbType == DbType.String && prm.Value != DBNull.Value)
                             {
-                                // Remove single quote problem while Filtering
-                                prm.Value = prm.Value.ToString().Replace("'", "''");
+                                // Bound parameters take the text as is while Filtering
+                                prm.Value = prm.Value.ToString();
                             }
                             command.Parameters.Add(prm);
                         }
@@ -468,8 +468,8 @@ namespace VelvaTor
                         {
                             if (prm.DbType == DbType.String && prm.Value != DBNull.Value)
                             {
-                                // Remove single quote problem while Filtering
-                                prm.Value = prm.Value.ToString().Replace("'", "''");
+                                // Bound parameters take the text as is while Filtering
+                                prm.Value = prm.Value.ToString();
                             }
 
                             command.Parameters.Add(prm);
