@@ -58,11 +58,11 @@ namespace Common_WinGUI
                         foreach (var att in attachments)
                         {
                             Attachment attachment = null;
-                            // A missing file leaves attachment null and that null is still added
-                            // to the collection.
+                            // A missing file leaves attachment null and that entry is skipped.
                             if (File.Exists(att.FileFullPath))
                                 attachment = new Attachment(att.FileFullPath);
-                            message.Attachments.Add(attachment);
+                            if (attachment != null)
+                                message.Attachments.Add(attachment);
                         }
                     }
                     // Only the send itself is guarded; the message is disposed when the using
@@ -115,7 +115,8 @@ namespace Common_WinGUI
                         Attachment attachment = null;
                         if (File.Exists(att.FileFullPath))
                             attachment = new Attachment(att.FileFullPath);
-                        mailMessageWithMessage.Attachments.Add(attachment);
+                        if (attachment != null)
+                            mailMessageWithMessage.Attachments.Add(attachment);
                     }
                 }
                 try
@@ -179,7 +180,8 @@ namespace Common_WinGUI
                         Attachment attachment = null;
                         if (File.Exists(att.FileFullPath))
                             attachment = new Attachment(att.FileFullPath);
-                        message.Attachments.Add(attachment);
+                        if (attachment != null)
+                            message.Attachments.Add(attachment);
                     }
                 }
                 try
@@ -192,6 +194,12 @@ namespace Common_WinGUI
                 {
                     ex = e;
                     return false;
+                }
+                finally
+                {
+                    // Mono's MailMessage.Dispose leaves the attachments open, so they are disposed first.
+                    message.Attachments.Dispose();
+                    message.Dispose();
                 }
 
             }
