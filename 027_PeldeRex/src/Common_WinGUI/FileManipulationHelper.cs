@@ -48,9 +48,8 @@ namespace Common_WinGUI
                 dlgExport.FileName = filename;
                 dlgExport.RestoreDirectory = true;
                 dlgExport.AddExtension = true;
-                // Drops the first character whenever the length is above 1, so "pdf" becomes "df";
-                // only a dotted value like ".pdf" gives "pdf".
-                string ext = fileExtension.Length > 1 ? fileExtension.Substring(1) : fileExtension; //the file extension is like: .pdf or pdf 
+                // Drops a leading dot when the length is above 1, so ".pdf" and "pdf" both give "pdf".
+                string ext = fileExtension.Length > 1 && fileExtension[0] == '.' ? fileExtension.Substring(1) : fileExtension; //the file extension is like: .pdf or pdf 
                 dlgExport.Filter = string.Format("{0} files (*.{0})|*.{0}", ext);
                 dlgExport.DefaultExt = ext;
                 if (dlgExport.ShowDialog() == DialogResult.OK)

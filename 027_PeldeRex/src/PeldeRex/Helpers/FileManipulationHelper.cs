@@ -53,9 +53,9 @@ namespace PeldeRex.Helpers
             sfd.RestoreDirectory = true;
             sfd.AddExtension = true;
             string ext = fileExtension;
-            // Drops the first character, expected to be a dot: ".pdf" becomes "pdf". A
-            // one-character extension is kept as it is.
-            if (fileExtension.Length > 1)
+            // Drops a leading dot: ".pdf" becomes "pdf", and "pdf" stays. A one-character
+            // extension is kept as it is.
+            if (fileExtension.Length > 1 && fileExtension[0] == '.')
             {
                 ext = fileExtension.Substring(1);
             }
