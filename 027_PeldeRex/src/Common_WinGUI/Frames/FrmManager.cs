@@ -275,6 +275,14 @@ namespace Common_WinGUI.Frames
         {
             base.OnClosing(e);
             ucInf?.Dispose();
+            if (!e.Cancel && clientRefresherComponent != null)
+            {
+                clientRefresherComponent.EntityListChanged -= ClientComponent_EntityListChanged1_EntityListChanged;
+                clientRefresherComponent.ConnectionStateChanged -= ClientComponent_EntityListChanged1_ConnectionStateChanged;
+                clientRefresherComponent.LoggedIn -= ClientComponent_EntityListChanged1_LoggedIn;
+                autoRefreshHubId = "";
+                _ = clientRefresherComponent.StopConnect();
+            }
         }
 
         public bool _AutoRefreshIsOn { get; private set; }
@@ -590,6 +598,7 @@ namespace Common_WinGUI.Frames
                     // Focus moves to the row above the deleted one. Deleting the first row gives
                     // handle -1.
                     gvEntity.FocusedRowHandle = idxFocusedRow - 1;
+                    await ReportChange();
 
                 }
                 else if (!string.IsNullOrEmpty(validateObj.Reason))
@@ -668,12 +677,13 @@ namespace Common_WinGUI.Frames
             // appended to the local list.
             if (gvEntity.RowCount == 0)
             {
+                await uc.SaveRelationalEntitiesAfterMainSave(identity, dataSource);
                 await _Refresh();
             }
             else
             {
                 gvEntity.BeginDataUpdate();
-                dataSource = dataSource.Concat(new List<IBaseClass> { uc.Get_SelectedObj() });
+                dataSource = dataSource.Concat(new List<IBaseClass> { uc.Get_SelectedObj() }).ToList();
                 ddEntity.DataSource = dataSource;
                 CheckIsDefault(uc.Get_SelectedObj());
                 await uc.SaveRelationalEntitiesAfterMainSave(identity, dataSource);
@@ -783,11 +793,11 @@ namespace Common_WinGUI.Frames
 
             // F8 and Ctrl+S both save. The handlers receive null event args, and the shown code
             // does not use them.
-            if (e.KeyCode == Keys.F8 || e.KeyCode == Keys.S && e.Control) comSave_ItemClick(sender, null);
+            if ((e.KeyCode == Keys.F8 || e.KeyCode == Keys.S && e.Control) && comSave.Enabled) comSave_ItemClick(sender, null);
 
             if (e.KeyCode == Keys.Z && e.Control) comCancel_ItemClick(sender, null);
 
-            if (e.KeyCode == Keys.Delete && e.Control) ComDelete_ItemClick(sender, null);
+            if (e.KeyCode == Keys.Delete && e.Control && ComDelete.Enabled) ComDelete_ItemClick(sender, null);
         }
 
         private void FrmManager_FormClosing(object sender, FormClosingEventArgs e)
@@ -921,7 +931,7 @@ namespace Common_WinGUI.Frames
             this.comCancel.Enabled = false;
             this.comCancel.Id = 1;
             this.comCancel.ImageOptions.SvgImage = ((DevExpress.Utils.Svg.SvgImage)(resources.GetObject("comCancel.ImageOptions.SvgImage")));
-            this.comCancel.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C));
+            this.comCancel.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Z));
             this.comCancel.Name = "comCancel";
             this.comCancel.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.comCancel_ItemClick);
             // 
