@@ -60,8 +60,8 @@ public static class GenericRepositoryImplementation
         string _entityEnum, object obj)
     {
         var paramList = new List<object> { obj };
-        return RunCommand(mediator, logicAssembly, logicNamespace, _entityEnum, CommandType.Save,
-            paramList);
+        return RunQuery(mediator, GetCommandObj(logicAssembly, logicNamespace, _entityEnum, CommandType.Save,
+            paramList));
     }
 
     /// <summary>
@@ -295,7 +295,7 @@ public static class GenericRepositoryImplementation
         List<object> paramList = null)
     {
         var command = GetCommandObj(assembly, logicNamespace, entityListEnum, commandType, paramList);
-        return RunQuery(mediator, command);
+        return mediator.Send(command);
     }
 
     private static object GetQueryObj(Assembly assembly, string logicNamespace, string entityListEnum,
