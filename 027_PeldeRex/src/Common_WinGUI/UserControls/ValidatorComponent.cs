@@ -410,7 +410,7 @@ public class ValidatorComponent : Component
     }
     public bool _IsEqual(Control c, object equalTo, ErrorType et)
     {
-        if (c is TextEdit)
+        if (c is TextEdit && !(c is DateEdit) && !(c is TimeEdit))
         {
             var c2 = (TextEdit)c;
             // The comparison is by displayed text, so formatting matters. "1.0" does not equal 1
@@ -505,7 +505,7 @@ public class ValidatorComponent : Component
     }
     public bool _IsLess(Control c, object lessThan, ErrorType et)
     {
-        if (c is TextEdit)
+        if (c is TextEdit && !(c is DateEdit) && !(c is TimeEdit))
         {
             var c2 = (TextEdit)c;
             // The boxed runtime type of the limit selects both the parse and the comparison. A
@@ -632,7 +632,7 @@ public class ValidatorComponent : Component
     }
     public bool _IsGreater(Control c, object greatherThan, ErrorType et)
     {
-        if (c is TextEdit)
+        if (c is TextEdit && !(c is DateEdit) && !(c is TimeEdit))
         {
             var c2 = (TextEdit)c;
             if (greatherThan is Int32)
@@ -751,7 +751,7 @@ public class ValidatorComponent : Component
     }
     public bool _IsBetween(Control c, object leastValue, object greatestValue, ErrorType et)
     {
-        if (c is TextEdit)
+        if (c is TextEdit && !(c is DateEdit))
         {
             var c2 = (TextEdit)c;
             // Both bounds must be boxed as the same type as each other. An int paired with a
@@ -1007,7 +1007,13 @@ public class ValidatorComponent : Component
         if (c is TextEdit)
         {
             var c2 = (TextEdit)c;
-            return c2.Text.IsValidMobileNumber(false);
+            if (!c2.Text.IsValidMobileNumber(false))
+            {
+                validForSave = false;
+                dxe.SetError(c, GetMessage(ValidatorMessage.Invalid), et);
+                return false;
+            }
+            return true;
         }
         else
         {
@@ -1148,6 +1154,10 @@ public class ValidatorComponent : Component
             case ValidatorMessage.InvalidEqual:
             {
                 return Properties.Resources.ValidatorComponent_InvalidEqual;
+            }
+            case ValidatorMessage.InvalidCreditCardNumber:
+            {
+                return Properties.Resources.ValidatorComponent_CardNumberNotValid;
             }
             default:
             {
