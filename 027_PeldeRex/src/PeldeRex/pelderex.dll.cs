@@ -121,15 +121,13 @@ namespace PeldeRex
                         if (images[_id] != null)
                         {//add the image to the imagelist instance
 
-                            // A key whose image is null gets no bitmap in the list, yet the index
-                            // below still advances, so every later enum value maps to the image of
-                            // the next key along and the last indexes run past the end of the
-                            // list.
+                            // A key whose image is null gets no bitmap in the list and no entry
+                            // in the mapping, so the index advances only with the list.
                             imageListCtrl.Images.Add(images[_id].ToBitmap());
+                            //add the enum value to to the mapping
+                            enumIndexMapping.Add(_id, imageIndex);
+                            imageIndex++;
                         }
-                        //add the enum value to to the mapping
-                        enumIndexMapping.Add(_id, imageIndex);
-                        imageIndex++;
                     }
 
                     // The same ImageList serves the large, small and HTML images, so the indexes

@@ -105,9 +105,11 @@ namespace Common_WinGUI.UserControls
         foreach (int i in images.Keys)
         {
           if (images[i] != null)
+          {
             imageListCtrl.Images.Add(images[i].ToBitmap());
-          imagesList.Add(i, idx);
-          idx++;
+            imagesList.Add(i, idx);
+            idx++;
+          }
         }
         Properties.LargeImages = imageListCtrl;
         Properties.HtmlImages = imageListCtrl;
