@@ -105,7 +105,7 @@ namespace Common_WinGUI.UserControls
         /// <summary>
         /// The loading flag suppresses RaiseChangedEvent while controls are being filled, so
         /// programmatic updates do not mark the panel as edited. _Edited is cleared again
-        /// afterwards in case a handler set it. loading is not reset if SelectedObjectChangedBase
+        /// afterwards in case a handler set it. loading is reset even if SelectedObjectChangedBase
         /// throws.
         /// </summary>
         protected virtual async Task PrivateSelectedObjectChanged()
@@ -116,8 +116,14 @@ namespace Common_WinGUI.UserControls
             loading = true;
             validatorComponent1._ClearErrors();
             _Edited = false;
-            await SelectedObjectChangedBase();
-            loading = false;
+            try
+            {
+                await SelectedObjectChangedBase();
+            }
+            finally
+            {
+                loading = false;
+            }
             _Edited = false;
         }
         public virtual Task SelectedObjectChanged()
