@@ -83,6 +83,8 @@ namespace Common_WinGUI.UserControls
             // Removing the handler before adding it keeps exactly one subscription.
             this.KeyDown -= UcLookup_KeyDown;
             this.KeyDown += UcLookup_KeyDown;
+            this.EditValueChanging += UcLookup_EditValueChanging;
+            this.EditValueChanged += UcLookup_EditValueChanged;
             loading = false;
         }
         #endregion
@@ -318,8 +320,8 @@ namespace Common_WinGUI.UserControls
             object obj = await GenericRepositoryImplementation.GetEmptyEntity(_mediator == null ? mediator : _mediator, logicAssembly, logicNamespace, entityType);
             Type t = obj.GetType();
             populationValue = new PopulateInputStruct() { Mediator = _mediator == null ? mediator : _mediator, SetIsDefaultIfExists = setIsDefaultIfExists, TypeSearch = t, WithInsert = withInsert, WithNull = withNull, FetchAllColumns = fetchAllColumns};
-            // If a load is already running, no second one starts. The running load finishes with
-            // the arguments it was started with, even though populationValue was just overwritten.
+            // If a load is already running, no second one starts. When the running load was for
+            // another entity type, its completion starts this one instead of applying its rows.
             if (!backgroundWorker1.IsBusy)
             {
                 if (showLoading)
@@ -438,8 +440,13 @@ namespace Common_WinGUI.UserControls
         }        
         private async void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            // A failed load leaves e.Error set, and reading e.Result would throw.
+            if (e.Error != null) { loading = false; pp?.Dispose(); pp = null; Properties.TextEditStyle = TextEditStyles.Standard; return; }
             if (e.Result is not PopulateInputStruct) { return; }
             PopulateInputStruct res = (PopulateInputStruct)e.Result;
+            // When a request for another entity type arrived during the load, that request is
+            // loaded instead of applying these rows.
+            if (populationValue.TypeSearch != res.TypeSearch && !backgroundWorker1.IsBusy) { backgroundWorker1.RunWorkerAsync(populationValue); return; }
             // RunWorkerCompleted is raised on the thread that started the worker, so this overload
             // can touch the control's properties. The cast depends on DoWork returning the
             // PopulateInputStruct it received.
@@ -462,6 +469,13 @@ namespace Common_WinGUI.UserControls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && clientRefresherComponent != null)
+            {
+                clientRefresherComponent.EntityListChanged -= ClientComponent_EntityListChanged1_EntityListChanged;
+                clientRefresherComponent.ConnectionStateChanged -= ClientComponent_EntityListChanged1_ConnectionStateChanged;
+                clientRefresherComponent.LoggedIn -= ClientComponent_EntityListChanged1_LoggedIn;
+                if (!string.IsNullOrEmpty(autoRefreshHubId)) { autoRefreshHubId = ""; _ = clientRefresherComponent.Logout(); }
             }
             base.Dispose(disposing);
         }
