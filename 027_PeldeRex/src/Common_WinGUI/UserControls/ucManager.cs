@@ -254,6 +254,13 @@ namespace Common_WinGUI.UserControls
 				riddModifiedBy.DisplayMember = "EmployeeName";
 				await MediatorHelper.SetMediator(mediator, this, null, true);
 				ucGeneralInf newInf = await GetUcInf(mediator, entityEnum, false);
+				// Without a mediator or an editor the screen cannot work, so the parent form is
+				// closed instead.
+				if (mediator == null || newInf == null)
+				{
+					CloseThis();
+					return;
+				}
                 // The overlay and the flag follow the editor's selection change, from start to
                 // finish, and gvEntity_BeforeLeaveRow reads that flag.
                 newInf._SelectedObjectStartChanging += new EventHandler((sender, e) =>
@@ -266,13 +273,6 @@ namespace Common_WinGUI.UserControls
 					progressPanel?.Hide();
 					selectedObjChangingInProgress = false;
 				});
-				// Without a mediator or an editor the screen cannot work, so the parent form is
-				// closed instead.
-				if (mediator == null || newInf == null)
-				{
-					CloseThis();
-					return;
-				}
 				_ucInf = newInf;
 				// The title comes from the resource entry named after the editor. When no entry
 				// exists, the editor's name is used as it is.
@@ -675,6 +675,7 @@ namespace Common_WinGUI.UserControls
 					ddEntity.DataSource = dataSource;
 					gvEntity.EndDataUpdate();
 					gvEntity.FocusedRowHandle = (currentRowHandle - 1);
+					await ReportChange();
 				}
 				else
 					if (!string.IsNullOrEmpty(validForDeleteResult.Reason))
@@ -749,13 +750,16 @@ namespace Common_WinGUI.UserControls
 				object saveResult = await GenericRepositoryImplementation.Save(mediator, logicAssembly, logicNamespace, entityEnum, newInf.Get_SelectedObj());
 				int lastSavedId = ((saveResult == null) ? 0 : (int)saveResult);
 
-				//If grid doesn't have any rows refresh would be sufficient
+				//If grid doesn't have any rows a refresh loads the list before related entities are saved
 				if (gvEntity.RowCount == 0) 
+                {
                     await _Refresh();
+                    await newInf.SaveRelationalEntitiesAfterMainSave(lastSavedId, dataSource);
+                }
                 else
                 {
                     gvEntity.BeginDataUpdate();
-                    dataSource = dataSource.Concat(new IBaseClass[] { newInf.Get_SelectedObj() });
+                    dataSource = dataSource.Concat(new IBaseClass[] { newInf.Get_SelectedObj() }).ToList();
                     ddEntity.DataSource = dataSource;
                     CheckIsDefault(newInf.Get_SelectedObj());
                     await newInf.SaveRelationalEntitiesAfterMainSave(lastSavedId, dataSource);
@@ -869,9 +873,9 @@ namespace Common_WinGUI.UserControls
 		protected virtual void FrmManager_KeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.N && e.Control) comNew_Click(sender, EventArgs.Empty);
-			if (e.KeyCode == Keys.F8 || (e.KeyCode == Keys.S && e.Control)) comSave_ItemClick(sender, null);
+			if (comSave.Enabled && (e.KeyCode == Keys.F8 || (e.KeyCode == Keys.S && e.Control))) comSave_ItemClick(sender, null);
 			if (e.KeyCode == Keys.Z && e.Control) comCancel_ItemClick(sender, null);
-			if (e.KeyCode == Keys.Delete && e.Control) ComDelete_ItemClick(sender, null);
+			if (DeleteAble && e.KeyCode == Keys.Delete && e.Control) ComDelete_ItemClick(sender, null);
 		}
 		#endregion
 		#region debug
@@ -899,6 +903,13 @@ namespace Common_WinGUI.UserControls
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && clientRefresherComponent != null)
+			{
+				clientRefresherComponent.EntityListChanged -= ClientComponent_EntityListChanged1_EntityListChanged;
+				clientRefresherComponent.ConnectionStateChanged -= ClientComponent_EntityListChanged1_ConnectionStateChanged;
+				clientRefresherComponent.LoggedIn -= ClientComponent_EntityListChanged1_LoggedIn;
+				_ = clientRefresherComponent.StopConnect();
+			}
 			if (disposing && (components != null))
 			{
 				components.Dispose();
@@ -1023,7 +1034,7 @@ namespace Common_WinGUI.UserControls
 			this.comCancel.Enabled = false;
 			this.comCancel.Id = 1;
 			this.comCancel.ImageOptions.SvgImage = ((DevExpress.Utils.Svg.SvgImage)(resources.GetObject("comCancel.ImageOptions.SvgImage")));
-			this.comCancel.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C));
+			this.comCancel.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Z));
 			this.comCancel.Name = "comCancel";
 			this.comCancel.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.comCancel_ItemClick);
 			// 
