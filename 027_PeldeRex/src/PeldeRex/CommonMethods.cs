@@ -33,7 +33,7 @@ namespace PeldeRex {
             var format = image.RawFormat;
 
             // Find the encoder (codec) for that particular format
-            var codec = ImageCodecInfo.GetImageDecoders().FirstOrDefault(c => c.FormatID == format.Guid);
+            var codec = ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FormatID == format.Guid);
 
             // High quality encoder params
             var encParams = new EncoderParameters(1);
