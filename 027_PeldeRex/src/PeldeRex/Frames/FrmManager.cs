@@ -99,6 +99,14 @@ namespace PeldeRex.Frames
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
+            if (!e.Cancel)
+            {
+                clientRefresherComponent.EntityListChanged -= ClientComponent_EntityListChanged1_EntityListChanged;
+                clientRefresherComponent.ConnectionStateChanged -= ClientComponent_EntityListChanged1_ConnectionStateChanged;
+                clientRefresherComponent.LoggedIn -= ClientComponent_EntityListChanged1_LoggedIn;
+                autoRefreshHubId = "";
+                _ = clientRefresherComponent.StopConnect();
+            }
             if (ucInf != null)
                 ucInf.Dispose();
         }
@@ -585,6 +593,8 @@ namespace PeldeRex.Frames
                         // Focus goes to the row above the deleted one. When the first row (handle
                         // 0) is deleted this gives -1, leaving no focused data row.
                         gvEntity.FocusedRowHandle = selectedRowHanlde - 1;
+
+                        await ReportChange();
                     }
                     else
                     {
@@ -680,13 +690,14 @@ namespace PeldeRex.Frames
             if (gvEntity.RowCount == 0)
             {
                 await _Refresh();
+
+                await uc.SaveRelationalEntitiesAfterMainSave(newId, dataSource);
             }
             else
             {
                 gvEntity.BeginDataUpdate();
-                // Concat is lazy, so dataSource becomes a chain over the previous sequence. Each
-                // later add lengthens the chain until a delete or refresh replaces it with a list.
-                dataSource = dataSource.Concat(new IBaseClass[] { uc.Get_SelectedObj() });
+                // The appended sequence is materialized with ToList, so the grid is bound to a list.
+                dataSource = dataSource.Concat(new IBaseClass[] { uc.Get_SelectedObj() }).ToList();
 
                 ddEntity.DataSource = dataSource;
 
@@ -827,7 +838,7 @@ namespace PeldeRex.Frames
             }
 
 
-            if (e.KeyCode == Keys.F8 || (e.KeyCode == Keys.S && e.Control))
+            if (comSave.Enabled && (e.KeyCode == Keys.F8 || (e.KeyCode == Keys.S && e.Control)))
             {
                 comSave_ItemClick(sender, null);
             }
@@ -837,7 +848,7 @@ namespace PeldeRex.Frames
                 comCancel_ItemClick(sender, null);
             }
 
-            if (e.KeyCode == Keys.Delete && e.Control)
+            if (ComDelete.Enabled && e.KeyCode == Keys.Delete && e.Control)
             {
                 ComDelete_ItemClick(sender, null);
             }
