@@ -80,12 +80,12 @@ namespace PeldeRex {
 
       internal static Task InsertNewImage(IMediator mediator, Assembly logicAssembly, string logicNamespace, string entityListEnum, int mediumId, string caption, string description, Image image) {
          var paramList = new List<object> {mediumId, caption, description, image};
-         return RunCommand(mediator, logicAssembly, logicNamespace, entityListEnum, CommandType.InsertNewImage, paramList);
+         return mediator.Send(GetCommandObj(logicAssembly, logicNamespace, entityListEnum, CommandType.InsertNewImage, paramList));
       }
 
       internal static Task InsertNewDocument(IMediator mediator, Assembly logicAssembly, string logicNamespace, string entityListEnum, int mediumId, string title, string description, string filename, string fileExtension, byte[] fileData, byte[] fileIcon) {
          var paramList = new List<object> {mediumId, title, description, filename, fileExtension, fileData, fileIcon};
-         return RunCommand(mediator, logicAssembly, logicNamespace, entityListEnum, CommandType.InsertNewDocument, paramList);
+         return mediator.Send(GetCommandObj(logicAssembly, logicNamespace, entityListEnum, CommandType.InsertNewDocument, paramList));
       }
 
       /// <summary>
@@ -104,7 +104,7 @@ namespace PeldeRex {
 
       internal static Task DeleteById(IMediator mediator, Assembly logicAssembly, string logicNamespace, string entityEnum, int id) {
          var paramList = new List<object> {id};
-         return RunCommand(mediator, logicAssembly, logicNamespace, entityEnum, CommandType.DeleteById, paramList);
+         return mediator.Send(GetCommandObj(logicAssembly, logicNamespace, entityEnum, CommandType.DeleteById, paramList));
       }
 
       /// <summary>
