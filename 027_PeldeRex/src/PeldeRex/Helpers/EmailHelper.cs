@@ -148,8 +148,8 @@ namespace PeldeRex.Helpers
             string newRrfText = Helpers.RichEditCommands.GetRichTextFromHtmlText(htmlText_AfterMerge);
             string newSubject = mergeFieldCol?.ApplyMergeFieldsToPlainTextAndReturnPlainText(subject) ?? subject;
 
-            // This message is not disposed here, so attachment file handles stay open until it is
-            // collected.
+            // This message is disposed once sending has been attempted, which releases attachment
+            // file handles.
             MailMessage MessageWithMailInformation = new MailMessage();
             // Export the rich text content into the MailMessage
             HtmlMailMessageExporter converter = new HtmlMailMessageExporter(newRrfText,
@@ -189,6 +189,12 @@ namespace PeldeRex.Helpers
             {
                 ex = e;
                 return false;
+            }
+            finally
+            {
+                // Mono's MailMessage.Dispose leaves the attachments open, so they are disposed first.
+                MessageWithMailInformation.Attachments.Dispose();
+                MessageWithMailInformation.Dispose();
             }
         }
     }
