@@ -12,9 +12,9 @@ namespace PeldeRex.Helpers
     public static class MediatorHelper
     {
         /// <summary>
-        /// Visits the whole control tree. Children are always visited with the default
-        /// mediatorCanNotBeNull of true, so a null mediator stops at the first level below the
-        /// root.
+        /// Visits the whole control tree. Children are visited with the same
+        /// mediatorCanNotBeNull, so a null mediator is passed down the whole tree when it is
+        /// false.
         /// </summary>
         public static async Task SetMediator(IMediator mediator, Control control, ucReportListPresenter reportPresenter = null, bool mediatorCanNotBeNull = true)
         {
@@ -29,7 +29,7 @@ namespace PeldeRex.Helpers
 
             foreach (Control ctrl in control.Controls)
             {
-                await MediatorHelper.SetMediator(mediator, ctrl, reportPresenter);
+                await MediatorHelper.SetMediator(mediator, ctrl, reportPresenter, mediatorCanNotBeNull);
             }
         }
         /// <summary>
@@ -42,7 +42,7 @@ namespace PeldeRex.Helpers
 
             foreach (Control ctrl in control.Controls)
             {
-                await MediatorHelper.SetMediator(mediator, ctrl, reportPresenter);
+                await MediatorHelper.SetMediator(mediator, ctrl, reportPresenter, mediatorCanNotBeNull);
             }
         }
     }
