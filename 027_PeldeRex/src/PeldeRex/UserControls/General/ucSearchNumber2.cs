@@ -178,9 +178,10 @@ namespace PeldeRex.UserControls.General
 
         private void numberPad1__BackSpaceClicked(object sender, EventArgs e)
         {
-            if (!_EventsForOutside && tNum.Text.Length > 0)
+            if (!_EventsForOutside)
             {
-                tNum.Text = tNum.Text.Substring(0, tNum.Text.Length - 1);
+                if (tNum.Text.Length > 0)
+                    tNum.Text = tNum.Text.Substring(0, tNum.Text.Length - 1);
                 CursorToTheEnd();
             }
             else
