@@ -505,11 +505,20 @@ public class ValidatorComponent : Component {
         }
     }
 
-    bool _IsMobileNumber(Control c, DevExpress.XtraEditors.DXErrorProvider.ErrorType et) => c switch
-    {
-        TextEdit UTextEdit => UTextEdit.Text.IsValidMobileNumber(false),
-        _ => true,
-    };
+    bool _IsMobileNumber(Control c, DevExpress.XtraEditors.DXErrorProvider.ErrorType et) {
+        switch (c) {
+            case TextEdit UTextEdit:
+                if (UTextEdit.Text.IsValidMobileNumber(false)) {
+                    return true;
+                } else {
+                    validForSave = false;
+                    _dxe.SetError(c, GetMessage(ValidatorMessage.Invalid), et);
+                    return false;
+                }
+            default:
+                return true;
+        }
+    }
 
     public bool _IsMobileNumber(Control c) => _IsMobileNumber(c, DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical);
 
@@ -600,6 +609,7 @@ public class ValidatorComponent : Component {
         ValidatorMessage.InvalidNotEqual => Resources.ValidatorComponent_InvalidNotEqual,
         ValidatorMessage.InvalidSocialSecurityNo => Resources.ValidatorComponent_InvalidSocialSecurityNumber,
         ValidatorMessage.InvalidEqual => Resources.ValidatorComponent_InvalidEqual,
+        ValidatorMessage.InvalidCreditCardNumber => Resources.ValidatorComponent_CardNumberNotValid,
         _ => "",
     };
 
