@@ -109,7 +109,14 @@ namespace PeldeRex.UserControls
             }
             else
             {
-                tmpPath = Path.GetDirectoryName(Text);
+                try
+                {
+                    tmpPath = Path.GetDirectoryName(Text);
+                }
+                catch
+                {
+                    return false;
+                }
             }
 
             // Writes and then deletes permissionTest.txt in the target folder, overwriting any
