@@ -330,7 +330,15 @@ namespace PeldeRex.UserControls
             cmdSql.CommandType = CommandType.StoredProcedure;
             cmdSql.CommandText = "sp_databases";
 
-            reader = cmdSql.ExecuteReader();
+            try
+            {
+                reader = cmdSql.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                conn.Close();
+                return;
+            }
             // The open reader goes out as the result so its rows are read on the UI thread in
             // bw_RefreshDBList_RunWorkerCompleted; the connection stays open for that.
             e.Result = reader;
@@ -346,14 +354,21 @@ namespace PeldeRex.UserControls
                 Microsoft.Data.SqlClient.SqlDataReader dataReader = (Microsoft.Data.SqlClient.SqlDataReader)e.Result;
                 List<String> source = new List<String>();
 
-                while (dataReader.Read())
+                try
                 {
-                    // Column 0 of sp_databases holds the database name.
-                    var val = dataReader.GetString(0);
-                    if (!dbToExcludeLower.Contains(val.ToLower()))
+                    while (dataReader.Read())
                     {
-                        source.Add(val);
+                        // Column 0 of sp_databases holds the database name.
+                        var val = dataReader.GetString(0);
+                        if (!dbToExcludeLower.Contains(val.ToLower()))
+                        {
+                            source.Add(val);
+                        }
                     }
+                }
+                finally
+                {
+                    dataReader.Close();
                 }
                 // The sender is the filtered list of names, not this control, so handlers can cast
                 // it to List<string>.
