@@ -129,12 +129,17 @@ namespace PeldeRex.UserControls
             if (LicenseManager.UsageMode == LicenseUsageMode.Designtime) return;
 
             loading = true;
-            validatorComponent1._ClearErrors();
-            this._Edited = false;
+            try
+            {
+                validatorComponent1._ClearErrors();
+                this._Edited = false;
 
-            await this.SelectedObjectChangedBase();
-
-            loading = false;
+                await this.SelectedObjectChangedBase();
+            }
+            finally
+            {
+                loading = false;
+            }
             // Set again after loading because subclass code run during the reload may have set
             // _Edited.
             this._Edited = false;
