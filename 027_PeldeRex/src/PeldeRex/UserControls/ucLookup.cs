@@ -409,8 +409,8 @@ namespace PeldeRex.UserControls
                 FetchAllColumns = fetchAllColumns
             };
             // A populate request that arrives while the worker is busy is not queued; only
-            // populationValue is overwritten. The running fetch still completes with the
-            // parameters it was started with.
+            // populationValue is overwritten. When the running fetch was for another entity type,
+            // its completion starts this request instead of binding the old rows.
             if (!backgroundWorker1.IsBusy)
             {
                 if (showLoading)
@@ -456,7 +456,7 @@ namespace PeldeRex.UserControls
             // IsBusy is already false, so the fetched rows are always bound.
             if (!backgroundWorker1.IsBusy)
             {
-                if (showLoading)
+                if (showLoading && pp == null)
                 {
                     Properties.TextEditStyle = TextEditStyles.HideTextEditor;
                     pp = new ProgressPanel
@@ -665,11 +665,30 @@ namespace PeldeRex.UserControls
         /// </summary>
         private async void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                loading = false;
+                if (pp != null)
+                {
+                    pp.Visible = false;
+                    pp.Dispose();
+                    pp = null;
+                }
+                Properties.TextEditStyle = TextEditStyles.Standard;
+                return;
+            }
             if (!(e.Result is PopulateInputStruct))
             {
                 return;
             }
             var parameters = (PopulateInputStruct)e.Result;
+            // When a request for another entity type arrived during the load, that request is
+            // loaded instead of applying these rows.
+            if (populationValue.TypeSearch != parameters.TypeSearch && !backgroundWorker1.IsBusy)
+            {
+                backgroundWorker1.RunWorkerAsync(populationValue);
+                return;
+            }
             await _Populate(entityType, parameters.Result, parameters.TypeSearch,
                 parameters.WithNull, parameters.WithInsert, parameters.SetIsDefaultIfExists);
         }
@@ -684,6 +703,17 @@ namespace PeldeRex.UserControls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && clientRefresherComponent != null)
+            {
+                clientRefresherComponent.EntityListChanged -= ClientComponent_EntityListChanged1_EntityListChanged;
+                clientRefresherComponent.ConnectionStateChanged -= ClientComponent_EntityListChanged1_ConnectionStateChanged;
+                clientRefresherComponent.LoggedIn -= ClientComponent_EntityListChanged1_LoggedIn;
+                if (!string.IsNullOrEmpty(autoRefreshHubId))
+                {
+                    autoRefreshHubId = "";
+                    _ = clientRefresherComponent.Logout();
+                }
             }
             base.Dispose(disposing);
         }
