@@ -25,6 +25,14 @@ namespace PeldeRex.UserControls
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                clientRefresherComponent.EntityListChanged -= ClientComponent_EntityListChanged1_EntityListChanged;
+                clientRefresherComponent.ConnectionStateChanged -= ClientComponent_EntityListChanged1_ConnectionStateChanged;
+                clientRefresherComponent.LoggedIn -= ClientComponent_EntityListChanged1_LoggedIn;
+                autoRefreshHubId = "";
+                _ = clientRefresherComponent.StopConnect();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -124,7 +132,7 @@ namespace PeldeRex.UserControls
             comCancel.Enabled = false;
             comCancel.Id = 1;
             comCancel.ImageOptions.SvgImage = (SvgImage)resources.GetObject("comCancel.ImageOptions.SvgImage");
-            comCancel.ItemShortcut = new BarShortcut((Keys.Control | Keys.C));
+            comCancel.ItemShortcut = new BarShortcut((Keys.Control | Keys.Z));
             comCancel.Name = "comCancel";
             comCancel.ItemClick += comCancel_ItemClick;
             // 
