@@ -206,6 +206,14 @@ namespace PeldeRex.UserControls
 
                 var UcInf = await GetUcInf(mediator, entityEnum, false);
 
+                // A missing mediator or detail panel closes the hosting form instead of showing an
+                // empty manager.
+                if (mediator == null || UcInf == null)
+                {
+                    CloseThis();
+                    return;
+                }
+
                 // While the panel switches to another object, the overlay is visible and the flag
                 // blocks leaving the row.
                 UcInf._SelectedObjectStartChanging += (sender, e) =>
@@ -218,14 +226,6 @@ namespace PeldeRex.UserControls
                     progressPanel?.Hide();
                     selectedObjChangingInProgress = false;
                 };
-
-                // A missing mediator or detail panel closes the hosting form instead of showing an
-                // empty manager.
-                if (mediator == null || UcInf == null)
-                {
-                    CloseThis();
-                    return;
-                }
 
                 _ucInf = UcInf;
                 var txt_n = managerTitleResources.GetString(UcInf.Name);
@@ -700,7 +700,7 @@ namespace PeldeRex.UserControls
                     gvEntity.EndDataUpdate();
                     // Focus moves to the row above the deleted one.
                     gvEntity.FocusedRowHandle = beforeFocusedRowHandle - 1;
-
+                    await ReportChange();
                 }
                 else if (!string.IsNullOrEmpty(validSaveResult.Reason))
                 {
@@ -794,11 +794,12 @@ namespace PeldeRex.UserControls
                 if (gvEntity.RowCount == 0)
                 {
                     await _Refresh();
+                    await myUCInf.SaveRelationalEntitiesAfterMainSave(modifiedReturnVal, dataSource);
                 }
                 else
                 {
                     gvEntity.BeginDataUpdate();
-                    dataSource = dataSource.Concat(new[] { myUCInf.Get_SelectedObj() });
+                    dataSource = dataSource.Concat(new[] { myUCInf.Get_SelectedObj() }).ToList();
                     ddEntity.DataSource = dataSource;
 
                     CheckIsDefault(myUCInf.Get_SelectedObj());
@@ -918,11 +919,11 @@ namespace PeldeRex.UserControls
         {
             if (e.KeyCode == Keys.N && e.Control)
                 comNew_Click(sender, EventArgs.Empty);
-            if (e.KeyCode == Keys.F8 || (e.KeyCode == Keys.S && e.Control))
+            if ((e.KeyCode == Keys.F8 || (e.KeyCode == Keys.S && e.Control)) && comSave.Enabled)
                 comSave_ItemClick(sender, null);
             if (e.KeyCode == Keys.Z && e.Control)
                 comCancel_ItemClick(sender, null);
-            if (e.KeyCode == Keys.Delete && e.Control)
+            if (e.KeyCode == Keys.Delete && e.Control && ComDelete.Enabled)
                 ComDelete_ItemClick(sender, null);
 
         }
