@@ -157,6 +157,8 @@ namespace PeldeRex.UserControls
                 {
                     tCity.Text = "";
                     tPostalCode.Text = "";
+                    selectedPostCodeId = 0;
+                    _State = "";
                 }
                 countryId = value;
             }
