@@ -49,4 +49,12 @@ public class ConversionTests
         Assert.Equal((true, false), ("+43 (660) 123-4567".IsValidMobileNumber(), "12".IsValidMobileNumber()));
         Assert.Equal((true, false), ("https://example.org/x".IsValidUrl(), "ftp://example.org".IsValidUrl()));
     }
+
+    [Fact]
+    public void Two_digit_years_query_text_and_addresses_inside_other_text()
+    {
+        Assert.Equal(new DateTime(2024, 2, 29), "29.02.24".ExtractDateFromCustomFormat("dd.mm.yy"));
+        Assert.Equal("q=Tom%20%26%20Jerry", "Tom & Jerry".ToQueryString("q"));
+        Assert.False("write to ann.lee@example.org today".IsValidEmailAddress());
+    }
 }

@@ -1,6 +1,7 @@
 using System.Resources;
 using EltaVik;
 using EltaVik.Tokens;
+using SkiaSharp;
 
 namespace Common.Tests;
 
@@ -16,6 +17,23 @@ public class MergeFieldTests
 
         [MergeField("Note", "Customer")]
         public string? Note { get; set; }
+    }
+
+    public class Branch
+    {
+        [MergeField("Name", "Branch")]
+        public string Name { get; set; } = "";
+
+        [MergeField("Logo", "Branch")]
+        public SKImage? Logo { get; set; }
+    }
+
+    /// <summary>
+    /// Translates the category "Branch" as "Filiale".
+    /// </summary>
+    class GermanResources : ResourceManager
+    {
+        public override string? GetString(string name) => name == "MFCategory_Branch" ? "Filiale" : null;
     }
 
     static readonly ResourceManager Resources = new("EltaVik.Properties.Resources", typeof(MergeFieldAttribute).Assembly);
@@ -44,5 +62,17 @@ public class MergeFieldTests
         tokens.RefreshMergeFieldValues([customer]);
         Assert.Equal("Eve <<Customer_Note>>", tokens.ApplyMergeFieldsToPlainTextAndReturnPlainText("<<Customer_Name>> <<Customer_Note>>"));
         Assert.Equal("", tokens.ApplyMergeFieldsToHTMLTextAndReturnHTML(null));
+    }
+
+    [Fact]
+    public void Image_fields_keep_their_placeholder_and_refresh_uses_the_collections_resources()
+    {
+        var branch = new Branch { Name = "Linz", Logo = SKImage.Create(new SKImageInfo(2, 2)) };
+        var tokens = new MergeFieldTokenCollection([branch], new GermanResources(), false);
+        Assert.Equal("Linz <<Filiale_Logo>>", tokens.ApplyMergeFieldsToPlainTextAndReturnPlainText("<<Filiale_Name>> <<Filiale_Logo>>"));
+
+        branch.Name = "Graz";
+        tokens.RefreshMergeFieldValues([branch]);
+        Assert.Equal("Graz <<Filiale_Logo>>", tokens.ApplyMergeFieldsToPlainTextAndReturnPlainText("<<Filiale_Name>> <<Filiale_Logo>>"));
     }
 }

@@ -22,4 +22,15 @@ public class RStreamsTests
         Assert.True(File.Exists(file));
         File.Delete(file);
     }
+
+    [Fact]
+    public void Runs_a_script_from_a_folder_whose_name_has_a_space()
+    {
+        string folder = Directory.CreateTempSubdirectory("common r ").FullName;
+        string file = Path.Combine(folder, "sum.R");
+        File.WriteAllText(file, "cat(sum(as.numeric(commandArgs(trailingOnly = TRUE))))");
+
+        Assert.Equal("5", RStreams.RunRScriptByFilePath(Rscript, file, "2 3"));
+        Directory.Delete(folder, true);
+    }
 }
