@@ -90,6 +90,44 @@ namespace ElveTia.Tests
         }
 
         [Fact]
+        public async Task Order_line_change_reaches_a_subscriber_that_connected_again_and_comes_from_one_not_yet_connected()
+        {
+            var kitchen = new ClientComponent_RestaurantOrderLineListChanged { HostUrl = hub.HostUrl, API_GUID = apiGuid, TableId = 8 };
+            await LogIn(kitchen.Connect, h => kitchen.LoggedIn += h);
+            // The connection drops without a Logout; connecting again must log in again.
+            kitchen.Connection.Stop();
+            await LogIn(kitchen.Connect, h => kitchen.LoggedIn += h);
+            var (changed, onChanged) = Next<RestaurantOrderLineListChangedArgs>();
+            kitchen.RestaurantOrderLineListChanged += (s, e) => onChanged(e);
+
+            // The waiter never connected: PerformCommand connects first and then sends.
+            var waiter = new ClientComponent_RestaurantOrderLineListChanged { HostUrl = hub.HostUrl, API_GUID = apiGuid, TableId = 8 };
+            await waiter.PerformCommand("RestaurantOrderLineListChanged", new DataFlowStruct_RestaurantOrderLineListChanged
+            {
+                Subscriber = new Subscriber_RestaurantOrderLineListChanged { Guid = apiGuid, SubscriberGroupIdentifier = new SubscriberGroupIdentifier_RestaurantOrderLineListChanged { TableId = 8, Guid = apiGuid } },
+                CommandName = "RestaurantOrderLineListChanged",
+                Message = new RestaurantOrderLineListChangedMessage(8, 43, ChangeType.Edit),
+                CreationDate = DateTime.Now,
+            });
+
+            var args = await Within(changed);
+            Assert.Equal((8, 43, ChangeType.Edit), (args.TableId, args.ChangedOrderLineId, args.ChangeType));
+        }
+
+        [Fact]
+        public async Task Logout_raises_LoggedOut()
+        {
+            var component = await EntityList("Supplier");
+            var (loggedOut, onLoggedOut) = Next<bool>();
+            component.LoggedOut += (s, e) => onLoggedOut(true);
+
+            await component.Logout();
+
+            Assert.True(await Within(loggedOut));
+            Assert.Equal("", component.SenderId);
+        }
+
+        [Fact]
         public async Task Open_table_count_change_reaches_the_other_subscriber_of_the_restaurant()
         {
             var till = new ClientComponent_RestaurantOpenTableCountChanged { HostUrl = hub.HostUrl, API_GUID = apiGuid, RestaurantId = 3 };
