@@ -66,4 +66,21 @@ public class CommandTests
         Assert.Equal(2, PostgreSql.Select("SELECT * FROM item", cs).Rows.Count);
         Assert.Equal(["b"], PostgreSql.SelectFromDB(dr => dr["name"].ToString(), "SELECT name FROM item WHERE id = @id", cs, new DynamicParameters(new { id = 2 })));
     }
+
+    [Fact]
+    public void D2_TextParameterWithApostropheIsBoundAsGiven()
+    {
+        // A bound value is sent as it is: doubling its apostrophe would look for another text.
+        string sqlite = "Data Source=" + Path.Combine(TestDb.NewFolder(), "quote.db");
+        Sqlite.ExecuteNoneQuery(Create, sqlite);
+        Sqlite.ExecuteNoneQuery(Insert, sqlite, [new("@id", 1), new("@name", "O'Hara")]);
+        Assert.Equal([1], Sqlite.SelectFromDB(dr => Convert.ToInt32(dr["id"]), "SELECT id FROM item WHERE name = @name", sqlite, [new SqliteParameter("@name", "O'Hara")]));
+        Assert.Equal(1, Sqlite.Select("SELECT id FROM item WHERE name = @name", sqlite, [new SqliteParameter("@name", "O'Hara")]).Rows.Count);
+
+        string mysql = $"server={TestDb.MySqlHost};Port={TestDb.MySqlPort};database={TestDb.NewMySqlDatabase()};uid={TestDb.MySqlUser};pwd={TestDb.MySqlPassword};";
+        MySqlServer.ExecuteNoneQuery(Create, mysql);
+        MySqlServer.ExecuteNoneQuery(Insert, mysql, [new("@id", 1), new("@name", "O'Hara")]);
+        Assert.Equal([1], MySqlServer.SelectFromDB(dr => Convert.ToInt32(dr["id"]), "SELECT id FROM item WHERE name = @name", mysql, [new MySqlParameter("@name", "O'Hara")]));
+        Assert.Equal(1, MySqlServer.Select("SELECT id FROM item WHERE name = @name", mysql, [new MySqlParameter("@name", "O'Hara")]).Rows.Count);
+    }
 }

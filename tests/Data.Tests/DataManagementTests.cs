@@ -198,4 +198,17 @@ public class DataManagementTests
         Assert.Equal(16.67m, Math.Round(missing["X"], 2));
         Assert.Equal(0m, missing["Y"]);
     }
+
+    [Fact]
+    public async Task D6_MySqlBigintColumnGetsStatistics()
+    {
+        // MySQL names the type "bigint" in the schema; read as unknown, the column had no statistics.
+        var s = new Session("mysql");
+        await s.ImportMeasures();
+        Assert.True((await s.Mediator.Send(new CopyDataToNewTableByQueryCommand("bigz", "SELECT CAST(Z AS SIGNED) AS N FROM measures"))).Successfull);
+        var column = (await s.Mediator.Send(new GetTableColumnInfoListByTableNameQuery("bigz"))).Data.Single();
+        Assert.Equal(DataTypeEnum._bigint, column.DataType);
+        var stat = (await s.Mediator.Send(new GetColumnStatisticResultsQuery("bigz", "N"))).Data;
+        Assert.Equal("60", stat.StatisticsItemList.Single(i => i.Title == "Maximum").Value);
+    }
 }
