@@ -125,13 +125,13 @@ namespace GarmeVo
             }
 
             /// <summary>
-            /// Keys are matched case-sensitively and with no space after the ";", so "; User ID=x"
-            /// or "user id=x" is not read. Keys that are not in the string leave the current value
-            /// unchanged.
+            /// Keys are matched case-sensitively after any spaces that follow the ";", so
+            /// "; User ID=x" is read but "user id=x" is not. Keys that are not in the string leave
+            /// the current value unchanged.
             /// </summary>
             public void SetVarsByConnectionString(string connectionString)
             {
-                foreach (var prm in connectionString.Split(";"))
+                foreach (var prm in connectionString.Split(";").Select(p => p.TrimStart()))
                 {
                     if (prm.StartsWith("User ID="))
                     {
@@ -773,10 +773,6 @@ namespace GarmeVo
                         ApiCalculateSourceUID == t.ApiCalculateSourceUID &&
                         ApiLoginUserId == t.ApiLoginUserId;
             }
-            /// <summary>
-            /// This class does not override Equals(object) or GetHashCode(), so those use reference
-            /// identity. That does not match IsEqual, and they behave differently as hash keys.
-            /// </summary>
             public override string ToString()
             {
                 return DataConnectionToken.GetPropertiesAsString(this);
@@ -785,6 +781,15 @@ namespace GarmeVo
             {
                 if (other == null) return false;
                 return IsEqual(other);
+            }
+
+            public override bool Equals(object? obj)
+            {
+                return IsEqual(obj);
+            }
+            public override int GetHashCode()
+            {
+                return ApiPelrezaUsername.GetHashCode() + ApiPelrezaPassword.GetHashCode() + ApiGUID.GetHashCode() + prefix.GetHashCode() + ApiLoginUserId;
             }
             public new bool Equals(object? x, object? y)
             {
