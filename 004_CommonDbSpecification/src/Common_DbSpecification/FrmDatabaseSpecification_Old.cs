@@ -480,7 +480,7 @@ namespace JallaRel
             cm.Connection = c;
             cm.CommandType = CommandType.StoredProcedure;
             cm.CommandText = "sp_databases";
-            SqlDataReader r = cm.ExecuteReader();
+            SqlDataReader r = cm.ExecuteReader(CommandBehavior.CloseConnection);
             // The open reader is handed over as the result and read on the UI thread in the
             // completion handler.
             e.Result = r;
@@ -490,7 +490,7 @@ namespace JallaRel
         {
             if (e.Result is SqlDataReader)
             {
-                SqlDataReader reader = (SqlDataReader)e.Result;
+                using SqlDataReader reader = (SqlDataReader)e.Result;
                 List<string> list = new List<string>();
                 while (reader.Read())
                 {
@@ -516,7 +516,7 @@ namespace JallaRel
 
         protected virtual void bw_fillServer_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e){
             // مقادیر به دست آمده به گزینه های سمت کاربر ارسال می شود
-            if (e.Result is string[]){
+            if (e.Error == null && e.Result is string[]){
                 string[] list = (string[])e.Result;
                 ddServer.Properties.DataSource = (string[])e.Result;
                 ddServer.Properties.Buttons[1].ImageOptions.Image = Properties.Resources.Tik;
@@ -545,7 +545,7 @@ namespace JallaRel
                 , this.GetDbStructureCreationScript
                 , this.GetDbInitialDataScript
                 , new BackgroundWorkerProgressReporter(this.bwUpgrade, 0)
-                , _DataSourceProvider == DataSourceType.SQLCompact ? this.tFileName.Text : this.ddServer.Text
+                , _DataSourceProvider == DataSourceType.SQLite || _DataSourceProvider == DataSourceType.SQLCompact ? this.tFileName.Text : this.ddServer.Text
                 , this.lUsername.Text
                 , this._Password
                 , _DataSourceProvider
