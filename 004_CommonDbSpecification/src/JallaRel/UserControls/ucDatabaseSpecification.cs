@@ -555,9 +555,9 @@ namespace JallaRel.UserControls
 
         private void ddDatabase_Enter(object sender, EventArgs e)
         {
-            // Entering the box loads the list on first use or after the token has changed; _Token
-            // must not be null here, as IsEqual is called on it.
-            if (lastRefreshedToken == null || !_Token.IsEqual(lastRefreshedToken))
+            // Entering the box loads the list on first use or after the token has changed; with no
+            // token (no provider chosen) nothing is loaded.
+            if (_Token != null && (lastRefreshedToken == null || !_Token.IsEqual(lastRefreshedToken)))
                 _RefreshDbList();
         }
     }
