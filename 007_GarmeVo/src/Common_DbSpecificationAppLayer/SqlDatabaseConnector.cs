@@ -242,9 +242,10 @@ namespace Common_DbSpecificationAppLayer
                 reporter?.ReportProgress(0, 1, new ProgressReportData(Resources.ProgressReport_StartImportingInitialData));
                 UpgradeDbResult importInitialDataResult = SqlDatabaseConnector.ImportInitialData(dbType, dbName, serverName, username, password,
                                                                                                                                     authType, GetDbInitialDataImportScript);
-                // Succeed reflects only the schema refresh, so a failed import shows up only in
-                // ErrorStr. For example, the result carries the SchemaRefreshed text, a space,
-                // then the InitialDataImportFailed text, with Succeed still true.
+                // Succeed takes the import's outcome; its message is appended to ErrorStr after
+                // a space, e.g. the SchemaRefreshed text, a space, then the InitialDataImportFailed
+                // text, with Succeed false.
+                schemaRefreshResult.Succeed = importInitialDataResult.Succeed;
                 schemaRefreshResult.ErrorStr += " " + importInitialDataResult.ErrorStr;
             }
             return schemaRefreshResult;
