@@ -77,4 +77,29 @@ public class TokenTests
         Assert.Equal(db, parsed.Database);
         Assert.Equal(ConnectionTestResultEnum.ServerConnectionFailed, parsed.TestConnection(null)._ResultEnum);
     }
+
+    [Fact]
+    public void D1_TokensReadBackTheStringsTheyBuildAndSqlClientTakesThem()
+    {
+        var sql = new DataConnectionToken.SQLServer(null, "") { Server = "dbhost", Database = "shop", CredentialToken = new CredentialToken.Sql_UseSql(null, "") { UserId = "u", Password = "p" } };
+        var sqlBack = new DataConnectionToken.SQLServer(null, "");
+        sqlBack.SetVarsByConnectionString(sql.GetConnectionString_ByVars_Decoded());
+        Assert.Equal(("dbhost", "shop"), (sqlBack.Server, sqlBack.Database));
+
+        var mySql = new DataConnectionToken.MySQLServer(null, "") { Server = "dbhost:3307", Database = "shop", CredentialToken = new CredentialToken.MySql(null, "") { UserId = "u", Password = "p" } };
+        var mySqlBack = new DataConnectionToken.MySQLServer(null, "");
+        mySqlBack.SetVarsByConnectionString(mySql.GetConnectionString_ByVars_Decoded());
+        Assert.Equal(("dbhost:3307", "shop"), (mySqlBack.Server, mySqlBack.Database));
+
+        var windows = new CredentialToken.Sql_UseWindows(null, "") { UserId = "u", Password = "p" };
+        var windowsBack = new CredentialToken.Sql_UseWindows(null, "");
+        windowsBack.SetVarsByConnectionString(windows.GetForConnectionString_Decoded());
+        Assert.Equal(("u", "p"), (windowsBack.UserId, windowsBack.Password));
+
+        // The address token's strings go to SqlConnection: no OLE DB Provider key, and the server is named even with no database.
+        var byIp = new DataConnectionToken.SQLServer_ByIPAddress(null, "") { DataSource = "dbhost", CredentialToken = new CredentialToken.Sql_UseSql(null, "") { UserId = "u", Password = "p" } };
+        Assert.Equal("Data Source=dbhost;Network Library=DBMSSOCN;User ID=u;Password=p;", byIp.GetServerConnectionString_ByVars());
+        byIp.Database = "shop";
+        Assert.Equal("Data Source=dbhost;Initial Catalog=shop;Network Library=DBMSSOCN;User ID=u;Password=p;", byIp.GetConnectionString_ByVars_Decoded());
+    }
 }
