@@ -186,7 +186,7 @@ namespace PeldeRex.Frames
             this.comCancel.Enabled = false;
             this.comCancel.Id = 1;
             this.comCancel.ImageOptions.SvgImage = ((DevExpress.Utils.Svg.SvgImage)(resources.GetObject("comCancel.ImageOptions.SvgImage")));
-            this.comCancel.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.C | System.Windows.Forms.Keys.Control));
+            this.comCancel.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.Z | System.Windows.Forms.Keys.Control));
             this.comCancel.Name = "comCancel";
             this.comCancel.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.comCancel_ItemClick);
             // 
