@@ -17,14 +17,14 @@ namespace Common_WinGUI
             public static async Task SetMediator(IMediator mediator, System.Windows.Forms.Control control, ucReportListPresenter? reportPresenter = null, bool mediatorCanNotBeNull = true)
             {
                 if (control == null) return;
-                // When null is allowed at the top, a null mediator is passed down only one level,
-                // since children are always called with mediatorCanNotBeNull true.
+                // Children are called with the same mediatorCanNotBeNull, so a null mediator
+                // allowed at the top is passed down the whole tree.
                 if (mediator == null && mediatorCanNotBeNull) return;
                 if (control is IMediatorContainer container) await container.SetMediator(mediator);
                 if (reportPresenter != null && control is IReportGenerator reportGenerator) reportGenerator._ReportPresenter = reportPresenter;
                 foreach (System.Windows.Forms.Control ctrl in control.Controls)
                 {
-                    await SetMediator(mediator, ctrl, reportPresenter, true);
+                    await SetMediator(mediator, ctrl, reportPresenter, mediatorCanNotBeNull);
                 }
             }
 
@@ -38,7 +38,7 @@ namespace Common_WinGUI
                 if (mediator == null && mediatorCanNotBeNull) return;
                 foreach (System.Windows.Forms.Control ctrl in control.Controls)
                 {
-                    await SetMediator(mediator, ctrl, reportPresenter, true);
+                    await SetMediator(mediator, ctrl, reportPresenter, mediatorCanNotBeNull);
                 }
             }
 
