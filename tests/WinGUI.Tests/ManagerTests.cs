@@ -172,6 +172,80 @@ public class ManagerTests
         });
     }
 
+    [Fact]
+    public void W1_fruit_manager_saves_the_related_entities_of_the_first_fruit_and_only_edits_by_shortcut()
+    {
+        var kept = Fruit.Store.Select(f => (f.FruitId, f.Name)).ToList();
+        try
+        {
+            Ui.Run(async () =>
+            {
+                // the first fruit, made in a manager opened on an empty list
+                Fruit.Store.Clear();
+                var mediator = FruitMediator();
+                var related = new List<int>();
+                var manager = new FruitManager(mediator, isNew => new RelatedFruitInf(isNew, related));
+                manager.Show();
+                var grid = (GridView)Ui.Find<GridControl>(manager, "ddEntity").MainView;
+                await Ui.Until(() => mediator.Sent.Any(s => s.Request == "GetAllQuery"));
+                Assert.Equal(0, grid.RowCount);
+                // the example's store numbers a new fruit after its highest one, so it keeps one
+                Fruit.Store.Add(new Fruit { FruitId = 1, Name = "Apple" });
+                Answer(f => f is FrmNewObj, dialog =>
+                {
+                    Ui.Find<TextEdit>(dialog, "tName").Text = "Cherry";
+                    Ui.Find<SimpleButton>(dialog, "comOk").PerformClick();
+                });
+                Ui.Find<SimpleButton>(manager, "comNew").PerformClick();
+                await Ui.Until(() => related.Count > 0, 5);
+                Assert.Equal(new[] { 2 }, related);
+                manager.Close();
+
+                // nothing edited: F8 and Ctrl+S send no save; once the name is edited, Ctrl+S saves it
+                mediator = FruitMediator();
+                manager = new FruitManager(mediator, isNew => new WinGUIExample.FruitInf(isNew));
+                manager.Show();
+                var name = Ui.Find<TextEdit>(manager, "tName");
+                await Ui.Until(() => name.Text == "Apple");
+                manager.Press(Keys.F8);
+                manager.Press(Keys.Control | Keys.S);
+                name.Text = "Apricot";
+                manager.Press(Keys.Control | Keys.S);
+                await Ui.Until(() => Fruit.Store[0].Name == "Apricot");
+                Assert.Single(mediator.Sent, s => s.Request == "SaveCommand");
+            });
+        }
+        finally
+        {
+            Fruit.Store.Clear();
+            Fruit.Store.AddRange(kept.Select(f => new Fruit { FruitId = f.FruitId, Name = f.Name }));
+        }
+    }
+
+    static RecordingMediator FruitMediator() => new(new ServiceCollection()
+        .AddMediatR(cfg => cfg.RegisterServicesFromAssembly(typeof(Fruit).Assembly))
+        .BuildServiceProvider().GetRequiredService<IMediator>());
+
+    /// <summary>The example's fruit manager, its keys pressed as the form previews them.</summary>
+    class FruitManager(IMediator mediator, Func<bool, ucGeneralInf> inf) : FrmManager(mediator, "Fruit",
+        typeof(Fruit).Assembly, "WinGUIExample.Logic", typeof(Fruit).Assembly, "WinGUIExample.Logic", null,
+        (m, entity, isNew) => Task.FromResult(inf(isNew)),
+        new System.Resources.ResourceManager("WinGUIExample.Resources", typeof(WinGUIExample.Manager).Assembly),
+        m => Task.FromResult(new List<object>()))
+    {
+        public void Press(Keys keys) => OnKeyDown(new KeyEventArgs(keys));
+    }
+
+    /// <summary>The fruit's panel, keeping the ids its related entities are saved for.</summary>
+    class RelatedFruitInf(bool isNew, List<int> related) : WinGUIExample.FruitInf(isNew)
+    {
+        public override Task SaveRelationalEntitiesAfterMainSave(int savedId, IEnumerable<object>? source = null)
+        {
+            related.Add(savedId);
+            return Task.CompletedTask;
+        }
+    }
+
     static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => All(c).Prepend(c));
 
     /// <summary>Acts on the first open form that matches, once it opens (a modal dialog blocks the test).</summary>
