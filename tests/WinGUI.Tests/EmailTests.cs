@@ -83,5 +83,8 @@ public class EmailTests
         Assert.Equal("price-list.txt", file.FileName);
         using var content = new StreamReader(file.Content.Open());
         Assert.Equal("apples 3\npears 4\n", content.ReadToEnd());
+
+        // once the mail has gone, the attached file is free to be written again
+        File.WriteAllText(attachment, "apples 2\npears 4\n");
     }
 }

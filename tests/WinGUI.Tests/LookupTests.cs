@@ -30,6 +30,15 @@ namespace WinGUI.Tests.Logic.Colour_Logic.Queries
                 => Task.FromResult<object>(new Logic.Entities.Colour());
         }
     }
+
+    public class GetAllForLookupQuery : IRequest<object>
+    {
+        public class Handler : IRequestHandler<GetAllForLookupQuery, object>
+        {
+            public Task<object> Handle(GetAllForLookupQuery request, CancellationToken cancellationToken)
+                => Task.FromResult<object>(new List<object> { new Logic.Entities.Colour { ColourId = 1, Name = "Red" }, new Logic.Entities.Colour { ColourId = 2, Name = "Blue" } });
+        }
+    }
 }
 
 namespace WinGUI.Tests.Logic.Colour_Logic.Commands
@@ -107,6 +116,24 @@ namespace WinGUI.Tests
                 lookup.EditValue = -2;
                 await Ui.Until(() => lookup._SelectedId == 3);
                 Assert.Equal("Green", lookup.Text);
+            });
+        }
+
+        [Fact]
+        public void Entity_lookup_fetches_its_rows_through_the_mediator_and_takes_its_loading_panel_away()
+        {
+            Ui.Run(async () =>
+            {
+                var lookup = new ucLookup(typeof(LookupTests).Assembly, "WinGUI.Tests.Logic", typeof(Colour).Assembly, "WinGUI.Tests.Logic",
+                    (m, entity, isNew) => Task.FromResult<ucGeneralInf>(new ColourInf()), null, null);
+                using var form = Ui.Host(lookup, 300, 60);
+                await lookup.SetMediator(TestMediator());
+
+                await lookup._Populate("Colour", withNull: false, withInsert: false);
+                await Ui.Until(() => lookup.Properties.DataSource != null);
+
+                Assert.Equal(new[] { "Red", "Blue" }, ((IEnumerable<object>)lookup.Properties.DataSource).Cast<Colour>().Select(r => r.Name));
+                Assert.Empty(lookup.Controls.OfType<DevExpress.XtraWaitForm.ProgressPanel>());
             });
         }
 

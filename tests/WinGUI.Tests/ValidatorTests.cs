@@ -66,6 +66,26 @@ public class ValidatorTests
     }
 
     [Fact]
+    public void Wrong_mobile_and_card_numbers_show_their_error_and_block_the_save()
+    {
+        Ui.Run(() =>
+        {
+            var panel = new XtraUserControl();
+            var mobile = new TextEdit { Name = "tMobile", Text = "12" };
+            var card = new TextEdit { Name = "tCard", Text = "4111 1111 1111 1112" };
+            panel.Controls.AddRange(new Control[] { mobile, card });
+            using var form = Ui.Host(panel);
+            var validator = new ValidatorComponent();
+
+            Assert.False(validator._IsMobileNumber(mobile));
+            Assert.False(validator._IsCreditCard(card));
+            Assert.False(validator._IsValid());
+            Assert.Equal("Not Valid", ErrorOf(validator, mobile));
+            Assert.Equal("Card Number Not Valid", ErrorOf(validator, card));
+        });
+    }
+
+    [Fact]
     public void Card_check_names_the_part_that_is_wrong()
     {
         Ui.Run(() =>
