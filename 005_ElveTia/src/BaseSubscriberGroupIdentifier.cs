@@ -11,8 +11,7 @@ namespace ElveTia
         public override int GetHashCode()
         {
             // Throws if Guid is set to null, since the hash reads it directly.
-            int hashCode = Guid.GetHashCode();
-            return hashCode;
+            return Guid.GetHashCode();
         }
 
         public override bool Equals(object obj)

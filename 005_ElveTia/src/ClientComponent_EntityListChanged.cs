@@ -74,19 +74,13 @@ namespace ElveTia
             handlers.Add(proxy.On<object>("Logout", message => OnDataReceived(message.ToString())));
 
         }
-        private DataFlowStruct_EntityListChanged GetDataFlowStruct2(string json)
+        private DataFlowStruct_EntityListChanged GetTypedDataFlowStruct(string json)
         {
-            var msgStruct =
-                        JsonConvert.DeserializeObject<DataFlowStruct_EntityListChanged>(json);
-
-            return msgStruct;
+            return JsonConvert.DeserializeObject<DataFlowStruct_EntityListChanged>(json);
         }
         private DataFlowStruct GetDataFlowStruct(string json)
         {
-            var msgStruct =
-                        JsonConvert.DeserializeObject<DataFlowStruct>(json);
-
-            return msgStruct;
+            return JsonConvert.DeserializeObject<DataFlowStruct>(json);
         }
         protected virtual void OnDataReceived(string json)
         {
@@ -106,7 +100,7 @@ namespace ElveTia
                 {
                     // Parsed again here, but handlers receive only EventArgs.Empty, so the parsed
                     // payload does not reach them.
-                    var receivedData2 = GetDataFlowStruct2(json);
+                    var receivedData2 = GetTypedDataFlowStruct(json);
                     foreach (EventHandler subscriber in EntityListChanged.GetInvocationList())
                     {
                         ISynchronizeInvoke syncInvoke = subscriber.Target as ISynchronizeInvoke;

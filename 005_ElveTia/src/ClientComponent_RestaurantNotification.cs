@@ -99,16 +99,14 @@ namespace ElveTia
 
 
 
-        private DataFlowStruct_RestaurantNotification GetDataFlowStruct2(string json)
+        private DataFlowStruct_RestaurantNotification GetTypedDataFlowStruct(string json)
         {
-            DataFlowStruct_RestaurantNotification dataFlowStruct = JsonConvert.DeserializeObject<DataFlowStruct_RestaurantNotification>(json);
-            return dataFlowStruct;
+            return JsonConvert.DeserializeObject<DataFlowStruct_RestaurantNotification>(json);
         }
 
         private DataFlowStruct GetDataFlowStruct(string json)
         {
-            DataFlowStruct dataFlowStruct = JsonConvert.DeserializeObject<DataFlowStruct>(json);
-            return dataFlowStruct;
+            return JsonConvert.DeserializeObject<DataFlowStruct>(json);
         }
 
         /// <summary>
@@ -133,7 +131,7 @@ namespace ElveTia
                     SenderId = dataFlowStruct.Subscriber.SenderId;
                 if (dataFlowStruct.CommandName == nameof(RestaurantNotification) && RestaurantNotification != null)
                 {
-                    DataFlowStruct_RestaurantNotification dataStr = GetDataFlowStruct2(json);
+                    DataFlowStruct_RestaurantNotification dataStr = GetTypedDataFlowStruct(json);
                     RestaurantNotificationArgs receivedArgs = new RestaurantNotificationArgs(dataStr.Message.SenderName, dataStr.Message.ReceiverGroup, dataStr.Message.NotificationMessage, dataStr.Message.ReceiverId);
 
                     // Each handler is invoked separately so that one with a UI target can be

@@ -98,19 +98,14 @@ namespace ElveTia
 
 
 
-        private DataFlowStruct_RestaurantOpenTableCountChanged GetDataFlowStruct2(string json)
+        private DataFlowStruct_RestaurantOpenTableCountChanged GetTypedDataFlowStruct(string json)
         {
-            DataFlowStruct_RestaurantOpenTableCountChanged dataFlowStruct = JsonConvert.DeserializeObject<DataFlowStruct_RestaurantOpenTableCountChanged>(json);
-            return dataFlowStruct;
+            return JsonConvert.DeserializeObject<DataFlowStruct_RestaurantOpenTableCountChanged>(json);
         }
 
         private DataFlowStruct GetDataFlowStruct(string json)
         {
-            DataFlowStruct dataFlowStruct = JsonConvert.DeserializeObject<DataFlowStruct>(json);
-           
-         
-            return dataFlowStruct;
-           
+            return JsonConvert.DeserializeObject<DataFlowStruct>(json);
 
         }
 
@@ -134,7 +129,7 @@ namespace ElveTia
                 if (dataFlowStruct.CommandName == nameof(RestaurantOpenTableCountChanged) && RestaurantOpenTableCountChanged != null)
                 {
 
-                    DataFlowStruct_RestaurantOpenTableCountChanged dataStr = GetDataFlowStruct2(json);
+                    DataFlowStruct_RestaurantOpenTableCountChanged dataStr = GetTypedDataFlowStruct(json);
                     RestaurantOpenTableCountChangedArgs receivedArgs = new RestaurantOpenTableCountChangedArgs(
                         dataStr.Message.TableId
                     , dataStr.Message.ChangeType);

@@ -87,7 +87,7 @@ namespace ElveTia
             handlers.Add(proxy.On<object>("Logout", (message) => this.OnDataReceived(message.ToString()))); 
         }
 
-        private DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged GetDataFlowStruct2(string json)
+        private DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged GetTypedDataFlowStruct(string json)
         { 
             return JsonConvert.DeserializeObject<DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged>(json); 
         }
@@ -119,7 +119,7 @@ namespace ElveTia
 
                 if (message.CommandName == "RestaurantOpenTableDeliveryStatusChanged" && RestaurantOpenTableDeliveryStatusChanged != null)
                 {
-                    DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged receivedData = GetDataFlowStruct2(json); 
+                    DataFlowStruct_RestaurantOpenTableDeliveryStatusChanged receivedData = GetTypedDataFlowStruct(json); 
                     RestaurantOpenTableDeliveryStatusChangedArgs args = new RestaurantOpenTableDeliveryStatusChangedArgs(receivedData.Message.TableId,receivedData.Message.PreDeliveryStatus, receivedData.Message.PostDeliveryStatus);
                     // Each handler is called on its own; a control target is marshalled to its UI
                     // thread, and a throwing handler is swallowed so the rest still run.

@@ -88,7 +88,7 @@ namespace ElveTia
             handlers.Add(proxy.On<object>("Logout", (message) => this.OnDataReceived(message.ToString()))); 
         }
 
-        private DataFlowStruct_RestaurantOrderLineListChanged GetDataFlowStruct2(string json)
+        private DataFlowStruct_RestaurantOrderLineListChanged GetTypedDataFlowStruct(string json)
         { 
             return JsonConvert.DeserializeObject<DataFlowStruct_RestaurantOrderLineListChanged>(json); 
         }
@@ -121,7 +121,7 @@ namespace ElveTia
 
                 if (message.CommandName == "RestaurantOrderLineListChanged" && RestaurantOrderLineListChanged != null)
                 {
-                    DataFlowStruct_RestaurantOrderLineListChanged receivedData = GetDataFlowStruct2(json); 
+                    DataFlowStruct_RestaurantOrderLineListChanged receivedData = GetTypedDataFlowStruct(json); 
                     RestaurantOrderLineListChangedArgs args = new RestaurantOrderLineListChangedArgs(receivedData.Message.TableId,receivedData.Message.ChangedOrderLineId, receivedData.Message.ChangeType);
                     // Each handler is called on its own; a control target is marshalled to its UI
                     // thread, and a throwing handler is swallowed so the rest still run.

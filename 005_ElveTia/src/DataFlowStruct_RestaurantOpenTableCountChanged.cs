@@ -22,7 +22,7 @@ namespace ElveTia
         /// </summary>
         public DataFlowStruct GetDataFlowStruct()
         {
-            var gg = new DataFlowStruct()
+            return new DataFlowStruct()
             {
                 HubActDate = this.HubActDate,
                 CommandName = CommandName,
@@ -38,8 +38,6 @@ namespace ElveTia
 
                 }
             };
-
-            return gg;
         }
     
     }
