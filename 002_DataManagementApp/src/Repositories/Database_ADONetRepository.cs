@@ -876,7 +876,7 @@ namespace DataManagementApp.Repositories
 
             try
             {
-                var barua = ExportHelper.GetDelimiterStr(settings.Delimiter);
+                var delimiter = ExportHelper.GetDelimiterStr(settings.Delimiter);
                 using (SqlConnection conn = new SqlConnection(_connectionString))
                 {
                     if (conn.State == ConnectionState.Closed)
@@ -904,9 +904,9 @@ namespace DataManagementApp.Repositories
 
                                         if (i == 1 && settings.FirstLineIsColumnNames)
                                         {
-                                            sw.WriteLine(ExportHelper.GetColumnListByDataReader(dr, barua));
+                                            sw.WriteLine(ExportHelper.GetColumnListByDataReader(dr, delimiter));
                                         }
-                                       string line = ExportHelper.GetLineByDataReader(dr, barua, settings.NullValue);
+                                       string line = ExportHelper.GetLineByDataReader(dr, delimiter, settings.NullValue);
                                         sw.WriteLine(line);
                                         percent += progressPart;
                                         if (reporter != null)

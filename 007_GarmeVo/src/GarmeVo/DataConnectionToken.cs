@@ -41,63 +41,63 @@ namespace GarmeVo
 
 		public static IDataConnectionToken GetConnectionTokenFromConfig(IConfiguration configuration, string prefix = "", bool setFromConfig = false)
 		{
-			IDataConnectionToken dodctt = null;
+			IDataConnectionToken token = null;
 
 			// A missing or non-numeric DataProviderEnum setting falls back to 0 through ToInt(0),
 			// and the cast then selects the matching enum member or the default branch.
 			switch ((DataProviderEnum)AppSettingsManager.GetValue(configuration, "DataProviderEnum").ToInt(0))
 			{
 				case DataProviderEnum.None:
-					dodctt = null;
+					token = null;
 					break;
 
 				case DataProviderEnum.SQLExpress:
-					dodctt = new DataProviderConnection.DataConnectionToken.SQLExpressServer(configuration, prefix);
+					token = new DataProviderConnection.DataConnectionToken.SQLExpressServer(configuration, prefix);
 					break;
 
 				case DataProviderEnum.SQLServer:
-					dodctt = new DataProviderConnection.DataConnectionToken.SQLServer(configuration, prefix);
+					token = new DataProviderConnection.DataConnectionToken.SQLServer(configuration, prefix);
 					break;
 
 				// Postgres gets the SQLServer token, the same type as the SQLServer case.
 				case DataProviderEnum.Postgres:
-					dodctt = new DataProviderConnection.DataConnectionToken.SQLServer(configuration, prefix);
+					token = new DataProviderConnection.DataConnectionToken.SQLServer(configuration, prefix);
 					break;
 
 				case DataProviderEnum.MySQL:
-					dodctt = new DataProviderConnection.DataConnectionToken.MySQLServer(configuration, prefix);
+					token = new DataProviderConnection.DataConnectionToken.MySQLServer(configuration, prefix);
 					break;
 
 				case DataProviderEnum.SQL_ByIPAddress:
-					dodctt = new DataProviderConnection.DataConnectionToken.SQLServer_ByIPAddress(configuration, prefix);
+					token = new DataProviderConnection.DataConnectionToken.SQLServer_ByIPAddress(configuration, prefix);
 					break;
 
 				case DataProviderEnum.WebAPI:
-					dodctt = new DataProviderConnection.DataConnectionToken.WebAPI(configuration, prefix);
+					token = new DataProviderConnection.DataConnectionToken.WebAPI(configuration, prefix);
 					break;
 
 				case DataProviderEnum.SQLExpress_InDataDirectory:
-					dodctt = new DataProviderConnection.DataConnectionToken.SQLExpressServer_InDataDirectory(configuration, prefix);
+					token = new DataProviderConnection.DataConnectionToken.SQLExpressServer_InDataDirectory(configuration, prefix);
 					break;
 
 				case DataProviderEnum.SQLite:
-					dodctt = new DataProviderConnection.DataConnectionToken.SQLiteServer(configuration, prefix);
+					token = new DataProviderConnection.DataConnectionToken.SQLiteServer(configuration, prefix);
 					break;
 
 				default:
-					dodctt = null;
+					token = null;
 					break;
 			}
 
 			// Values are loaded from configuration only when the caller asks for it and a token
 			// was created; None and unknown providers return null without this step.
-			if (setFromConfig && dodctt != null)
+			if (setFromConfig && token != null)
 			{
-				dodctt.SetVars_ByConfig();
+				token.SetVars_ByConfig();
 			}
 
 
-			return dodctt;
+			return token;
 		}
 
 		public static void RemoveAllConfigurationDbTokenKeys(string prefix)
