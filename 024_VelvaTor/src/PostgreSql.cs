@@ -457,8 +457,7 @@ namespace VelvaTor
 
     public static NpgsqlConnection GetConnectionObject(string _connectionString)
     {
-      var cn = new NpgsqlConnection(FixConnectionTimeout(_connectionString));
-      return cn;
+      return new NpgsqlConnection(FixConnectionTimeout(_connectionString));
     }
 
     public static async Task<DbTransaction> GetTransactionObjAsync(NpgsqlConnection cn)

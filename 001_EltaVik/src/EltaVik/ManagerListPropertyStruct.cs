@@ -38,8 +38,7 @@ public struct ManagerListPropertyStruct
             }
 
             // This cast assumes ColumnOrder is a non-null int. Any other type throws here.
-            int num = (int)propertyInfo.GetValue(_Attribute);
-            return num;
+            return (int)propertyInfo.GetValue(_Attribute);
         }
     }
 

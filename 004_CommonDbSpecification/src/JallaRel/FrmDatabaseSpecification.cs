@@ -508,8 +508,7 @@ namespace JallaRel
 
         protected virtual void bw_fillServer_DoWork(object sender, DoWorkEventArgs e)
         {
-            var rr = SqlLocator.GetServers();
-            e.Result = rr;
+            e.Result = SqlLocator.GetServers();
 
         }
 

@@ -200,8 +200,7 @@ namespace PeldeRex {
 
       private static Type? GetTypeByEntityTypeEnum(Assembly entityAssembly, string entityNamespace, string entityListEnum) {
          // GetType returns null when no type has this name. Callers treat that as "no default".
-         Type? entityTypeObj = entityAssembly.GetType(entityNamespace + ".Entities." + entityListEnum.ToString());
-         return entityTypeObj;
+         return entityAssembly.GetType(entityNamespace + ".Entities." + entityListEnum);
       }
 
       private static Task<object> RunQuery(IMediator mediator, Assembly assembly, string logicNamespace, string entityListEnum, QueryType queryType, List<object>? paramList = null) {

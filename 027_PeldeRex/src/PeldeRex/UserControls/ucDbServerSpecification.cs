@@ -115,14 +115,14 @@ namespace PeldeRex.UserControls
                 // fills an empty server box.
                 bw_fillServer.RunWorkerAsync();
                 String[] constr = GetPreConnectionStringFromConfig();
-                ConnectionStringElemetsStruct Stromentz = new ConnectionStringElemetsStruct(constr);
-                _Password = Stromentz.Password;
-                ddServer.Text = Stromentz.ServerNameOrFilePath;
-                lUsername.Text = Stromentz.Username;
-                ddDatabase.Text = Stromentz.DbName;
+                ConnectionStringElemetsStruct elements = new ConnectionStringElemetsStruct(constr);
+                _Password = elements.Password;
+                ddServer.Text = elements.ServerNameOrFilePath;
+                lUsername.Text = elements.Username;
+                ddDatabase.Text = elements.DbName;
                 // The lookup's ValueMember is "Id", so the authentication type is stored as its
                 // int value.
-                ddAuthentication.EditValue = (int)Stromentz.AuthType;
+                ddAuthentication.EditValue = (int)elements.AuthType;
             }
             catch
             {
@@ -393,8 +393,7 @@ namespace PeldeRex.UserControls
 
         protected virtual void bw_fillServer_DoWork(object sender, DoWorkEventArgs e)
         {
-            var tempr_servers = GarmeVo.SqlLocator.GetServers();
-            e.Result = tempr_servers;
+            e.Result = GarmeVo.SqlLocator.GetServers();
         }
 
         protected virtual void bw_fillServer_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
