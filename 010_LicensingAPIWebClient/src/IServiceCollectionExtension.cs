@@ -85,7 +85,7 @@ namespace LicensingAPI_WebClient
             string publicBaseUrl)
         {
             services.AddHttpClient(
-                "LicensingPublicReleaseAccessApi",
+                PublicApplicationReleaseAccess_WebAPIRepositoryClient.HttpClientName,
                 client =>
                 {
                     // Public lookups are short calls, so a fifteen second limit fails fast rather
@@ -97,7 +97,7 @@ namespace LicensingAPI_WebClient
                     serviceProvider.GetRequiredService<IHttpClientFactory>(),
                     publicBaseUrl));
             services.AddHttpClient(
-                "LicensingPublicApplicationGuideApi",
+                PublicApplicationGuide_WebAPIRepositoryClient.HttpClientName,
                 client =>
                 {
                     client.Timeout = TimeSpan.FromSeconds(15);

@@ -53,7 +53,7 @@ namespace PeldeRex.UserControls
             {
                 // An empty selection reads as 0. The synthetic rows use 0 for "none" and -2 for
                 // "new".
-                return EditValue == null ? 0 : ((object)EditValue).ToInt();
+                return EditValue == null ? 0 : EditValue.ToInt();
             }
             set
             {
@@ -295,7 +295,7 @@ namespace PeldeRex.UserControls
         /// </summary>
         private async void UcLookup_EditValueChanged(object sender, EventArgs e)
         {
-            if(EditValue != null && ((object)EditValue).ToInt() == -2)
+            if(EditValue != null && EditValue.ToInt() == -2)
             {
                 var uc = await GetUcInf(mediator, entityType, true);
                 var frm = new FrmNewObj(mediator, uc, titleResourceManager, null);
