@@ -22,7 +22,7 @@ public class ConversionTests
     }
 
     [Fact]
-    public void U3_conversions_json_encoding_enum_lists_and_validators()
+    public void conversions_json_encoding_enum_lists_and_validators()
     {
         Assert.Equal((42, 7L, -1, true, false), ("42".ToInt(), DBNull.Value.ToLong(7), new SKColor(255, 255, 255, 255).ToInt(), 1L.ToBooleanFromDatabase(), "yes".ToBoolean()));
         Assert.Equal(("", "n/a", "2024-02-29"), (((object?)null).ToString(""), DBNull.Value.ToString("n/a"), new DateTime(2024, 2, 29).ToString("yyyy-MM-dd", "")));

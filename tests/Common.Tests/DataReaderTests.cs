@@ -17,7 +17,7 @@ public class DataReaderTests
     }
 
     [Fact]
-    public void U2_mappers_read_rows_from_a_sqlite_reader()
+    public void mappers_read_rows_from_a_sqlite_reader()
     {
         using var con = new SqliteConnection("Data Source=:memory:");
         con.Open();
@@ -65,7 +65,7 @@ public class DataReaderTests
     }
 
     [Fact]
-    public void U2_grid_column_readers_order_columns_by_attribute()
+    public void grid_column_readers_order_columns_by_attribute()
     {
         var lookup = LookupListPropertyStruct.GetLookupListProperties(typeof(AddressCountry));
         Assert.Equal(["AddressCountryId", "CountryCode"], lookup.Take(2).Select(p => p._Property.Name).OrderBy(n => n));

@@ -14,7 +14,7 @@ public class FolderDiffTests : IDisposable
     }
 
     [Fact]
-    public void U5_compares_two_folders()
+    public void compares_two_folders()
     {
         Write("a/same.txt", "one");
         Write("a/sub/changed.txt", "abc");

@@ -39,7 +39,7 @@ public class MergeFieldTests
     static readonly ResourceManager Resources = new("EltaVik.Properties.Resources", typeof(MergeFieldAttribute).Assembly);
 
     [Fact]
-    public void U1_fills_placeholders_in_plain_text_and_html()
+    public void fills_placeholders_in_plain_text_and_html()
     {
         var customer = new Customer { Name = "Ann & Bob", Web = "https://example.org/?a=1&b=2" };
         var tokens = new MergeFieldTokenCollection([customer, new CommonMergeFields(), null], Resources, false);

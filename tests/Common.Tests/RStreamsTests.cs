@@ -7,7 +7,7 @@ public class RStreamsTests
     const string Rscript = "Rscript";
 
     [Fact]
-    public void R2_runs_a_script_by_file_and_by_text()
+    public void runs_a_script_by_file_and_by_text()
     {
         string file = Path.Combine(Path.GetTempPath(), $"common-{Guid.NewGuid():N}.R");
         File.WriteAllText(file, "args <- commandArgs(trailingOnly = TRUE)\ncat('sum', sum(as.numeric(args)), '\\n')\n");

@@ -7,7 +7,7 @@ using VelvaTor;
 namespace Data.Tests;
 
 /// <summary>
-/// D2: VelvaTor's execute, transaction, scalar and select helpers on SQLite, MariaDB and
+/// VelvaTor's execute, transaction, scalar and select helpers on SQLite, MariaDB and
 /// PostgreSQL.
 /// </summary>
 public class CommandTests
@@ -16,7 +16,7 @@ public class CommandTests
     private const string Insert = "INSERT INTO item (id, name) VALUES (@id, @name)";
 
     [Fact]
-    public void D2_SqliteCommands()
+    public void SqliteCommands()
     {
         string cs = "Data Source=" + Path.Combine(TestDb.NewFolder(), "cmd.db");
         Sqlite.ExecuteNoneQuery(Create, cs);
@@ -32,7 +32,7 @@ public class CommandTests
     }
 
     [Fact]
-    public void D2_MySqlCommands()
+    public void MySqlCommands()
     {
         string cs = $"server={TestDb.MySqlHost};Port={TestDb.MySqlPort};database={TestDb.NewMySqlDatabase()};uid={TestDb.MySqlUser};pwd={TestDb.MySqlPassword};";
         MySqlServer.ExecuteNoneQuery(Create, cs);
@@ -49,7 +49,7 @@ public class CommandTests
     }
 
     [Fact]
-    public void D2_PostgreSqlCommands()
+    public void PostgreSqlCommands()
     {
         string db = TestDb.NewName("dt_");
         string server = $"Host={TestDb.PgHost};Port={TestDb.PgPort};Username={TestDb.PgUser};Password={TestDb.PgPassword};";
@@ -68,7 +68,7 @@ public class CommandTests
     }
 
     [Fact]
-    public void D2_TextParameterWithApostropheIsBoundAsGiven()
+    public void TextParameterWithApostropheIsBoundAsGiven()
     {
         // A bound value is sent as it is: doubling its apostrophe would look for another text.
         string sqlite = "Data Source=" + Path.Combine(TestDb.NewFolder(), "quote.db");

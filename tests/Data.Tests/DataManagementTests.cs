@@ -13,8 +13,9 @@ using ZalraVia.ImportExport;
 namespace Data.Tests;
 
 /// <summary>
-/// D3-D6 through the mediator, as Add_DataManagement_Logic and the repository registrations
-/// join them, on SQLite and on MariaDB (MySQL repository).
+/// Import, export, table operations and statistics through the mediator, as
+/// Add_DataManagement_Logic and the repository registrations join them, on SQLite and on MariaDB
+/// (MySQL repository).
 /// </summary>
 public class DataManagementTests
 {
@@ -65,7 +66,7 @@ public class DataManagementTests
     [Theory]
     [InlineData("sqlite")]
     [InlineData("mysql")]
-    public async Task D3_ImportsCsvAfterPrecheckAndRefusesBadColumnName(string provider)
+    public async Task ImportsCsvAfterPrecheckAndRefusesBadColumnName(string provider)
     {
         var s = new Session(provider);
         var pre = await s.Mediator.Send(new RunImportPrecheckCommand(s.WriteFile("measures.csv", Csv), Session.Settings));
@@ -103,7 +104,7 @@ public class DataManagementTests
     [Theory]
     [InlineData("sqlite")]
     [InlineData("mysql")]
-    public async Task D4_ExportsQueryAndTableStatisticsToFiles(string provider)
+    public async Task ExportsQueryAndTableStatisticsToFiles(string provider)
     {
         var s = new Session(provider);
         await s.ImportMeasures();
@@ -131,7 +132,7 @@ public class DataManagementTests
     [Theory]
     [InlineData("sqlite")]
     [InlineData("mysql")]
-    public async Task D5_CreatesRenamesCopiesAndDropsTablesAndColumns(string provider)
+    public async Task CreatesRenamesCopiesAndDropsTablesAndColumns(string provider)
     {
         var s = new Session(provider);
         await s.ImportMeasures();
@@ -160,7 +161,7 @@ public class DataManagementTests
     [Theory]
     [InlineData("sqlite")]
     [InlineData("mysql")]
-    public async Task D6_ComputesColumnStatisticsCorrelationsFrequenciesAndMissingValues(string provider)
+    public async Task ComputesColumnStatisticsCorrelationsFrequenciesAndMissingValues(string provider)
     {
         var s = new Session(provider);
         await s.ImportMeasures();
@@ -200,7 +201,7 @@ public class DataManagementTests
     }
 
     [Fact]
-    public async Task D6_MySqlBigintColumnGetsStatistics()
+    public async Task MySqlBigintColumnGetsStatistics()
     {
         // MySQL names the type "bigint" in the schema; read as unknown, the column had no statistics.
         var s = new Session("mysql");

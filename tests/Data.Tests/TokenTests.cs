@@ -5,7 +5,7 @@ using Microsoft.Extensions.Configuration;
 namespace Data.Tests;
 
 /// <summary>
-/// D1: a token builds its connection string, is saved to the JSON settings and read back, tests
+/// A token builds its connection string, is saved to the JSON settings and read back, tests
 /// its connection and creates a database.
 /// </summary>
 public class TokenTests
@@ -19,7 +19,7 @@ public class TokenTests
     }
 
     [Fact]
-    public void D1_SqliteTokenCreatesFileSavesReadsBackAndConnects()
+    public void SqliteTokenCreatesFileSavesReadsBackAndConnects()
     {
         string folder = TestDb.NewFolder(), file = Path.Combine(folder, "appsettings.json"), dbFile = Path.Combine(folder, "sub", "app.db");
         var token = (DataConnectionToken.SQLiteServer)DataConnectionToken.GetEmptyTokenByProvider(Settings(file), "Db", DataProviderEnum.SQLite, dbFile);
@@ -33,7 +33,7 @@ public class TokenTests
     }
 
     [Fact]
-    public void D1_MySqlTokenSavesReadsBackConnectsAndRefusesWrongPassword()
+    public void MySqlTokenSavesReadsBackConnectsAndRefusesWrongPassword()
     {
         string file = Path.Combine(TestDb.NewFolder(), "appsettings.json");
         string db = TestDb.NewMySqlDatabase();
@@ -51,7 +51,7 @@ public class TokenTests
     }
 
     [Fact]
-    public void D1_PostgresTokenCreatesDatabaseSavesReadsBackAndRefusesWrongPassword()
+    public void PostgresTokenCreatesDatabaseSavesReadsBackAndRefusesWrongPassword()
     {
         TestDb.EnsurePgUserDatabase();
         string file = Path.Combine(TestDb.NewFolder(), "appsettings.json");
@@ -79,7 +79,7 @@ public class TokenTests
     }
 
     [Fact]
-    public void D1_TokensReadBackTheStringsTheyBuildAndSqlClientTakesThem()
+    public void TokensReadBackTheStringsTheyBuildAndSqlClientTakesThem()
     {
         var sql = new DataConnectionToken.SQLServer(null, "") { Server = "dbhost", Database = "shop", CredentialToken = new CredentialToken.Sql_UseSql(null, "") { UserId = "u", Password = "p" } };
         var sqlBack = new DataConnectionToken.SQLServer(null, "");

@@ -66,7 +66,7 @@ public class DbDialogTests
     [Theory]
     [InlineData("MySQL", "4", "mysql")]
     [InlineData("Postgres", "8", "postgres")]
-    public void W7_first_start_opens_the_dialog_test_succeeds_ok_saves_and_the_next_start_goes_without_it(string provider, string providerId, string database)
+    public void first_start_opens_the_dialog_test_succeeds_ok_saves_and_the_next_start_goes_without_it(string provider, string providerId, string database)
     {
         var settings = NewSettings();
         var (host, user, password) = provider == "MySQL" ? (MySqlHost, MySqlUser, MySqlPassword) : (PgHost, PgUser, PgPassword);
@@ -98,7 +98,7 @@ public class DbDialogTests
     }
 
     [Fact]
-    public void W7_a_wrong_password_gives_the_failure_message_and_saves_nothing()
+    public void a_wrong_password_gives_the_failure_message_and_saves_nothing()
     {
         var settings = NewSettings();
         Ui.Run(() =>
@@ -116,7 +116,7 @@ public class DbDialogTests
     }
 
     [Fact]
-    public void W7_sqlite_file_is_created_with_the_plus_button_and_connects()
+    public void sqlite_file_is_created_with_the_plus_button_and_connects()
     {
         var settings = NewSettings();
         var file = NewPath(".db");
@@ -140,7 +140,7 @@ public class DbDialogTests
     }
 
     [Fact]
-    public void W7_database_specification_form_saves_the_sqlite_connection_string_it_gives_back()
+    public void database_specification_form_saves_the_sqlite_connection_string_it_gives_back()
     {
         var settings = NewSettings();
         var file = NewPath(".db");
@@ -165,7 +165,7 @@ public class DbDialogTests
     }
 
     [Fact]
-    public void W7_encoder_encodes_decodes_and_copies_the_password()
+    public void encoder_encodes_decodes_and_copies_the_password()
     {
         string encoded = "", decoded = "", copied = "";
         Ui.Run(async () =>

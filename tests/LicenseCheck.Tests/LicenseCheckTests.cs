@@ -83,7 +83,7 @@ public class LicenseCheckTests
     }
 
     [Fact]
-    public void L1_without_a_licence_file_the_no_licence_screen_opens_and_copies_the_device_uid()
+    public void without_a_licence_file_the_no_licence_screen_opens_and_copies_the_device_uid()
     {
         Ui.Run(async () =>
         {
@@ -106,7 +106,7 @@ public class LicenseCheckTests
     }
 
     [Fact]
-    public void L2_online_string_and_file_activation_show_the_refusal_and_save_nothing()
+    public void online_string_and_file_activation_show_the_refusal_and_save_nothing()
     {
         Ui.Run(async () =>
         {
@@ -145,7 +145,7 @@ public class LicenseCheckTests
     }
 
     [Fact]
-    public void L2_an_empty_user_name_or_licence_string_gets_the_screens_required_message()
+    public void an_empty_user_name_or_licence_string_gets_the_screens_required_message()
     {
         Ui.Run(async () =>
         {
@@ -168,7 +168,7 @@ public class LicenseCheckTests
     }
 
     [Fact]
-    public void L3_licence_information_shows_the_licence_and_removing_it_deletes_the_licence_file()
+    public void licence_information_shows_the_licence_and_removing_it_deletes_the_licence_file()
     {
         Ui.Run(async () =>
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Licensing.Tests;
 
-/// <summary>L1 (non-UI): what the desktop check gets from the helper and the product licences.</summary>
+/// <summary>The desktop check without its screens: what it gets from the helper and the product licences.</summary>
 public class LicenceCheckTests
 {
     [Fact]

@@ -30,7 +30,7 @@ public sealed class StandInFixture : IAsyncLifetime
     public async Task DisposeAsync() => await _app.DisposeAsync();
 }
 
-/// <summary>L2/L4: client and administration calls through the mediator reach the stand-in and are refused.</summary>
+/// <summary>Client and administration calls through the mediator reach the stand-in and are refused.</summary>
 public class LicensingApiTests(StandInFixture standIn) : IClassFixture<StandInFixture>
 {
     private const string Key = "test-key";

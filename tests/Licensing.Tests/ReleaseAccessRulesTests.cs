@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Licensing.Tests;
 
-/// <summary>L5: local release-access rules.</summary>
+/// <summary>Local release-access rules.</summary>
 public class ReleaseAccessRulesTests
 {
     private static ApplicationReleasePublishRequest Request() => new()

@@ -11,7 +11,7 @@ namespace RFuncExecuter.Tests;
 public class FunctionRunTests
 {
     [Fact]
-    public void R1_clicked_function_runs_its_script_through_Rscript_and_the_path_is_kept()
+    public void clicked_function_runs_its_script_through_Rscript_and_the_path_is_kept()
     {
         // An Rscript front end that sources the script it is given and prints the names the
         // script defined, so what comes back shows that R ran the function's own script.

@@ -22,7 +22,7 @@ public class ReportTests
     }
 
     [Fact]
-    public void W5_print_copy_carries_the_follow_up_and_hides_its_empty_rows()
+    public void print_copy_carries_the_follow_up_and_hides_its_empty_rows()
     {
         var lines = PrintCopy(new RptEmail.FollowUpRptStruct
         {
@@ -65,7 +65,7 @@ public class ReportTests
     }
 
     [Fact]
-    public void W6_company_template_carries_company_data_title_and_page_info()
+    public void company_template_carries_company_data_title_and_page_info()
     {
         var report = new RptCompanyTemplateAllPageLogo<string>(new ReportTemplateData
         {

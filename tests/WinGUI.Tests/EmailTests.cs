@@ -55,7 +55,7 @@ public class EmailTests
     }
 
     [Fact]
-    public void W4_mail_with_merge_fields_and_an_attachment_reaches_the_smtp_sink()
+    public void mail_with_merge_fields_and_an_attachment_reaches_the_smtp_sink()
     {
         using var sink = new SmtpSink();
         var attachment = Path.Combine(Path.GetTempPath(), "price-list.txt");

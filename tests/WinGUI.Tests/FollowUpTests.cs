@@ -10,7 +10,7 @@ namespace WinGUI.Tests;
 public class FollowUpTests
 {
     [Fact]
-    public void W5_follow_up_presenter_shows_the_mail_and_prints_its_copy()
+    public void follow_up_presenter_shows_the_mail_and_prints_its_copy()
     {
         Ui.Run(() =>
         {

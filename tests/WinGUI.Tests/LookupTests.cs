@@ -81,7 +81,7 @@ namespace WinGUI.Tests
             .BuildServiceProvider().GetRequiredService<IMediator>();
 
         [Fact]
-        public void W2_entity_lookup_shows_its_new_row_and_gives_back_the_value_chosen()
+        public void entity_lookup_shows_its_new_row_and_gives_back_the_value_chosen()
         {
             Ui.Run(async () =>
             {

@@ -92,7 +92,7 @@ public class ManagerTests
     }
 
     [Fact]
-    public void W1_manager_asks_the_mediator_for_its_requests_and_shows_the_refusal()
+    public void manager_asks_the_mediator_for_its_requests_and_shows_the_refusal()
     {
         using var api = new LicensingApiStandIn();
         Ui.Run(async () =>
@@ -134,7 +134,7 @@ public class ManagerTests
     }
 
     [Fact]
-    public void W1_fruit_manager_lists_adds_renames_and_deletes_fruits()
+    public void fruit_manager_lists_adds_renames_and_deletes_fruits()
     {
         Ui.Run(async () =>
         {
@@ -173,7 +173,7 @@ public class ManagerTests
     }
 
     [Fact]
-    public void W1_fruit_manager_saves_the_related_entities_of_the_first_fruit_and_only_edits_by_shortcut()
+    public void fruit_manager_saves_the_related_entities_of_the_first_fruit_and_only_edits_by_shortcut()
     {
         var kept = Fruit.Store.Select(f => (f.FruitId, f.Name)).ToList();
         try

@@ -12,7 +12,7 @@ public class ProgressLogTests
     }
 
     [Fact]
-    public void W8_progress_log_shows_the_reported_lines()
+    public void progress_log_shows_the_reported_lines()
     {
         Ui.Run(() =>
         {

@@ -11,7 +11,7 @@ public class TouchTests
             .Invoke(key, new object[] { EventArgs.Empty });
 
     [Fact]
-    public void W9_number_pad_builds_the_number_pressed()
+    public void number_pad_builds_the_number_pressed()
     {
         Ui.Run(() =>
         {
@@ -38,7 +38,7 @@ public class TouchTests
     }
 
     [Fact]
-    public void W9_touch_keyboard_types_into_the_note()
+    public void touch_keyboard_types_into_the_note()
     {
         Ui.Run(() =>
         {

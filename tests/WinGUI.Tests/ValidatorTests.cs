@@ -17,7 +17,7 @@ public class ValidatorTests
     }
 
     [Fact]
-    public void W3_validator_refuses_each_wrong_field_with_its_message_and_passes_a_good_form()
+    public void validator_refuses_each_wrong_field_with_its_message_and_passes_a_good_form()
     {
         Ui.Run(() =>
         {

@@ -11,7 +11,7 @@ using static ZenteVan.Tests.ServiceFixture;
 
 namespace ZenteVan.Tests;
 
-/// <summary>Jobs Z1-Z13 through RhoEntitlementHttpClient against the service this fixture starts.</summary>
+/// <summary>The back-end routes through RhoEntitlementHttpClient against the service this fixture starts.</summary>
 public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture>
 {
     private readonly ZenteVan.WebClient.RhoEntitlementHttpClient client = service.Client;
@@ -27,10 +27,10 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z1_Readiness_ReportsReady() => Assert.True((await client.GetReadinessAsync()).IsReady);
+    public async Task Readiness_ReportsReady() => Assert.True((await client.GetReadinessAsync()).IsReady);
 
     [Fact]
-    public async Task Z2_Evaluate_AllowsWithinGrantAndDeniesBeyond()
+    public async Task Evaluate_AllowsWithinGrantAndDeniesBeyond()
     {
         var (customerKey, code, _) = await GrantedAsync();
         Assert.True((await client.EvaluateAsync(new EntitlementCheckRequest(customerKey, code, "exports", 10))).IsAllowed);
@@ -39,7 +39,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z3_Reservations_ReserveCommitRelease()
+    public async Task Reservations_ReserveCommitRelease()
     {
         var (customerKey, code, _) = await GrantedAsync();
         var first = await client.ReserveAsync(new EntitlementCheckRequest(customerKey, code, "exports", 6, IdempotencyKey: "r1"));
@@ -54,7 +54,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z4_Lease_IsIssuedAndVerifiesWithThePublishedKey()
+    public async Task Lease_IsIssuedAndVerifiesWithThePublishedKey()
     {
         var (customerKey, code, _) = await GrantedAsync();
         var lease = await client.IssueLeaseAsync(new EntitlementLeaseRequest(customerKey, code, EntitlementLeaseBinding.Device, "DEV-9", 60, "DEV-9"));
@@ -63,7 +63,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z5_AdministratorSignIn_LocksOutAfterFiveWrongPasswords()
+    public async Task AdministratorSignIn_LocksOutAfterFiveWrongPasswords()
     {
         Assert.True((await client.SignInAdministratorAsync(new AdministrationSignInRequest("admin", AdminPassword, IdentityClientKind.WebAdministration)))!.IsSuperAdmin);
         var (email, password, _, _) = await service.CustomerAsync();
@@ -72,7 +72,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z6_Customer_RegistersVerifiesAndSignsIn()
+    public async Task Customer_RegistersVerifiesAndSignsIn()
     {
         var (email, password, session, customerId) = await service.CustomerAsync();
         Assert.Equal(customerId, (await client.GetMyCustomerAsync(session.AccessToken, customerId))!.Customer.Id);
@@ -83,7 +83,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z7_DesktopActivation_StartsTrialAndHoldsTheDeviceLimit()
+    public async Task DesktopActivation_StartsTrialAndHoldsTheDeviceLimit()
     {
         var catalog = await service.CatalogAsync();
         var (email, password, _, _) = await service.CustomerAsync();
@@ -99,7 +99,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z8_Catalogue_ListsProductsDefinitionsAndPlans()
+    public async Task Catalogue_ListsProductsDefinitionsAndPlans()
     {
         var catalog = await service.CatalogAsync();
         Assert.Contains(await client.ListProductsAsync(), product => product.Code == catalog.Code);
@@ -109,7 +109,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z9_Customers_SaveSearchMembersAndStatus()
+    public async Task Customers_SaveSearchMembersAndStatus()
     {
         var key = Unique("ACME");
         var id = await client.SaveCustomerAsync(new SaveCustomerRequest(null, key, "Acme " + key, "owner@acme.test", true));
@@ -121,7 +121,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z10_Grants_ReadSaveAssignReleaseRevoke()
+    public async Task Grants_ReadSaveAssignReleaseRevoke()
     {
         var (customerKey, code, grantId) = await GrantedAsync();
         var detail = await client.GetLicenseAdministrationAsync(grantId);
@@ -138,7 +138,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z11_Subscriptions_ActivateSuspendCancelAndDashboard()
+    public async Task Subscriptions_ActivateSuspendCancelAndDashboard()
     {
         var (_, _, session, customerId) = await service.CustomerAsync();
         var customerKey = session.Identity.Memberships.Single().CustomerKey;
@@ -154,7 +154,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z12_Checkout_StaysUnpaidUntilASignedPaymentNotification()
+    public async Task Checkout_StaysUnpaidUntilASignedPaymentNotification()
     {
         var catalog = await service.CatalogAsync();
         var (_, _, session, customerId) = await service.CustomerAsync();
@@ -173,7 +173,7 @@ public class ServiceTests(ServiceFixture service) : IClassFixture<ServiceFixture
     }
 
     [Fact]
-    public async Task Z13_CustomerRoutes_ServeOnlyTheSignedInCustomers()
+    public async Task CustomerRoutes_ServeOnlyTheSignedInCustomers()
     {
         var (_, _, session, customerId) = await service.CustomerAsync();
         var (_, _, other, otherId) = await service.CustomerAsync();
