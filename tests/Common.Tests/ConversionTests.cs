@@ -51,7 +51,7 @@ public class ConversionTests
     }
 
     [Fact]
-    public void Two_digit_years_query_text_and_addresses_inside_other_text()
+    public void two_digit_years_query_text_and_addresses_inside_other_text()
     {
         Assert.Equal(new DateTime(2024, 2, 29), "29.02.24".ExtractDateFromCustomFormat("dd.mm.yy"));
         Assert.Equal("q=Tom%20%26%20Jerry", "Tom & Jerry".ToQueryString("q"));

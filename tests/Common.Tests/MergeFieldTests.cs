@@ -65,7 +65,7 @@ public class MergeFieldTests
     }
 
     [Fact]
-    public void Image_fields_keep_their_placeholder_and_refresh_uses_the_collections_resources()
+    public void image_fields_keep_their_placeholder_and_refresh_uses_the_collections_resources()
     {
         var branch = new Branch { Name = "Linz", Logo = SKImage.Create(new SKImageInfo(2, 2)) };
         var tokens = new MergeFieldTokenCollection([branch], new GermanResources(), false);

@@ -24,7 +24,7 @@ public class RStreamsTests
     }
 
     [Fact]
-    public void Runs_a_script_from_a_folder_whose_name_has_a_space()
+    public void runs_a_script_from_a_folder_whose_name_has_a_space()
     {
         string folder = Directory.CreateTempSubdirectory("common r ").FullName;
         string file = Path.Combine(folder, "sum.R");

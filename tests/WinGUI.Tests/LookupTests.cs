@@ -120,7 +120,7 @@ namespace WinGUI.Tests
         }
 
         [Fact]
-        public void Entity_lookup_fetches_its_rows_through_the_mediator_and_takes_its_loading_panel_away()
+        public void entity_lookup_fetches_its_rows_through_the_mediator_and_takes_its_loading_panel_away()
         {
             Ui.Run(async () =>
             {

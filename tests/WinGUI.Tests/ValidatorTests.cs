@@ -66,7 +66,7 @@ public class ValidatorTests
     }
 
     [Fact]
-    public void Wrong_mobile_and_card_numbers_show_their_error_and_block_the_save()
+    public void wrong_mobile_and_card_numbers_show_their_error_and_block_the_save()
     {
         Ui.Run(() =>
         {
