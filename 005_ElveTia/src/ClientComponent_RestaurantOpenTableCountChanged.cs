@@ -106,7 +106,6 @@ namespace ElveTia
         private DataFlowStruct GetDataFlowStruct(string json)
         {
             return JsonConvert.DeserializeObject<DataFlowStruct>(json);
-
         }
 
         /// <summary>
