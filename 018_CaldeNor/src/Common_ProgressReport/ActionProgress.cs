@@ -94,15 +94,16 @@ namespace Common_ProgressReport
                     percentProgress = LastPercent;
                 else
                 {
-                    // Only negatives are clamped here. Values above 100 pass through, and no
-                    // scaling is applied.
+                    if (percentProgress > 100)
+                        percentProgress = 100;
+
                     if (percentProgress < 0)
                         percentProgress = 0;
                 }
 
                 // The same object stored in ReportedList is sent, so changes on either side are
                 // shared.
-                reportGridItem.Percentage = percentProgress;
+                reportGridItem.Percentage = HundredPercentProgressValue * percentProgress / 100;
                 _action.Invoke(reportGridItem);
 
                 LastPercent = percentProgress;
