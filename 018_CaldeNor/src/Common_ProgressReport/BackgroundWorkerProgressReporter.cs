@@ -129,8 +129,7 @@ namespace Common_ProgressReport
                 if (percentProgress < 0)
                     percentProgress = 0;
 
-                // HundredPercentProgressValue is not applied in this overload.
-                _backgroundWorker?.ReportProgress(percentProgress, level);
+                _backgroundWorker?.ReportProgress(HundredPercentProgressValue * percentProgress / 100, level);
                 LastPercent = percentProgress;
             }
         }
