@@ -32,8 +32,8 @@ namespace ElveTia
         {
             get
             {
-                // Throws if read before SetupConnection has created a connection.
-                return Connection.State;
+                // Disconnected until SetupConnection has created a connection.
+                return Connection?.State ?? ConnectionState.Disconnected;
             }
 
         }
@@ -72,8 +72,7 @@ namespace ElveTia
         /// </summary>
         public async Task PerformCommand(string commandName, DataFlowStruct messageStruct = null)
         {
-            // Connect starts the connection without awaiting it, so the invoke below may run
-            // before the connection is up.
+            // Connect awaits the start of the connection before the invoke below runs.
             if (ConnectionState != ConnectionState.Connected)
                 await Connect();
             try

@@ -194,6 +194,14 @@ namespace ElveTia.Tests
         }
 
         [Fact]
+        public async Task Base_component_connects_on_its_first_command()
+        {
+            var component = new ClientComponent_Base { HostUrl = hub.HostUrl, API_GUID = apiGuid };
+            await LogIn(component.Heartbeat, h => component.LoggedIn += h);
+            Assert.Equal(ConnectionState.Connected, component.ConnectionState);
+        }
+
+        [Fact]
         public async Task Without_a_server_the_state_event_reports_disconnected_and_calls_return()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
