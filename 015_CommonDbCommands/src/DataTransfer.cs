@@ -204,19 +204,25 @@ public class DataTransfer
             case "bigint":
             case "smallint":
             case "tinyint":
+            case "bit":
                 return "INTEGER";
             case "float":
             case "real":
                 return "REAL";
             case "decimal":
             case "numeric":
+            case "money":
                 return "NUMERIC";
             case "text":
             case "varchar":
             // datetime values are stored under TEXT affinity.
             case "datetime":
+            case "datetime2":
+            case "date":
             case "nvarchar":
             case "char":
+            case "nchar":
+            case "uniqueidentifier":
                 return "TEXT";
             case "varbinary":
             case "image":

@@ -224,6 +224,7 @@ namespace VelvaTor
                 case "bigint":
                 case "smallint":
                 case "tinyint":
+                case "bit":
                     return "INTEGER";
 
                 case "float":
@@ -232,14 +233,19 @@ namespace VelvaTor
 
                 case "decimal":
                 case "numeric":
+                case "money":
                     return "NUMERIC";
 
                 // A datetime value is stored as SQLite TEXT.
                 case "datetime":
+                case "datetime2":
+                case "date":
                 case "nvarchar":
                 case "varchar":
                 case "text":
                 case "char":
+                case "nchar":
+                case "uniqueidentifier":
                     return "TEXT";
 
                 case "binary":
@@ -248,9 +254,9 @@ namespace VelvaTor
                     return "BLOB";
 
                 default:
-                    // Any type not listed, such as bit or datetime2, lands here. This exception is
-                    // thrown inside CreateTable, so the caller's catch turns it into the "creation
-                    // failed" message and InsertData still runs for that table.
+                    // Any type not listed, such as xml or sql_variant, lands here. This exception is
+                    // thrown inside CreateTable; the caller's catch takes only "already exists", so
+                    // it ends the transfer.
                     throw new NotSupportedException($"Data type {column.DataType} is not supported in SQLite.");
             }
         }

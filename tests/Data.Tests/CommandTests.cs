@@ -2,6 +2,7 @@ using Dapper;
 using Microsoft.Data.Sqlite;
 using MySql.Data.MySqlClient;
 using Npgsql;
+using System.Reflection;
 using VelvaTor;
 
 namespace Data.Tests;
@@ -65,6 +66,33 @@ public class CommandTests
         Assert.Equal(2L, PostgreSql.ExecuteScalar<long>("SELECT COUNT(*) FROM item", cs));
         Assert.Equal(2, PostgreSql.Select("SELECT * FROM item", cs).Rows.Count);
         Assert.Equal(["b"], PostgreSql.SelectFromDB(dr => dr["name"].ToString(), "SELECT name FROM item WHERE id = @id", cs, new DynamicParameters(new { id = 2 })));
+    }
+
+    [Fact]
+    public void TransferToSqliteTakesCommonSqlServerTypes()
+    {
+        // The SQLite side of DataTransfer (there is no SQL Server here): columns as
+        // INFORMATION_SCHEMA names their types and a row as SqlClient reads it.
+        string[] types = ["bit", "date", "datetime2", "nchar", "uniqueidentifier", "money"];
+        var info = typeof(DataTransfer).GetNestedType("ColumnInfo", BindingFlags.NonPublic)!;
+        var columns = Array.CreateInstance(info, types.Length);
+        for (int i = 0; i < types.Length; i++)
+        {
+            var column = Activator.CreateInstance(info)!;
+            info.GetProperty("ColumnName")!.SetValue(column, "c" + i);
+            info.GetProperty("DataType")!.SetValue(column, types[i]);
+            columns.SetValue(column, i);
+        }
+        var row = new object[] { true, new DateTime(2024, 5, 1), new DateTime(2024, 5, 1, 8, 30, 0), "ab", Guid.NewGuid(), 12.34m };
+        string cs = "Data Source=" + Path.Combine(TestDb.NewFolder(), "transfer.db");
+        using (var cn = new SqliteConnection(cs))
+        {
+            cn.Open();
+            typeof(DataTransfer).GetMethod("CreateTable", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [cn, "item", columns]);
+            typeof(DataTransfer).GetMethod("InsertData", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [cn, "item", columns, new List<object[]> { row }, null]);
+        }
+
+        Assert.Equal(12.34, Sqlite.ExecuteScalar("SELECT c5 FROM item WHERE c0 = 1", cs));
     }
 
     [Fact]
