@@ -31,6 +31,7 @@ public class FunctionRunTests
 
             var shown = ClickFunction(form, "mi_clus", input);
             Assert.Equal(new[] { "mi_clus: mi_clus\n" }, shown);
+            Assert.Equal(new[] { "ceclus: ceclus\n" }, ClickFunction(form, "ceclus", input));
         }
 
         // The next start shows the path saved by the last one.
