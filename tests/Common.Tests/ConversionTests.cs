@@ -50,6 +50,21 @@ public class ConversionTests
         Assert.Equal((true, false), ("https://example.org/x".IsValidUrl(), "ftp://example.org".IsValidUrl()));
     }
 
+    public class Entry
+    {
+        public string Name { get; set; } = "";
+    }
+
+    [Fact]
+    public void json_is_read_as_the_type_the_caller_asks_for_not_the_type_it_names()
+    {
+        // A message written by a program whose own class is Setting, read by one whose class is Entry.
+        string json = new Setting { Name = "grid" }.ToJsonString();
+        Assert.Equal("grid", json.ToObjectByJasonString<Entry>()?.Name);
+        Assert.Equal("grid", (json.ToObjectByJasonString(typeof(Entry)) as Entry)?.Name);
+        Assert.IsNotType<Setting>(json.ToObjectByJasonString(null));
+    }
+
     [Fact]
     public void two_digit_years_query_text_and_addresses_inside_other_text()
     {

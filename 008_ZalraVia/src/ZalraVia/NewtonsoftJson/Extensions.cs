@@ -48,7 +48,7 @@ namespace ZalraVia.NewtonsoftJson
 
                 settings = settings ?? new JsonSerializerSettings
                 {
-                    TypeNameHandling = TypeNameHandling.All,
+                    TypeNameHandling = TypeNameHandling.None,
                     Formatting = Formatting.Indented
                 };
                 return (T)JsonConvert.DeserializeObject<T>(json, settings);
@@ -71,7 +71,7 @@ namespace ZalraVia.NewtonsoftJson
                 {
                     settings = new JsonSerializerSettings
                     {
-                        TypeNameHandling = TypeNameHandling.All,
+                        TypeNameHandling = TypeNameHandling.None,
                         Formatting = Formatting.Indented
                     };
                 }
