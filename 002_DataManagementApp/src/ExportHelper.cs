@@ -16,15 +16,25 @@ namespace DataManagementApp {
         }
 
         internal static string GetColumnListByDataReader(IDataReader dr, string delimiterStr) {
-            return string.Join(delimiterStr, dr.GetColumnNames());
+            return string.Join(delimiterStr, dr.GetColumnNames().Select(n => GetField(n, delimiterStr)));
         }
 
         internal static string GetLineByDataReader(IDataReader dr, string delimiterStr, string nullValue = "") {
             object[] objArr = new object[dr.FieldCount];
             dr.GetValues(objArr);
             // Only DBNull is swapped for nullValue.
-            objArr = [.. objArr.Select(v => (v != DBNull.Value) ? v : nullValue)];
+            objArr = [.. objArr.Select(v => (v != DBNull.Value) ? GetField(v.ToString(), delimiterStr) : nullValue)];
             return string.Join(delimiterStr, objArr);
+        }
+
+        /// <summary>
+        /// A value holding the delimiter, a quote or a line break is put in quotes, its quotes
+        /// doubled, so that it stays one field on one line; any other value is written as it is.
+        /// </summary>
+        internal static string GetField(string value, string delimiterStr) {
+            return (delimiterStr.Length > 0 && value.Contains(delimiterStr)) || value.IndexOfAny(['"', '\r', '\n']) >= 0
+                ? "\"" + value.Replace("\"", "\"\"") + "\""
+                : value;
         }
 
         internal static string GetCountQueryByQuery(string sql) {

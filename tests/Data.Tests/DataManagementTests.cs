@@ -127,6 +127,19 @@ public class DataManagementTests
         Assert.StartsWith("ColumnName,", lines[0]);
         Assert.Contains("Mean", lines[0].Split(','));
         Assert.Equal(["X", "Y", "Z"], lines.Skip(1).Select(l => l.Split(',')[0]));
+
+        // A value or title holding the delimiter or a quote is quoted, its quotes doubled.
+        settings = new ExportSettings
+        {
+            Sql = "SELECT 'x,y' AS V, 'say \"hi\"' AS W, Name FROM measures WHERE Name = 'a'",
+            FilePath = Path.Combine(s.Folder, "quoted.csv"),
+            Delimiter = ImportSettingsDelimiterEnum.Comma,
+            FirstLineIsColumnNames = true
+        };
+        Assert.Null(await s.Mediator.Send(new ExportFileCommand(settings, "")));
+        Assert.Equal(["V,W,Name", "\"x,y\",\"say \"\"hi\"\"\",a"], File.ReadAllLines(settings.FilePath));
+        Assert.True((await s.Mediator.Send(new ExportTableStatisticsCommand("measures", statFile, ImportSettingsDelimiterEnum.Space))).Successfull);
+        Assert.Contains(" \"Mode (Minimum)\" ", File.ReadAllLines(statFile)[0]);
     }
 
     [Theory]

@@ -52,10 +52,10 @@ namespace DataManagementApp.Database_Logic
             {
                 using (var sw = new StreamWriter(request.FilePath, false))
                 {
-                    sw.WriteLine(string.Join(delimiter, dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
+                    sw.WriteLine(string.Join(delimiter, dt.Columns.Cast<DataColumn>().Select(c => ExportHelper.GetField(c.ColumnName, delimiter))));
                     foreach (DataRow row in dt.Rows)
                     {
-                        sw.WriteLine(string.Join(delimiter, row.ItemArray));
+                        sw.WriteLine(string.Join(delimiter, row.ItemArray.Select(v => ExportHelper.GetField($"{v}", delimiter))));
                     }
                 }
             }
