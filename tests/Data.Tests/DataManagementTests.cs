@@ -205,6 +205,8 @@ public class DataManagementTests
 
         var freq = (await m.Send(new GetFrequencyDistributionQuery("measures", "Y"))).Data;
         Assert.Equal([(2m, 1), (4m, 2), (5m, 2), (7m, 1)], freq.Select(f => (f.Value, f.Frequency)));
+        // The percent runs up to 100: each value adds its share to those below it.
+        Assert.Equal([16.67m, 50m, 83.33m, 100m], freq.Select(f => Math.Round(f.FreqPercent, 2)));
 
         var columns = (await m.Send(new GetTableColumnInfoListByTableNameQuery("measures"))).Data
             .Where(c => c.ColumnName is "X" or "Y").ToList();

@@ -757,13 +757,13 @@ namespace DataManagementApp.Repositories
 		                            (
 			                            SELECT SUM(c2.AbsFreq)
 			                            FROM freqCTE AS c2
-			                            WHERE c2.[{columnName}] = c1.[{columnName}]
+			                            WHERE c2.[{columnName}] <= c1.[{columnName}]
 		                            ) AS CumFreq,
 		                            c1.AbsPerc,
 		                            (
 			                            SELECT SUM(c2.AbsPerc)
 			                            FROM freqCTE AS c2
-			                            WHERE c2.[{columnName}] = c1.[{columnName}]
+			                            WHERE c2.[{columnName}] <= c1.[{columnName}]
 		                            ) AS CumPerc,
 		                            CAST(REPLICATE('*',c1.AbsPerc) AS varchar(100)) AS Histogram
                             FROM freqCTE AS c1

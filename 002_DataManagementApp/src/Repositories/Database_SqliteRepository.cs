@@ -903,13 +903,13 @@ public class Database_SqliteRepository : IDatabase_Repository
 		                            (
 			                            SELECT SUM(c2.AbsFreq)
 			                            FROM freqCTE AS c2
-			                            WHERE c2.[{columnName1}] = c1.[{columnName1}]
+			                            WHERE c2.[{columnName1}] <= c1.[{columnName1}]
 		                            ) AS CumFreq,
 		                            c1.AbsPerc,
 		                            (
 			                            SELECT SUM(c2.AbsPerc)
 			                            FROM freqCTE AS c2
-			                            WHERE c2.[{columnName1}] = c1.[{columnName1}]
+			                            WHERE c2.[{columnName1}] <= c1.[{columnName1}]
 		                            ) AS CumPerc
                             FROM freqCTE AS c1
                             ORDER BY c1.[{columnName1}]";
