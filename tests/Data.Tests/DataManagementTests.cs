@@ -215,6 +215,31 @@ public class DataManagementTests
         Assert.Equal(0m, missing["Y"]);
     }
 
+    [Theory]
+    [InlineData("sqlite")]
+    [InlineData("mysql")]
+    public async Task ImportsAndComputesStatisticsUnderCommaDecimalCulture(string provider)
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            var s = new Session(provider);
+            await s.Mediator.Send(new ImportFileCommand(s.WriteFile("prices.csv", "Name,P\na,1.5\nb,2\nc,2.5\nd,2.5\n"), Session.Settings));
+            Assert.True((await s.Mediator.Send(new GetTableColumnInfoListByTableNameQuery("prices"))).Data.Single(c => c.ColumnName == "P").IsNumeric());
+            // P = 1.5,2,2.5,2.5: median 2.25, modes 2.5, variance 0.6875/4, each statistic once.
+            var stat = (await s.Mediator.Send(new GetColumnStatisticResultsQuery("prices", "P"))).Data.StatisticsItemList
+                .ToDictionary(i => i.Title, i => decimal.Parse(i.Value));
+            Assert.Equal(2.25m, stat["Median"]);
+            Assert.Equal(2.5m, stat["Mode (Minimum)"]);
+            Assert.Equal(0.171875m, stat["Variance"]);
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     [Fact]
     public async Task MySqlBigintColumnGetsStatistics()
     {

@@ -730,7 +730,7 @@ namespace DataManagementApp.Repositories
                 decimal modeMin = 0;
                 decimal modeMax = 0;
 
-                var dt = MySqlServer.Select(@$"
+                var dt = MySqlServer.Select(FormattableString.Invariant(@$"
                             SELECT  {GetMedian(tableName, colName)} as Median, 
 		                            {GetMinMode(tableName, colName, out modeMin)} AS 'Mode (Minimum)', 
 		                            {GetMaxMode(tableName, colName, out modeMax)} AS 'Mode (Maximum)', 
@@ -744,7 +744,7 @@ namespace DataManagementApp.Repositories
                                     (SELECT COUNT(*) FROM [{tableName}] WHERE {colName} IS NULL) AS 'Missing Values'
                             FROM {tableName} 
                             WHERE {colName} IS NOT NULL; 
-                            ", _connectionString);
+                            "), _connectionString);
                 if (dt == null || dt.Rows.Count == 0)
                 {
                     return Task.FromResult(ResponseResult<StatisticResults>.Succeed(null));

@@ -357,7 +357,7 @@ public class Database_SqliteRepository : IDatabase_Repository
         {
             string query = $"select ifnull({colName},'0') as _orig, cast(ifnull({colName},0) as int) as _int,cast(ifnull({colName},0) as decimal) as _decimal,cast(ifnull({colName},0) as float) as _float from [{tableName}] ";
             var lst = Sqlite.SelectFromDB<SQLiteTypeSuggestion>(SQLiteTypeSuggestion.GetObjByDataReader, query, _connectionString);
-            if (lst.Where(t => t._decimal.ToString("") == t._orig).Count() == lst.Count())
+            if (lst.Where(t => t._decimal.ToString(System.Globalization.CultureInfo.InvariantCulture) == t._orig).Count() == lst.Count())
             {
                 return Task.FromResult(ResponseResult<DataTypeEnum>.Succeed(DataTypeEnum._float));
             }
@@ -674,7 +674,7 @@ public class Database_SqliteRepository : IDatabase_Repository
 
             decimal v = GetVariance(columnInfo);
 
-            string query = $@"
+            string query = FormattableString.Invariant($@"
                             SELECT 
 		                            COUNT([{colName}]) AS [NOT NULL Count],
 		                            MAX([{colName}]) AS [Maximum],
@@ -689,7 +689,7 @@ public class Database_SqliteRepository : IDatabase_Repository
 		                            sqrt({v}) AS [Standard Deviation],
                                     (SELECT COUNT(*) FROM [{tableName}] WHERE {colName} IS NULL) AS [Missing Values]
                             FROM [{tableName}]
-                            WHERE [{colName}] IS NOT NULL;";
+                            WHERE [{colName}] IS NOT NULL;");
 
             var dt = Sqlite.Select(query, _connectionString);
             if (dt == null || dt.Rows.Count == 0)
