@@ -96,6 +96,13 @@ public class DataManagementTests
         Assert.Equal(7, data.Rows.Count);
         Assert.Equal("1", data.Select("Name = 'g'")[0]["W"].ToString());
 
+        // A column given as text stays text though its values are numbers; the other column gets
+        // the type of its data.
+        var textCode = new Dictionary<int, ImportFile_TableColumn> { [0] = new() { Name = "Code", TableColumnType = DataTypeEnum._nvarchar } };
+        await s.Mediator.Send(new ImportFileCommand(s.WriteFile("codes.csv", "Code,Qty\n7,1\n10,2\n"), Session.Settings, null, textCode));
+        var codes = (await s.Mediator.Send(new GetTableColumnInfoListByTableNameQuery("codes"))).Data.ToDictionary(c => c.ColumnName, c => c.IsNumeric());
+        Assert.Equal([false, true], [codes["Code"], codes["Qty"]]);
+
         var bad = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("bad.csv", "Name,select\na,1\n"), Session.Settings));
         Assert.Equal(RoutineFinalResultEnum.cancelled, bad.RoutineFinalResultEnumId);
         Assert.False((await s.Mediator.Send(new TableExistsQuery("bad"))).Data);

@@ -262,7 +262,11 @@ public static class DataImport_Implementation
             {
                 foreach (int key in cols.Keys)
                 {
-                    ResponseResult<DataTypeEnum> result = await repository.GetDataTypeSuggestionByColumnName(tempTableName, cols[key].Name, request.Settings.DateFormatSettings);
+                    // A column definition suggestion of the request gives the type; the other
+                    // columns get the type their data suggests.
+                    ResponseResult<DataTypeEnum> result = request.ColumnDefinitionSuggestionDic.TryGetValue(key, out ImportFile_TableColumn? suggestion)
+                        ? ResponseResult<DataTypeEnum>.Succeed(suggestion.TableColumnType)
+                        : await repository.GetDataTypeSuggestionByColumnName(tempTableName, cols[key].Name, request.Settings.DateFormatSettings);
                     if (!(result?.Successfull == true))
                     {
                         // If no type can be suggested, the column falls back to nvarchar so the

@@ -22,10 +22,11 @@ namespace DataManagementApp.Database_Logic.Commands
         /// </summary>
         public int NumberOfLinesToImport { get; set; } = -1;
         /// <summary>
-        /// Private, so it is only reachable inside this class, including the nested handler. It is
-        /// never null: a null argument is replaced by an empty dictionary.
+        /// Column types chosen ahead, keyed by column position: the import gives those columns
+        /// these types instead of the ones it finds from the data. It is never null: a null
+        /// argument is replaced by an empty dictionary.
         /// </summary>
-        private Dictionary<int, ImportFile_TableColumn> ColumnDefinitionSuggestionDic { get; set; } = new Dictionary<int, ImportFile_TableColumn>();
+        public Dictionary<int, ImportFile_TableColumn> ColumnDefinitionSuggestionDic { get; set; } = new Dictionary<int, ImportFile_TableColumn>();
 
         #endregion Properties
 
