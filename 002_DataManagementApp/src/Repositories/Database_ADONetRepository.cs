@@ -474,7 +474,7 @@ namespace DataManagementApp.Repositories
                     return $@"[datetime] NULL";
 
                 case DataTypeEnum._decimal:
-                    return $@"[decimal] NULL";
+                    return $@"[decimal](28, 10) NULL";
 
                 case DataTypeEnum._float:
                     return $@"[float] NULL";
