@@ -108,6 +108,18 @@ public class DataManagementTests
         Assert.False((await s.Mediator.Send(new TableExistsQuery("bad"))).Data);
     }
 
+    [Fact]
+    public async Task ImportRefusedOrStoppedByTheUserEndsAsSuchAndLeavesTheDatabaseFree()
+    {
+        // SQLite lets one connection write at a time: a transaction left open locks out the next import.
+        var s = new Session("sqlite");
+        var bad = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("bad.csv", "Name,select\na,1\n"), Session.Settings));
+        Assert.Equal(RoutineFinalResultEnum.cancelled, bad.RoutineFinalResultEnumId);
+
+        Assert.Equal(RoutineFinalResultEnum.completed, (await s.ImportMeasures()).RoutineFinalResultEnumId);
+        Assert.Equal(6, (await s.Mediator.Send(new GetTableDataQuery("measures", 0))).Data.Rows.Count);
+    }
+
     [Theory]
     [InlineData("sqlite")]
     [InlineData("mysql")]

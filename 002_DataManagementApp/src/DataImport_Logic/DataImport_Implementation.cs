@@ -297,15 +297,16 @@ public static class DataImport_Implementation
                     await repository.DropTable(tableName);
                 }
                 request.Reporter?.ReportProgress(90, 1, Resources.ImportRoutine_FindBestDataType, LineType.NORMAL);
+                ResponseResult? finalTable;
                 if (!append)
                 {
                     // The final table is created with no transaction, so its creation is not tied
                     // to the committed temporary data.
-                    await repository.CreateTable(tableName, cols, request.Settings.AddIdentityColumn, null);
+                    finalTable = await repository.CreateTable(tableName, cols, request.Settings.AddIdentityColumn, null);
                 }
                 else
                 {
-                    await repository.AddMissingColumns(tableName, cols);
+                    finalTable = await repository.AddMissingColumns(tableName, cols);
                 }
                 request.Reporter?.ReportProgress(95, 1, string.Format(Resources.ImportRoutine_FinalTableCreated, tableName), LineType.NORMAL);
             }
@@ -316,7 +317,7 @@ public static class DataImport_Implementation
                 r.FinalMessage = m;
                 r.RoutineFinalResultEnumId = RoutineFinalResultEnum.error;
                 // Setting this flag keeps the temporary table, so the rows loaded into it are not
-                // lost. The move below is still attempted.
+                // lost. The move below is not attempted, so no rows go into a table left in place.
                 errorPriorToImport = true;
             }
 
@@ -369,17 +370,18 @@ public static class DataImport_Implementation
         }
         finally
         {
-            // The finally block also runs on the early returns above, so the temporary table is
-            // dropped in those cases too, unless a table-creation or move failure flagged it to be
-            // kept.
+            // The finally block also runs on the early returns above, so a transaction still open
+            // is rolled back and released, and the temporary table is dropped in those cases too,
+            // unless a table-creation or move failure flagged it to be kept.
+            await repository.DisposeTransaction(transaction);
             if (!errorPriorToImport)
             {
                 await repository.DropTable(tempTableName);
                 request.Reporter?.ReportProgress(100, 1, Resources.ImportRoutine_TempTableDroped, LineType.NORMAL);
             }
         }
-        // Any recorded exception, including one from a failed row or a failed move, sets the final
-        // status to warning and replaces a status set earlier.
+        // An error status set above, by a failed move or file read, stays. Otherwise any recorded
+        // exception, such as one from a failed row, sets the final status to warning.
         if (r.Exceptions.Count > 0)
         {
             r.RoutineFinalResultEnumId = RoutineFinalResultEnum.warning;

@@ -1078,13 +1078,15 @@ namespace DataManagementApp.Repositories
             if (transactionObj != null && transactionObj is SqlTransaction)
             {
                 SqlTransaction? tmp = (SqlTransaction)transactionObj;
-                if (tmp?.Connection != null)
+                // Closing the connection rolls an open transaction back and clears its Connection,
+                // so the connection is held in a local.
+                if (tmp?.Connection is SqlConnection connection)
                 {
-                    if (tmp.Connection.State == ConnectionState.Open)
+                    if (connection.State == ConnectionState.Open)
                     {
-                        tmp.Connection.Close();
+                        connection.Close();
                     }
-                    tmp.Connection.Dispose();
+                    connection.Dispose();
                 }
                 tmp.Dispose();
             }

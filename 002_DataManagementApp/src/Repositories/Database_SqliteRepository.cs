@@ -1048,15 +1048,17 @@ public class Database_SqliteRepository : IDatabase_Repository
     {
         if ((transactionObj != null) && (transactionObj is SqliteTransaction sqlTransaction))
         {
-            if (sqlTransaction?.Connection != null)
+            // Closing the connection rolls an open transaction back and clears its Connection, so
+            // the connection is held in a local.
+            if (sqlTransaction?.Connection is SqliteConnection connection)
             {
 
-                if (sqlTransaction.Connection.State == ConnectionState.Open)
+                if (connection.State == ConnectionState.Open)
                 {
-                    sqlTransaction.Connection.Close();
+                    connection.Close();
                 }
 
-                sqlTransaction.Connection.Dispose();
+                connection.Dispose();
             }
             sqlTransaction?.Dispose();
 
