@@ -108,6 +108,12 @@ public class DataManagementTests
         Assert.False((await s.Mediator.Send(new TableExistsQuery("bad"))).Data);
     }
 
+    /// <summary>Passes each report on at once, so the test can cancel while rows are read.</summary>
+    private sealed class SyncProgress(Action<ProgressReportData> report) : IProgress<ProgressReportData>
+    {
+        public void Report(ProgressReportData value) => report(value);
+    }
+
     [Fact]
     public async Task ImportRefusedOrStoppedByTheUserEndsAsSuchAndLeavesTheDatabaseFree()
     {
@@ -115,6 +121,13 @@ public class DataManagementTests
         var s = new Session("sqlite");
         var bad = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("bad.csv", "Name,select\na,1\n"), Session.Settings));
         Assert.Equal(RoutineFinalResultEnum.cancelled, bad.RoutineFinalResultEnumId);
+
+        // Stopped after the first row: nothing is imported.
+        ActionProgress reporter = null;
+        reporter = new ActionProgress(new SyncProgress(d => reporter.CancelPending |= d.LogTxt == "1 lines inserted into table"));
+        var stopped = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("measures.csv", Csv), Session.Settings, reporter));
+        Assert.Equal(RoutineFinalResultEnum.cancelled, stopped.RoutineFinalResultEnumId);
+        Assert.False((await s.Mediator.Send(new TableExistsQuery("measures"))).Data);
 
         Assert.Equal(RoutineFinalResultEnum.completed, (await s.ImportMeasures()).RoutineFinalResultEnumId);
         Assert.Equal(6, (await s.Mediator.Send(new GetTableDataQuery("measures", 0))).Data.Rows.Count);

@@ -141,7 +141,10 @@ public static class DataImport_Implementation
                 if (request.Reporter?.CancelPending == true)
                 {
                     request.Reporter?.ReportProgress(100, 1, Resources.DataImport_Implementation_RoutineStoppedManually, LineState.ERROR, LineType.NORMAL);
-                    break;
+                    r.FinalMessage = Resources.DataImport_Implementation_RoutineStoppedManually;
+                    r.RoutineFinalResultEnumId = RoutineFinalResultEnum.cancelled;
+                    // The finally block rolls the rows back and drops the temporary table.
+                    return r;
                 }
                 string[] arr = row.Split(GetDelimiterByEnum(request.Settings.Delimiter));
                 // The first line always defines the column set and creates the temporary table,
