@@ -133,6 +133,17 @@ public class DataManagementTests
         Assert.Equal(6, (await s.Mediator.Send(new GetTableDataQuery("measures", 0))).Data.Rows.Count);
     }
 
+    [Fact]
+    public async Task ImportThatFailsOnTheWayEndsInError()
+    {
+        var s = new Session("mysql");
+        await s.ImportMeasures();
+        // "order" is a word of SQL: the MySQL repository cannot create a table of that name.
+        var order = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("order.csv", "Name,Qty\npen,2\n"), Session.Settings, s.Reporter));
+        Assert.Equal(RoutineFinalResultEnum.error, order.RoutineFinalResultEnumId);
+        Assert.DoesNotContain(s.Reporter.ReportedList, l => l.LogTxt == "Final table order created");
+    }
+
     [Theory]
     [InlineData("sqlite")]
     [InlineData("mysql")]

@@ -297,7 +297,11 @@ public static class DataImport_Implementation
                 // already uses a free name.
                 if (override_ && request.Settings.TableExistsPolicy == ImportSettingsTableExistsEnum.override_)
                 {
-                    await repository.DropTable(tableName);
+                    ResponseResult? dropTable = await repository.DropTable(tableName);
+                    if (!(dropTable?.Successfull == true))
+                    {
+                        throw new Exception(dropTable?.MessageList?.FirstOrDefault());
+                    }
                 }
                 request.Reporter?.ReportProgress(90, 1, Resources.ImportRoutine_FindBestDataType, LineType.NORMAL);
                 ResponseResult? finalTable;
@@ -311,6 +315,10 @@ public static class DataImport_Implementation
                 {
                     finalTable = await repository.AddMissingColumns(tableName, cols);
                 }
+                if (!(finalTable?.Successfull == true))
+                {
+                    throw new Exception(finalTable?.MessageList?.FirstOrDefault());
+                }
                 request.Reporter?.ReportProgress(95, 1, string.Format(Resources.ImportRoutine_FinalTableCreated, tableName), LineType.NORMAL);
             }
             catch (Exception ex)
@@ -322,6 +330,7 @@ public static class DataImport_Implementation
                 // Setting this flag keeps the temporary table, so the rows loaded into it are not
                 // lost. The move below is not attempted, so no rows go into a table left in place.
                 errorPriorToImport = true;
+                return r;
             }
 
             try
