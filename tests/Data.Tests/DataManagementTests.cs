@@ -138,6 +138,13 @@ public class DataManagementTests
     {
         var s = new Session("mysql");
         await s.ImportMeasures();
+        // MariaDB refuses the text "n/a" in the numeric column X when the rows are moved.
+        Directory.CreateDirectory(Path.Combine(s.Folder, "more"));
+        var appendSettings = Session.Settings;
+        appendSettings.TableExistsPolicy = ImportSettingsTableExistsEnum.append;
+        var appended = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("more/measures.csv", "Name,X,Y,Z\nh,n/a,8,70\n"), appendSettings));
+        Assert.Equal(RoutineFinalResultEnum.error, appended.RoutineFinalResultEnumId);
+
         // "order" is a word of SQL: the MySQL repository cannot create a table of that name.
         var order = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("order.csv", "Name,Qty\npen,2\n"), Session.Settings, s.Reporter));
         Assert.Equal(RoutineFinalResultEnum.error, order.RoutineFinalResultEnumId);

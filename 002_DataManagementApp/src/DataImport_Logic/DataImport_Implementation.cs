@@ -394,7 +394,10 @@ public static class DataImport_Implementation
         }
         // An error status set above, by a failed move or file read, stays. Otherwise any recorded
         // exception, such as one from a failed row, sets the final status to warning.
-        if (r.Exceptions.Count > 0)
+        if (r.RoutineFinalResultEnumId == RoutineFinalResultEnum.error)
+        {
+        }
+        else if (r.Exceptions.Count > 0)
         {
             r.RoutineFinalResultEnumId = RoutineFinalResultEnum.warning;
         }
