@@ -149,6 +149,10 @@ public class DataManagementTests
         var order = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("order.csv", "Name,Qty\npen,2\n"), Session.Settings, s.Reporter));
         Assert.Equal(RoutineFinalResultEnum.error, order.RoutineFinalResultEnumId);
         Assert.DoesNotContain(s.Reporter.ReportedList, l => l.LogTxt == "Final table order created");
+
+        // A column named "From", another word of SQL, stops it at the temporary table.
+        var routes = await s.Mediator.Send(new ImportFileCommand(s.WriteFile("routes.csv", "From,To,Km\nGraz,Wien,200\n"), Session.Settings));
+        Assert.Equal(RoutineFinalResultEnum.error, routes.RoutineFinalResultEnumId);
     }
 
     [Theory]

@@ -184,6 +184,7 @@ public static class DataImport_Implementation
                         string cerrorMessage = string.Format(Resources.DataImport_Implementation_CreateTableFailed, createTable?.MessageList?.First());
                         request?.Reporter?.ReportProgress(100, 1, new ProgressReportData(cerrorMessage, createTable?.MessageList?.First() ?? "", LineState.ERROR, ProgressState.ERROR));
                         r.FinalMessage = cerrorMessage;
+                        r.RoutineFinalResultEnumId = RoutineFinalResultEnum.error;
                         return r;
                     }
                 }
