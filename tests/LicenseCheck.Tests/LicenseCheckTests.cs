@@ -181,6 +181,8 @@ public class LicenseCheckTests
             var shown = Ui.Find<DevExpress.Utils.Layout.TablePanel>(info, "tablePanel1").Controls.Cast<Control>().Select(c => c.Text).ToList();
             Assert.Equal(new[] { "Application", AppName, "Device UID", "AB12-CD34", "License Type", "Perpetual", "Expiration Date", "Never expire" }, shown.Take(8));
 
+            // The ProgramData folder exists once the program has saved something there; this test may run first.
+            Directory.CreateDirectory(Path.GetDirectoryName(Program.GetLicenseFilePath()));
             File.WriteAllText(Program.GetLicenseFilePath(), "local licence");
             Ui.Click(Ui.Find<SimpleButton>(info, "comRemoveLocalLicense"));
             await Ui.Until(() => form.LocalLicenseRemoved);
