@@ -256,6 +256,9 @@ public class DataManagementTests
         // Spearman with average ranks Y 1,2.5,4.5,2.5,4.5,6 and Z 1,2.5,2.5,4,5,6: sum d^2 = 6.5.
         decimal spearman = (await m.Send(new GetSpearmanRhoCorrelationCoefficientQuery("measures", "Y", "Z"))).Data;
         Assert.Equal(0.8143m, Math.Round(spearman, 4));
+        // Spearman of X and Y leaves out row f, X missing: ranks X 1..5, Y 1,2.5,4.5,2.5,4.5, sum d^2 = 5.
+        decimal spearmanXY = (await m.Send(new GetSpearmanRhoCorrelationCoefficientQuery("measures", "X", "Y"))).Data;
+        Assert.Equal(0.75m, Math.Round(spearmanXY, 4));
 
         var freq = (await m.Send(new GetFrequencyDistributionQuery("measures", "Y"))).Data;
         Assert.Equal([(2m, 1), (4m, 2), (5m, 2), (7m, 1)], freq.Select(f => (f.Value, f.Frequency)));

@@ -864,6 +864,7 @@ public class Database_SqliteRepository : IDatabase_Repository
 			                            RANK() OVER (ORDER BY [{columnName2}]) +(COUNT(*) OVER (partition by [{columnName2}]) - 1)/2.0 AS rk_x,
 			                            RANK() OVER (order by [{columnName1}]) +(COUNT(*) over (partition by [{columnName1}]) - 1)/2.0 AS rk_y
 	                            FROM [{tableName}]
+	                            WHERE [{columnName1}] IS NOT NULL AND [{columnName2}] IS NOT NULL
                             )
                             SELECT
 		                            1e0 -
