@@ -298,6 +298,22 @@ public class DataManagementTests
     }
 
     [Fact]
+    public async Task MySqlInsertReadsDatesInTheGivenFormat()
+    {
+        var s = new Session("mysql");
+        var cols = new Dictionary<int, ImportFile_TableColumn> { [0] = new() { Name = "Day", TableColumnType = DataTypeEnum._datetime } };
+        Assert.True((await s.Mediator.Send(new CreateTableCommand("days", cols, false))).Successfull);
+        var dayMonthYear = new DateFormatParameters(DateFormatEnum.day_month_year, DateFormat_SeperatorEnum.Dash,
+            DateFormat_YearEnum.FourDigits, TimeFormatEnum.none, DateFormat_HourEnum.TwentyFourBase, false);
+        foreach (string day in new[] { "15-01-2024", "05-02-2024" })
+        {
+            Assert.True((await s.Mediator.Send(new InsertIntoCommand("days", new() { [0] = day }, cols, [], true, dayMonthYear))).Successfull);
+        }
+        var data = (await s.Mediator.Send(new GetTableDataQuery("days", 0))).Data;
+        Assert.Equal([new DateTime(2024, 1, 15), new DateTime(2024, 2, 5)], data.Rows.Cast<DataRow>().Select(r => r["Day"] as DateTime?));
+    }
+
+    [Fact]
     public async Task MySqlBigintColumnGetsStatistics()
     {
         // MySQL names the type "bigint" in the schema; read as unknown, the column had no statistics.

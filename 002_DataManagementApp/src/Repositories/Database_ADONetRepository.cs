@@ -195,9 +195,9 @@ namespace DataManagementApp.Repositories
         {
             List<SqlParameter>? paraList = null;
             string selectCols = "";
-            string queryStr = $@"INSERT INTO [{tableName}] ({GetColumnListForInsertInto(colList, dateFormatParameters?.GetDateFormatString_SqlServer() 
-                ?? DateFormatParameters.GetDefaultDateFormatString_SqlServer(), out selectCols)}) " +
-                                $"VALUES ({GetColumnValuesForInsertInto(colList, row, nullRepresentative, treatEmptyStringAsNull, out paraList)})";
+            string format = dateFormatParameters?.GetDateFormatString_SqlServer() ?? DateFormatParameters.GetDefaultDateFormatString_SqlServer();
+            string queryStr = $@"INSERT INTO [{tableName}] ({GetColumnListForInsertInto(colList, format, out selectCols)}) " +
+                                $"VALUES ({GetColumnValuesForInsertInto(colList, row, nullRepresentative, treatEmptyStringAsNull, format, out paraList)})";
             
             try
             {
@@ -527,7 +527,7 @@ namespace DataManagementApp.Repositories
         /// Col is not identity
         /// </summary>
         private string GetColumnValuesForInsertInto(Dictionary<int, ImportFile_TableColumn> colList, Dictionary<int, string> row,
-            List<string> nullRepresentative, bool treatEmptyStringAsNull, out List<SqlParameter> plist)
+            List<string> nullRepresentative, bool treatEmptyStringAsNull, string dateFormat, out List<SqlParameter> plist)
         {
             plist = new List<SqlParameter>();
 
@@ -547,19 +547,16 @@ namespace DataManagementApp.Repositories
 
                     if(val != DBNull.Value && colList[key].TableColumnType == DataTypeEnum._datetime)
                     {
-                        val = ((string)row[key]).ToDateTime(DateTime.MinValue);
-                        if((DateTime)val == DateTime.MinValue)
-                        {
-                            val = DBNull.Value;
-                        }
-                        para = new SqlParameter(paraName, val) { SqlDbType = SqlDbType.DateTime };
+                        // The text is read in the given date style, as MoveDataToOtherTable reads it.
+                        para = new SqlParameter(paraName, val);
+                        res += $"TRY_CONVERT(DATETIME, @{paraName}, {dateFormat}),";
                     }
                     else
                     {
                         para = new SqlParameter(paraName, val);
+                        res += $"@{paraName},";
                     }
                     
-                    res += $"@{paraName},";
                     plist.Add(para);
                 }
             }

@@ -304,7 +304,7 @@ namespace DataManagementApp.Repositories
             string dateFormat = dateFormatParameters != null ? dateFormatParameters.GetDateFormatString_MySql() : DateFormatParameters.GetDefaultDateFormatString_MySql();
 
             string insColList = GetColumnListForInsertInto(colList, dateFormat, out selColList);
-            string queInsert = @$"INSERT INTO [{tableName}] ({insColList}) VALUES ({GetColumnValuesForInsertInto(colList, row, nullRepresentative, treatEmptyStringAsNull, out _parameters)})";
+            string queInsert = @$"INSERT INTO [{tableName}] ({insColList}) VALUES ({GetColumnValuesForInsertInto(colList, row, nullRepresentative, treatEmptyStringAsNull, dateFormat, out _parameters)})";
 
             try
             {
@@ -654,7 +654,7 @@ namespace DataManagementApp.Repositories
             return l;
         }
 
-        private string GetColumnValuesForInsertInto(Dictionary<int, ImportFile_TableColumn> colList, Dictionary<int, string> row5, List<string> nullRepresentative, bool treatEmptyStringAsNull, out List<MySqlParameter> plist)
+        private string GetColumnValuesForInsertInto(Dictionary<int, ImportFile_TableColumn> colList, Dictionary<int, string> row5, List<string> nullRepresentative, bool treatEmptyStringAsNull, string dateFormat, out List<MySqlParameter> plist)
         {
             plist = new List<MySqlParameter>();
 
@@ -684,20 +684,16 @@ namespace DataManagementApp.Repositories
 
                     if (o != DBNull.Value && colList[i].TableColumnType == DataTypeEnum._datetime)
                     {
-                        o = row5[i].ToDateTime(DateTime.MinValue);
-                        if ((DateTime)o == DateTime.MinValue)
-                        {
-                            o = DBNull.Value;
-                        }
-                        param = new MySqlParameter(colName, o) { MySqlDbType = MySqlDbType.DateTime };
-                        
+                        // The text is read in the given date format, as MoveDataToOtherTable reads it.
+                        param = new MySqlParameter(colName, o);
+                        l += $"STR_TO_DATE(@{colName}, '{dateFormat}'),";
                     }
                     else
                     {
                         param = new MySqlParameter(colName, o);
+                        l += @"@" + colName + ",";
                     }
 
-                    l += @"@" + colName + ",";
                     plist.Add(param);
                 }
             }
