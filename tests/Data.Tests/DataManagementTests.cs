@@ -298,6 +298,16 @@ public class DataManagementTests
     }
 
     [Fact]
+    public async Task SqliteColumnWithASpaceInItsNameGetsStatistics()
+    {
+        var s = new Session("sqlite");
+        await s.ImportMeasures();
+        Assert.True((await s.Mediator.Send(new CopyDataToNewTableByQueryCommand("spaced", "SELECT X AS [X value] FROM measures"))).Successfull);
+        var stat = (await s.Mediator.Send(new GetColumnStatisticResultsQuery("spaced", "X value"))).Data;
+        Assert.Equal("1", stat.StatisticsItemList.Single(i => i.Title == "Missing Values").Value);
+    }
+
+    [Fact]
     public async Task MySqlInsertReadsDatesInTheGivenFormat()
     {
         var s = new Session("mysql");

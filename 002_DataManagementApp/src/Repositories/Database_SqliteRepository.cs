@@ -687,7 +687,7 @@ public class Database_SqliteRepository : IDatabase_Repository
                                     {modeResults.MaxModeFrequency}  AS [Max Mode Frequency],
                                     {v}  AS [Variance],
 		                            sqrt({v}) AS [Standard Deviation],
-                                    (SELECT COUNT(*) FROM [{tableName}] WHERE {colName} IS NULL) AS [Missing Values]
+                                    (SELECT COUNT(*) FROM [{tableName}] WHERE [{colName}] IS NULL) AS [Missing Values]
                             FROM [{tableName}]
                             WHERE [{colName}] IS NOT NULL;");
 
