@@ -73,6 +73,10 @@ public class DataManagementTests
         Assert.Equal(["Name", "X", "Y", "Z"], pre.Columns.Values.Select(c => c.Name));
         Assert.Equal("measures", pre.DbTableName);
         Assert.Equal(6, pre.ImportedDt.Rows.Count);
+        // A row with more fields than the first line: the preview shows the fields of the columns,
+        // as the import takes them.
+        var wide = await s.Mediator.Send(new RunImportPrecheckCommand(s.WriteFile("wide.csv", "Name,X\na,1,extra\n"), Session.Settings));
+        Assert.Equal(["[a]", "[1]"], wide.ImportedDt.Rows[0].ItemArray.Cast<string>());
 
         var result = await s.ImportMeasures();
         Assert.Equal(RoutineFinalResultEnum.completed, result.RoutineFinalResultEnumId);

@@ -702,10 +702,10 @@ public static class DataImport_Implementation
         foreach (int row in data.Keys)
         {
             DataRow dr = dt.NewRow();
-            foreach (int col in data[row].Keys)
+            foreach (int col in data[row].Keys.Where(c => c < dt.Columns.Count))
             {
-                // Values are set by column position, so a row with more fields than columns throws
-                // here.
+                // Values are set by column position; fields beyond the columns are left out, as
+                // the import leaves them out.
                 dr[col] = data[row][col];
             }
             dt.Rows.Add(dr);
