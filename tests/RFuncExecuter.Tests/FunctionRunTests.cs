@@ -56,6 +56,32 @@ public class FunctionRunTests
         }
     }
 
+    [Fact]
+    public void Clustering_keeps_two_groups_far_apart_in_separate_clusters()
+    {
+        // An Rscript front end that sources the function's script and then runs it on ten rows in
+        // two groups far apart (rows 1-5 near 0, rows 6-10 near 100), printing what it gave back.
+        string dir = Path.Combine(Path.GetTempPath(), "rfunc-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        string rscript = Path.Combine(dir, "Rscript");
+        string run = Path.Combine(dir, "run.R");
+        File.WriteAllText(run, "set.seed(1)\nd <- cbind(c(1:5, 101:105), c(2, 1, 4, 3, 5, 102, 101, 104, 103, 105))\n"
+            + "if (exists('bclus')) { m <- bclus(d, 2); cat(max(m[1:5, 6:10]), m[1, 2] > 0) }\n");
+        File.WriteAllText(rscript, "#!/bin/sh\nexec /usr/bin/Rscript -e 'source(commandArgs(TRUE)[1]); source(\"" + run + "\")' \"$@\"\n");
+        Process.Start("chmod", "+x " + rscript).WaitForExit();
+        string input = Path.Combine(dir, "input.csv");
+        File.WriteAllText(input, "a,b\n1,2\n");
+
+        using (var form = new Form1())
+        {
+            form.Show();
+            Find<Control>(form, "tRScript").Text = rscript;
+            // No pair across the groups ever shares a cluster; rows 1 and 2 sometimes do.
+            Assert.Equal(new[] { "bclus: 0 TRUE" }, ClickFunction(form, "bclus", input));
+        }
+        Directory.Delete(dir, true);
+    }
+
     static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
     /// <summary>
