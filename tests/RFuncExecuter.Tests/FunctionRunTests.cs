@@ -66,7 +66,8 @@ public class FunctionRunTests
         string rscript = Path.Combine(dir, "Rscript");
         string run = Path.Combine(dir, "run.R");
         File.WriteAllText(run, "set.seed(1)\nd <- cbind(c(1:5, 101:105), c(2, 1, 4, 3, 5, 102, 101, 104, 103, 105))\n"
-            + "if (exists('bclus')) { m <- bclus(d, 2); cat(max(m[1:5, 6:10]), m[1, 2] > 0) }\n");
+            + "if (exists('bclus')) { m <- bclus(d, 2); cat(max(m[1:5, 6:10]), m[1, 2] > 0) }\n"
+            + "if (exists('fclus')) { r <- fclus(d, 2); a <- r$cluster_assignments; cat(all(a[1:5] == a[1]), all(a[6:10] != a[1]), r$belief_matrix[1, a[1]] > 0.9) }\n");
         File.WriteAllText(rscript, "#!/bin/sh\nexec /usr/bin/Rscript -e 'source(commandArgs(TRUE)[1]); source(\"" + run + "\")' \"$@\"\n");
         Process.Start("chmod", "+x " + rscript).WaitForExit();
         string input = Path.Combine(dir, "input.csv");
@@ -78,6 +79,8 @@ public class FunctionRunTests
             Find<Control>(form, "tRScript").Text = rscript;
             // No pair across the groups ever shares a cluster; rows 1 and 2 sometimes do.
             Assert.Equal(new[] { "bclus: 0 TRUE" }, ClickFunction(form, "bclus", input));
+            // Each group is one cluster, and row 1 belongs to its own cluster almost wholly.
+            Assert.Equal(new[] { "fclus: TRUE TRUE TRUE" }, ClickFunction(form, "fclus", input));
         }
         Directory.Delete(dir, true);
     }
