@@ -85,6 +85,38 @@ public class FunctionRunTests
         Directory.Delete(dir, true);
     }
 
+    [Fact]
+    public void A_run_that_fails_shows_the_cause()
+    {
+        // The script is written to a temporary file in the Streams folder of the settings folder;
+        // here a file of that name stands in the way, so the folder cannot be made.
+        string dir = Path.Combine(Path.GetTempPath(), "rfunc-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "Streams"), "");
+        string input = Path.Combine(dir, "input.csv");
+        File.WriteAllText(input, "a,b\n1,2\n");
+        string cause = null;
+        try { Directory.CreateDirectory(Path.Combine(dir, "Streams")); }
+        catch (IOException ex) { cause = ex.Message; }
+        Assert.NotNull(cause);
+
+        string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+        try
+        {
+            using var form = new Form1();
+            form.Show();
+            Find<Control>(form, "tRScript").Text = "/usr/bin/Rscript";
+            foreach (var function in new[] { "fit_cvae", "bclus", "mi_clus" })
+                Assert.Equal(new[] { ": " + cause }, ClickFunction(form, function, input));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+        }
+        Directory.Delete(dir, true);
+    }
+
     static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
     /// <summary>
