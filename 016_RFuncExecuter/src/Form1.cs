@@ -369,7 +369,7 @@ namespace R_Func_Executer
                                 // The mutual information is divided by the larger of the two
                                 // entropies. With MI 0.5 and entropies 1.0 and 0.8, the result is
                                 // 0.5. Two constant vectors give a zero denominator.
-                                ShowOutput(function, RStreams.RunScriptByScript(tRScript.Text, "\r\nmi_clus <- function(cluster_assignments1, cluster_assignments2) {\r\n  # Load the entropy package for mutual information computation\r\n  library(entropy)\r\n\r\n  mi <- mi.empirical(cluster_assignments1, cluster_assignments2)\r\n  max_entropy <- max(entropy.empirical(cluster_assignments1), entropy.empirical(cluster_assignments2))\r\n\r\n  nmi <- mi / max_entropy\r\n\r\n  return(nmi)\r\n}", args));
+                                ShowOutput(function, RStreams.RunScriptByScript(tRScript.Text, "\r\nmi_clus <- function(cluster_assignments1, cluster_assignments2) {\r\n  # Load the entropy package for mutual information computation\r\n  library(entropy)\r\n\r\n  mi <- mi.empirical(table(cluster_assignments1, cluster_assignments2))\r\n  max_entropy <- max(entropy.empirical(table(cluster_assignments1)), entropy.empirical(table(cluster_assignments2)))\r\n\r\n  nmi <- mi / max_entropy\r\n\r\n  return(nmi)\r\n}", args));
                             }
                             catch (Exception ex)
                             {
