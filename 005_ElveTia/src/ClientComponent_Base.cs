@@ -228,8 +228,8 @@ namespace ElveTia
         }
 
         /// <summary>
-        /// async void: an exception from Login is not caught here and escapes to the caller's
-        /// synchronization context.
+        /// async void: an exception from Login is caught here, since nothing awaits this method; a
+        /// failed login raises no LoggedIn and leaves SenderId empty until the next Connected.
         /// </summary>
         private async void Connection_StateChanged(StateChange obj)
         {
@@ -238,7 +238,14 @@ namespace ElveTia
             // has been assigned yet.
             if (obj.NewState == ConnectionState.Connected && this.SenderId == "")
             {
-                await Login();
+                try
+                {
+                    await Login();
+                }
+                catch (Exception)
+                {
+                    // Not logged in: SenderId stays empty and LoggedIn is not raised.
+                }
             }
 
             if (ConnectionStateChanged != null)

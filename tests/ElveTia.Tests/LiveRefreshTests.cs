@@ -3,6 +3,7 @@ using System.Net.Sockets;
 using ElveTia.Enums;
 using ElveTia.SubscriberPack;
 using Microsoft.AspNet.SignalR.Client;
+using Microsoft.AspNetCore.Builder;
 using Xunit;
 using static ElveTia.Tests.HubFixture;
 
@@ -199,6 +200,35 @@ namespace ElveTia.Tests
             var component = new ClientComponent_Base { HostUrl = hub.HostUrl, API_GUID = apiGuid };
             await LogIn(component.Heartbeat, h => component.LoggedIn += h);
             Assert.Equal(ConnectionState.Connected, component.ConnectionState);
+        }
+
+        [Fact]
+        public async Task Base_component_whose_automatic_login_fails_still_reports_connected()
+        {
+            // A hub that refuses every call: the login sent on reaching Connected fails.
+            var refusing = SignalRHub.HubServer.Build("http://127.0.0.1:0");
+            refusing.Use(async (ctx, next) =>
+            {
+                if (ctx.Request.Path.Value.EndsWith("/send")) ctx.Response.StatusCode = 500;
+                else await next();
+            });
+            await refusing.StartAsync();
+            try
+            {
+                var component = new ClientComponent_Base { HostUrl = refusing.Urls.First(), API_GUID = apiGuid };
+                var (up, onUp) = Next<bool>();
+                component.ConnectionStateChanged += (s, e) => { if (e.StateChangeObj.NewState == ConnectionState.Connected) onUp(true); };
+
+                await component.Connect();
+
+                Assert.True(await Within(up));
+                Assert.Equal("", component.SenderId);
+                component.Connection.Stop();
+            }
+            finally
+            {
+                await refusing.DisposeAsync();
+            }
         }
 
         [Fact]
