@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using DevExpress.XtraEditors;
@@ -162,6 +163,34 @@ public class DbDialogTests
         Assert.Equal("Data Source=" + file + ";", result);
         Assert.Equal(result, Config(settings)["ConnectionStrings:Main"]);
         Assert.Equal("3", Config(settings)["ConnectionStrings:Main_Provider"]);
+    }
+
+    class OldDatabaseForm : FrmDatabaseSpecification_Old
+    {
+        public OldDatabaseForm() : base((t, db, s) => null!, (t, db) => null!, (t, db) => null!) { }
+        public void ListDone(RunWorkerCompletedEventArgs e) => bw_RefreshDBList_RunWorkerCompleted(this, e);
+    }
+
+    class DatabaseForm : FrmDatabaseSpecification
+    {
+        public DatabaseForm() : base((t, db, s) => null!, (t, db) => null!, (t, db) => null!) { }
+        public void ListDone(RunWorkerCompletedEventArgs e) => bw_RefreshDBList_RunWorkerCompleted(this, e);
+    }
+
+    [Fact]
+    public void database_list_query_that_fails_after_connecting_gives_the_failure_message()
+    {
+        // The worker's query threw (e.g. no right to list the databases): the worker ends with that error.
+        var failed = new RunWorkerCompletedEventArgs(null, new InvalidOperationException("EXECUTE permission denied on sp_databases"), false);
+        Ui.Run(() =>
+        {
+            using var oldForm = new OldDatabaseForm();
+            oldForm.ListDone(failed);
+            using var form = new DatabaseForm();
+            form.ListDone(failed);
+        });
+
+        Assert.Equal(new[] { Text("ConnectionTestFail"), Text("ConnectionTestFail") }, Ui.Messages);
     }
 
     [Fact]

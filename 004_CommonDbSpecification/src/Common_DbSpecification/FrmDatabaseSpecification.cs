@@ -436,7 +436,7 @@ namespace Common_DbSpecification
 
         protected virtual void bw_RefreshDBList_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if(e.Result is SqlDataReader)
+            if(e.Error == null && e.Result is SqlDataReader)
             {
                 SqlDataReader reader = (SqlDataReader)e.Result;
                 List<string> databaseList = new List<string>();

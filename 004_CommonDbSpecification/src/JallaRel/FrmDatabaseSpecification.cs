@@ -490,7 +490,7 @@ namespace JallaRel
 
         protected virtual void bw_RefreshDBList_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result is SqlDataReader)
+            if (e.Error == null && e.Result is SqlDataReader)
             {
                 using SqlDataReader reader = (SqlDataReader)e.Result;
 
