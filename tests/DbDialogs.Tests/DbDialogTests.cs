@@ -165,6 +165,37 @@ public class DbDialogTests
         Assert.Equal("3", Config(settings)["ConnectionStrings:Main_Provider"]);
     }
 
+    [Fact]
+    public void sql_server_encrypt_is_loaded_from_the_saved_connection_and_follows_the_box()
+    {
+        var settings = NewPath(".json");
+        File.WriteAllText(settings, "{ \"DataProvider\": \"6\", \"Server\": \"db.example\", \"Database\": \"Shop\", \"AuthenticationMode\": \"0\", \"Encrypt\": \"1\", "
+            + "\"UserId\": \"" + "sa".Encode() + "\", \"Password\": \"" + "pw".Encode() + "\" }");
+        string loaded = "", unticked = "", ticked = "";
+        Ui.Run(() =>
+        {
+            using var dialog = new FrmDbTokenSpecification(Config(settings), "", true, true, (p, db, s) => null!, (p, db) => null, (p, db) => null);
+            dialog.Show();
+            Application.DoEvents();
+            loaded = dialog._Token!.GetConnectionString_ByVars_Decoded();
+            // The user ticks or unticks Encrypt, then edits the user name, which builds the token anew.
+            var encrypt = Ui.Get<CheckEdit>(Ui.Get<Control>(dialog, "ucDatabaseSpecification1"), "cEncrypt");
+            var user = Ui.Get<Control>(Ui.Get<Control>(dialog, "ucAuthentication1"), "tUsername");
+            encrypt.Checked = false;
+            Ui.Type(user, "sa2");
+            unticked = dialog._Token!.GetConnectionString_ByVars_Decoded();
+            encrypt.Checked = true;
+            Ui.Type(user, "sa3");
+            ticked = dialog._Token!.GetConnectionString_ByVars_Decoded();
+        });
+
+        Assert.Contains("Encrypt=True;", loaded);
+        Assert.Contains("User ID=sa2;", unticked);
+        Assert.Contains("Encrypt=False;", unticked);
+        Assert.Contains("User ID=sa3;", ticked);
+        Assert.Contains("Encrypt=True;", ticked);
+    }
+
     class OldDatabaseForm : FrmDatabaseSpecification_Old
     {
         public OldDatabaseForm() : base((t, db, s) => null!, (t, db) => null!, (t, db) => null!) { }

@@ -160,10 +160,11 @@ public class ucDatabaseSpecification : XtraUserControl
             {
                 cAssynchronousProcessing.Checked = ((SQLServer)_token).AsynchronousProcessing;
                 nPackageSize.EditValue = ((SQLServer)_token).PacketSize;
+                cEncrypt.Checked = ((SQLServer)_token).Encrypt == 1;
             }
 
             // Each SQL Server token type is checked separately. The async and packet-size fields
-            // are read per concrete type, not through a shared interface.
+            // are read per concrete type, not through a shared interface; only SQLServer has Encrypt.
             if (_token is SQLServer_ByIPAddress)
             {
                 cAssynchronousProcessing.Checked = ((SQLServer_ByIPAddress)_token).AsynchronousProcessing;
@@ -194,6 +195,7 @@ public class ucDatabaseSpecification : XtraUserControl
             {
                 ((SQLServer)_Token).AsynchronousProcessing = cAssynchronousProcessing.Checked;
                 ((SQLServer)_Token).PacketSize = nPackageSize.EditValue.ToInt();
+                ((SQLServer)_Token).Encrypt = cEncrypt.Checked ? 1 : 0;
             }
 
             if (_Token is SQLServer_ByIPAddress)
@@ -709,6 +711,7 @@ public class ucDatabaseSpecification : XtraUserControl
         cEncrypt.Size = new Size(378, 20);
         cEncrypt.StyleController = layoutControl1;
         cEncrypt.TabIndex = 6;
+        cEncrypt.EditValueChanged += Ctrl_EditValueChanged;
         // 
         // lciEncrypt
         // 

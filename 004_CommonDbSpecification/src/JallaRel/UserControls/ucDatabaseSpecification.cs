@@ -146,11 +146,12 @@ namespace JallaRel.UserControls
                 cTrustServerCertificate.Checked = ((ISqlConnectionToken)_token).TrustServerCertificate;
 
                 // A token is expected to match only one of these two SQL Server kinds; both blocks
-                // copy the same two settings.
+                // copy the same two settings, and only SQLServer has Encrypt.
                 if (_token is GarmeVo.DataProviderConnection.DataConnectionToken.SQLServer)
                 {
                     cAssynchronousProcessing.Checked = ((GarmeVo.DataProviderConnection.DataConnectionToken.SQLServer)_token).AsynchronousProcessing;
                     nPackageSize.EditValue = ((GarmeVo.DataProviderConnection.DataConnectionToken.SQLServer)_token).PacketSize;
+                    cEncrypt.Checked = ((GarmeVo.DataProviderConnection.DataConnectionToken.SQLServer)_token).Encrypt == 1;
                 }
                 if (_token is SQLServer_ByIPAddress)
                 {
@@ -189,6 +190,7 @@ namespace JallaRel.UserControls
                 {
                     ((GarmeVo.DataProviderConnection.DataConnectionToken.SQLServer)t).AsynchronousProcessing = cAssynchronousProcessing.Checked;
                     ((GarmeVo.DataProviderConnection.DataConnectionToken.SQLServer)t).PacketSize = nPackageSize.EditValue.ToInt();
+                    ((GarmeVo.DataProviderConnection.DataConnectionToken.SQLServer)t).Encrypt = cEncrypt.Checked ? 1 : 0;
                 }
                 if (t is SQLServer_ByIPAddress)
                 {
