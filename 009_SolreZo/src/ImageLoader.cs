@@ -60,8 +60,8 @@ namespace SolreZo
         }
 
         /// <summary>
-        /// Encodes with the first format in enum order that succeeds, using the same rule as
-        /// ImageToByteArray(SKImage).
+        /// Encodes with Png, or else the first other format in enum order that succeeds, using the
+        /// same rule as ImageToByteArray(SKImage).
         /// </summary>
         public static Stream? LoadStreamFromSkImage(SKImage? image)
         {
@@ -182,17 +182,17 @@ namespace SolreZo
         }
 
         /// <summary>
-        /// Tries each SKEncodedImageFormat in enum order and keeps the first that SkiaSharp can
-        /// encode. The order of the enum therefore decides the output format, and Png is reported
-        /// when nothing was encoded.
+        /// Tries Png first, which loses no quality and keeps the alpha channel, then each other
+        /// SKEncodedImageFormat in enum order, and keeps the first that SkiaSharp can encode. Png
+        /// is reported when nothing was encoded.
         /// </summary>
         public static byte[]? ImageToByteArray(SKImage? skImage, out SKEncodedImageFormat detectedFormat)
         {
             detectedFormat = SKEncodedImageFormat.Png; // default
             if (skImage == null)
                 return null;
-            // Try each format in enum order
-            foreach (SKEncodedImageFormat fmt in Enum.GetValues(typeof(SKEncodedImageFormat)))
+            // Try Png, then each other format in enum order
+            foreach (SKEncodedImageFormat fmt in Enum.GetValues(typeof(SKEncodedImageFormat)).Cast<SKEncodedImageFormat>().OrderBy(f => f != SKEncodedImageFormat.Png))
             {
                 using (SKData? data = skImage.Encode(fmt, 100))
                 {

@@ -138,8 +138,8 @@ namespace SolreZo
         }
 
         /// <summary>
-        /// Encodes the image first, with the format taken from enum order, then decodes it again so
-        /// the origin can be read. Encoded image data often carries no EXIF origin, which leaves
+        /// Encodes the image first, as Png by the rule of ImageToByteArray(SKImage), then decodes it
+        /// again so the origin can be read. Encoded image data often carries no EXIF origin, which leaves
         /// the pixels unchanged.
         /// </summary>
         public static SKImage? FixImageOrientationToImage(SKImage? image, out float width, out float height, out SKCodec? codec, int qualityPercent = 100)
@@ -410,7 +410,7 @@ namespace SolreZo
         public static byte[]? GetThumbnailBytes(SKImage? image, SKSize size)
         {
             // This overload encodes, decodes and resizes the image. Its result is encoded again
-            // with the first format that succeeds, not necessarily JPEG.
+            // by the rule of ImageToByteArray(SKImage), as Png, not JPEG.
             SKImage img = GetThumbnailJpg(ImageLoader.LoadStreamFromSkImage(image), size, true, ThumbnailQualityPercent);
             if (img != null)
                 return ImageLoader.ImageToByteArray(img);
