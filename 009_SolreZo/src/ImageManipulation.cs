@@ -193,9 +193,9 @@ namespace SolreZo
         }
 
         /// <summary>
-        /// Decodes the stream and draws it into a width x height surface, applying the EXIF origin.
-        /// The float sizes are cut to int, so 299.9 becomes 299. The format and quality are not
-        /// used at this stage.
+        /// Decodes the stream and draws it into a width x height surface, applying the EXIF origin;
+        /// an origin that swaps the axes gives a height x width surface. The float sizes are cut
+        /// to int, so 299.9 becomes 299. The format and quality are not used at this stage.
         /// </summary>
         public static SKImage? FixImageOrientationToImage_Resize(Stream stream, float width, float height, SKEncodedImageFormat imageFormat, int qualityPercent = 100)
         {
@@ -215,8 +215,8 @@ namespace SolreZo
             {
                 using (var originalBitmap = SKBitmap.Decode(codec))
                 {
-                    // For the axis-swapping origins below, the target size is replaced by the
-                    // bitmap's transposed size, which discards the requested width and height.
+                    // For the axis-swapping origins below, the requested width and height are
+                    // swapped, so the upright result is height x width.
                     float useWidth = width;
                     float useHeight = height;
                     Action<SKCanvas> adjustOrientation = (canvas) => { };
@@ -232,8 +232,8 @@ namespace SolreZo
                             adjustOrientation = (canvas) => { canvas.Scale(1, -1, useWidth / 2, useHeight / 2); };
                             break;
                         case SKEncodedOrigin.LeftTop:
-                            useWidth = originalBitmap.Height;
-                            useHeight = originalBitmap.Width;
+                            useWidth = height;
+                            useHeight = width;
                             adjustOrientation = (canvas) =>
                             {
                                 canvas.RotateDegrees(90, useWidth / 2, useHeight / 2);
@@ -241,8 +241,8 @@ namespace SolreZo
                             };
                             break;
                         case SKEncodedOrigin.RightTop:
-                            useWidth = originalBitmap.Height;
-                            useHeight = originalBitmap.Width;
+                            useWidth = height;
+                            useHeight = width;
                             adjustOrientation = (canvas) =>
                             {
                                 canvas.RotateDegrees(90, useWidth / 2, useHeight / 2);
@@ -250,8 +250,8 @@ namespace SolreZo
                             };
                             break;
                         case SKEncodedOrigin.RightBottom:
-                            useWidth = originalBitmap.Height;
-                            useHeight = originalBitmap.Width;
+                            useWidth = height;
+                            useHeight = width;
                             adjustOrientation = (canvas) =>
                             {
                                 canvas.RotateDegrees(90, useWidth / 2, useHeight / 2);
@@ -259,8 +259,8 @@ namespace SolreZo
                             };
                             break;
                         case SKEncodedOrigin.LeftBottom:
-                            useWidth = originalBitmap.Height;
-                            useHeight = originalBitmap.Width;
+                            useWidth = height;
+                            useHeight = width;
                             adjustOrientation = (canvas) =>
                             {
                                 canvas.RotateDegrees(90, useWidth / 2, useHeight / 2);
