@@ -338,9 +338,9 @@ namespace SolreZo
             {
                 // Ignore if seek not supported
             }
-            // The loader applies no orientation fix. The orientation step comes later, in
-            // FixImageOrientationToImage_Resize, and only when a resize happens.
-            SKImage? originalImg = ImageLoader.LoadSKImageFromStream(stream, out _, out _, out _);
+            // The EXIF orientation is applied while the stream still carries it, as the image is
+            // encoded again without it before any resize.
+            SKImage? originalImg = FixImageOrientationToImage(stream, out _, out _, out _);
             return Resize_JpgLightVersion(originalImg, maxSize, keepRatio, format, qualityPercent);
         }
 
