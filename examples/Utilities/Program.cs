@@ -124,7 +124,7 @@ public static class Program
 
         byte[]? thumbnail = ImageManipulation.GetThumbnailBytes(File.ReadAllBytes(file));
         using SKImage thumbnailImage = SKImage.FromEncodedData(thumbnail);
-        Save(Path.Combine(outputFolder, name + "-thumbnail.jpg"), thumbnail, $"{thumbnailImage.Width}x{thumbnailImage.Height}");
+        Save(Path.Combine(outputFolder, name + "-thumbnail.png"), thumbnail, $"{thumbnailImage.Width}x{thumbnailImage.Height}");
         return 0;
     }
 
