@@ -40,7 +40,14 @@ namespace VelvaTor
       using (var c = new NpgsqlConnection(FixConnectionTimeout(_connectionString)))
       {
         c.Open();
-        IEnumerable<T> res = c.Query<T>(sql, prmList, buffered: true, commandTimeout: timeOut > 0 ? timeOut : null);
+        List<T> res = new List<T>();
+        using (IDataReader dr = c.ExecuteReader(sql, prmList, null, timeOut > 0 ? timeOut : null))
+        {
+          while (dr.Read())
+          {
+            res.Add(GetObjByDataReader(dr));
+          }
+        }
         c.Close();
 
         return res;
@@ -59,17 +66,24 @@ namespace VelvaTor
         connection.Open();
 
         // Führe die Abfrage aus und speichere das Ergebnis in einer Liste
-        IEnumerable<T> res = connection.Query<T>(
+        List<T> res = new List<T>();
+        using (IDataReader dr = connection.ExecuteReader(
             sql,
             prmList,
-            buffered: true,
+            null,
 
-            commandTimeout: timeOut > 0 ? timeOut : null);
+            timeOut > 0 ? timeOut : null))
+        {
+          while (dr.Read())
+          {
+            res.Add(GetObjByDataReader(dr));
+          }
+        }
 
         connection.Close();
 
         // Gebe die Liste der Ergebnisse als Task zurück
-        return Task.FromResult(res);
+        return Task.FromResult<IEnumerable<T>>(res);
       }
     }
 
@@ -81,7 +95,14 @@ namespace VelvaTor
       {
 
         c.Open();
-        IEnumerable<T> res = c.Query<T>(sql, prmList, buffered: true, commandTimeout: timeOut > 0 ? timeOut : null);
+        List<T> res = new List<T>();
+        using (IDataReader dr = c.ExecuteReader(sql, prmList, null, timeOut > 0 ? timeOut : null))
+        {
+          while (dr.Read())
+          {
+            res.Add(GetObjByDataReader(dr, asEdited));
+          }
+        }
         c.Close();
         return res;
       }
@@ -95,7 +116,14 @@ namespace VelvaTor
       {
         {
           c.Open();
-          T res = c.QueryFirstOrDefault<T>(sql, prmList);
+          T res = default;
+          using (IDataReader dr = c.ExecuteReader(sql, prmList))
+          {
+            if (dr.Read())
+            {
+              res = GetObjByDataReader(dr);
+            }
+          }
           c.Close();
           return res;
         }
@@ -313,7 +341,7 @@ namespace VelvaTor
     public static IEnumerable<T> SelectLimitedFromDB<T>(ICommonRepository<T> rep,
       string sql, string _connectionString, DynamicParameters prmList = null)
     {
-      return SelectFromDB(dr => { return rep.GetEmptyEntity(); }, sql, _connectionString, prmList);
+      return SelectFromDB(dr => { return GetObjByLimitedDataReader(dr, rep); }, sql, _connectionString, prmList);
     }
 
     public static List<LookupListPropertyStruct> GetLookupListProperties(Type t)

@@ -66,6 +66,13 @@ public class CommandTests
         Assert.Equal(2L, PostgreSql.ExecuteScalar<long>("SELECT COUNT(*) FROM item", cs));
         Assert.Equal(2, PostgreSql.Select("SELECT * FROM item", cs).Rows.Count);
         Assert.Equal(["b"], PostgreSql.SelectFromDB(dr => dr["name"].ToString(), "SELECT name FROM item WHERE id = @id", cs, new DynamicParameters(new { id = 2 })));
+
+        // Each select builds its rows with the given function, not by column names.
+        const string both = "SELECT id, name FROM item ORDER BY id";
+        Assert.Equal(["1:a", "2:b"], PostgreSql.SelectFromDB(dr => $"{dr["id"]}:{dr["name"]}", both, cs));
+        Assert.Equal(["1:a", "2:b"], PostgreSql.SelectFromDB_Async(dr => $"{dr["id"]}:{dr["name"]}", both, cs).Result);
+        Assert.Equal(["1:a:True", "2:b:True"], PostgreSql.SelectFromDB((dr, edited) => $"{dr["id"]}:{dr["name"]}:{edited}", both, cs, null, true));
+        Assert.Equal("1:a", PostgreSql.SelectSingleObjectFromDB(dr => $"{dr["id"]}:{dr["name"]}", both, cs, null));
     }
 
     [Fact]
