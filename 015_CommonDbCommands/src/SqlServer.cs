@@ -20,7 +20,7 @@ public static class SqlServer
     /// <summary>
     /// A connection timeout is added only when the string contains "Timeout" nowhere, in any
     /// casing. Any key holding that word, such as Command Timeout, leaves the string unchanged.
-    /// Example: "Server=a;Database=b" becomes "Server=a;Database=b;Connection Timeout=30000;".
+    /// Example: "Server=a;Database=b" becomes "Server=a;Database=b;Connection Timeout=30;".
     /// </summary>
     private static string FixConnectionTimeout(string _connectionString)
     {
@@ -29,7 +29,7 @@ public static class SqlServer
             // The separator must come first so the added key does not run into the last value.
             if (!_connectionString.EndsWith(";"))
                 _connectionString += ";";
-            _connectionString += "Connection Timeout=30000;";
+            _connectionString += "Connection Timeout=30;";
         }
 
         return _connectionString;

@@ -26,7 +26,7 @@ namespace VelvaTor
                 {
                     _connectionString += ";";
                 }
-                _connectionString+= "Connection Timeout=30000;";
+                _connectionString+= "Connection Timeout=30;";
             }
             return _connectionString;
         }

@@ -1,7 +1,10 @@
 using Dapper;
+using Microsoft.Data.SqlClient;
 using Microsoft.Data.Sqlite;
 using MySql.Data.MySqlClient;
 using Npgsql;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using VelvaTor;
 
@@ -73,6 +76,26 @@ public class CommandTests
         Assert.Equal(["1:a", "2:b"], PostgreSql.SelectFromDB_Async(dr => $"{dr["id"]}:{dr["name"]}", both, cs).Result);
         Assert.Equal(["1:a:True", "2:b:True"], PostgreSql.SelectFromDB((dr, edited) => $"{dr["id"]}:{dr["name"]}:{edited}", both, cs, null, true));
         Assert.Equal("1:a", PostgreSql.SelectSingleObjectFromDB(dr => $"{dr["id"]}:{dr["name"]}", both, cs, null));
+    }
+
+    [Fact]
+    public void SqlServerOpenGivesUpWhenTheServerDoesNotAnswer()
+    {
+        // A port that takes the connection and never answers, like a server that hangs: with no
+        // timeout in the connection string, the one the helper adds ends the wait in seconds.
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        try
+        {
+            string cs = $"Server=127.0.0.1,{((IPEndPoint)silent.LocalEndpoint).Port};Database=item;User Id=backend;Password=backend;TrustServerCertificate=True";
+            var open = Task.Run(() => SqlServer.ExecuteScalar("SELECT 1", cs));
+            Assert.True(open.ContinueWith(_ => { }).Wait(TimeSpan.FromSeconds(60)), "still connecting after a minute");
+            Assert.IsType<SqlException>(open.Exception?.InnerException);
+        }
+        finally
+        {
+            silent.Stop();
+        }
     }
 
     [Fact]
