@@ -173,8 +173,9 @@ namespace SolreZo
 
                 // Convert back to Stream only once, using the processed image
                 var outputStream = new MemoryStream();
-                // Re-encodes in the source's own format, read from the codec's EncodedFormat.
-                using (SKData data = processedImage.Encode(codec.EncodedFormat, qualityPercent))
+                // Re-encodes in the source's own format, read from the codec's EncodedFormat, or
+                // as Png when SkiaSharp cannot encode that format (Gif, Bmp, Ico).
+                using (SKData data = processedImage.Encode(codec.EncodedFormat, qualityPercent) ?? processedImage.Encode(SKEncodedImageFormat.Png, 100))
                 {
                     data.SaveTo(outputStream);
                     // The caller must rewind the returned stream, because SaveTo leaves it
